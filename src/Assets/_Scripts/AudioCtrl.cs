@@ -1,0 +1,74 @@
+using UnityEngine;
+
+public class AudioCtrl : MonoBehaviour {
+	static AudioCtrl audioInstance = null;
+	AudioSource[] audioSources;
+
+	public static AudioCtrl Instance {
+		get {
+			return audioInstance;
+		}
+	}
+
+	void Awake() {
+		audioInstance = this;
+		this.audioSources = gameObject.GetComponents<AudioSource> ();
+	}
+
+	public void PlayBgm(AudioType audioType) {
+		if (DataCtrl.Instance.sountOff == 1) {
+			return;
+		}
+		this.StopBgm ();
+		audioSources [(int)audioType].Play ();
+	}
+
+	public void StopBgm() {
+		if (DataCtrl.Instance.sountOff == 1) {
+			return;
+		}
+		if (audioSources[0].isPlaying) {
+			audioSources[0].Stop();
+		}
+		if (audioSources[1].isPlaying) {
+			audioSources [1].Stop ();
+		}
+	}
+
+	public void PauseBgm(AudioType audioType) {
+		if (DataCtrl.Instance.sountOff == 1) {
+			return;
+		}
+		if (audioSources[(int)audioType].isPlaying) {
+			audioSources[(int)audioType].Pause();
+		}
+	}
+
+	public void ResumeBgm(AudioType audioType) {
+		if (DataCtrl.Instance.sountOff == 1) {
+			return;
+		}
+		audioSources[(int)audioType].UnPause();
+	}
+
+	public void PlaySfx(AudioType audioType) {
+		if (DataCtrl.Instance.sountOff == 1) {
+			return;
+		}
+		if (audioType == AudioType.COINPICK) {
+			int _r = Random.Range (1, 30);
+			if (_r < 10) {
+				audioType = AudioType.COINPICK;
+			} else if (_r < 20) {
+				audioType = AudioType.COINPICK1;
+			} else {
+				audioType = AudioType.COINPICK2;
+			}
+		}
+		audioSources [(int)audioType].Play ();
+	}
+
+	public void StopSfx(AudioType audioType) {
+		audioSources [(int)audioType].Stop ();
+	}
+}
