@@ -264,6 +264,10 @@ public class DataCtrl
 			this.ReadEndlessProps();
 			this.ReadBounceBalls();
 			this.ReadChestRewards();
+			this.robotNames = new List<RobotName>();
+			this.localAdsLists = new List<LocalAdsList>();
+			this.ReadRobotName();
+			this.ReadLocalAdsData();
 			this.inited = true;
 		}
 	}
@@ -911,7 +915,7 @@ public class DataCtrl
 		this.videoAdsAmount = PlayerPrefs.GetInt(DataObject.VIDEOADSAMOUNT, 0);
 		this.doubleAdsAmount = PlayerPrefs.GetInt(DataObject.DOUBLEADSAMOUNT, 0);
 		this.continuousLoginDays = PlayerPrefs.GetInt(DataObject.CONTINUOUSLOGINDAYS, 1);
-		this.loginDays = PlayerPrefs.GetInt(DataObject.CONTINUOUSLOGINDAYS, 1);
+		this.loginDays = PlayerPrefs.GetInt(DataObject.LOGINDAYS, 1);
 		this.lastLoginTime = PlayerPrefs.GetString(DataObject.LASTLOGINTIME, "-");
 		this.brokenBalls = PlayerPrefs.GetInt(DataObject.BROKENBALLS, 0);
 		this.currentMode = PlayerPrefs.GetInt(DataObject.CURRENTMODE, 0);

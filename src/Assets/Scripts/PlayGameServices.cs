@@ -120,6 +120,11 @@ public class ELVOFENGameManager
 	}
 
 	public void PostStarToLeaderboard(int poststars) {
+		if (Authenticated) {
+			Social.ReportScore(poststars, "YOUR_STAR_LEADERBOARD_ID", (bool success) => {
+				Debug.Log("*** HandleStarReported: success = " + success);
+			});
+		}
 	}
 
 	public void PostScoreToLeaderboard(int postscore) {

@@ -67,7 +67,7 @@ public class Revive : MonoBehaviour
                 {
                     AudioCtrl.Instance.ResumeBgm(AudioType.BGMNORMAL);
                 }
-                GameObject.Find("Canvas/StartObject/OverPanel").GetComponent<OverPanel>().Show(OverType.NONE);
+                GameObject.Find("Canvas/StartObject/OverPanel").GetComponent<OverPanel>().Show(OverType.SUCCESS);
                 BulletsPool.Instance.clear();
                 EnemysPool.Instance.clear();
                 ParticlePool.Instance.clear();

@@ -415,6 +415,7 @@ public class UtilsCtrl : MonoBehaviour {
 
     public void Vibrate() {
         if (DataCtrl.Instance.vibrate == 0) {
+            Handheld.Vibrate();
         }
     }
 

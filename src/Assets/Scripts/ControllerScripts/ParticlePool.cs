@@ -72,7 +72,7 @@ public class ParticlePool : MonoBehaviour
 		}
 	}
 
-	public GameObject GetPooledObject(Vector3 pos, int particleType, int enemySize)
+	public GameObject GetPooledObject(Vector3 pos, int particleType, int enemySize = 0)
 	{
 		for (int i = 0; i < pooledObjects[particleType].Count; i++)
 		{
@@ -225,6 +225,6 @@ public class ParticlePool : MonoBehaviour
 
 	public void Obtain()
 	{
-		
+		particleObtain.SetActive(true);
 	}
 }

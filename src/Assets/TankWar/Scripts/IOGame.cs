@@ -133,6 +133,7 @@ public class IOGame : MonoBehaviour {
 				UtilsCtrl.Instance.InitEnemySize();
 				GameObject.Find("ScriptsMgr").GetComponent<MyGame>().setStatus(GameStatus.ANIMATION);
 				GameObject.Find("Canvas/StartObject").GetComponent<StartAminEvent>().AnimOut();
+				ShowMatchUI();
 			}
 			gameObject.SetActive(false);
 		}

@@ -94,6 +94,7 @@ public class MatchUI : MonoBehaviour {
 		if(timeTotal == 0)
 		{
 			AudioCtrl.Instance.StopSfx(AudioType.UICOUNTDOWN);
+			timeText.text = UtilsCtrl.Instance.GetMatchStars(DataCtrl.Instance.playerRank);
 			GameObject.Find("Canvas/StartObject/OverPanel").GetComponent<OverPanel>().Show(OverType.OVER);
 		}
 	}

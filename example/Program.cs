@@ -1,0 +1,88 @@
+// The host's part of the game, what Unity's player and the device do: starts the time server,
+// loads scene 0, runs the frames, takes typed commands and shows the screen's texts.
+using System;
+using System.Globalization;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using UnityEngine.UI;
+
+public static class Program
+{
+	const float Frame = 1f / 30f;
+
+	public static void Main()
+	{
+		SdkCtrl.timeURL = TimeServer.Start();
+		GameScenes.Register();
+		SceneManager.LoadScene(0);
+		Host.Wait(2f);
+		Console.WriteLine("commands: wait SECONDS | touch X Y | release | click PATH | show | quit");
+		string line;
+		while ((line = Console.ReadLine()) != null)
+		{
+			string[] words = line.Trim().Split(' ', 2);
+			switch (words[0])
+			{
+				case "wait":
+					Host.Wait(Number(words[1]));
+					break;
+				case "touch":
+					string[] xy = words[1].Split(' ');
+					Input.HostTouch(new Vector2(Number(xy[0]), Number(xy[1])));
+					Host.Step(Frame);
+					break;
+				case "release":
+					Input.HostRelease();
+					Host.Step(Frame);
+					break;
+				case "click":
+					Console.WriteLine(Host.Click(words[1]) ? "clicked " + words[1] : "no active button at " + words[1]);
+					Host.Step(Frame);
+					break;
+				case "show":
+					foreach (GameObject root in Host.Roots)
+					{
+						Show(root.transform, root.name);
+					}
+					break;
+				case "quit":
+					TimeServer.Stop();
+					return;
+				case "":
+					break;
+				default:
+					Console.WriteLine("unknown command: " + words[0]);
+					break;
+			}
+		}
+		TimeServer.Stop();
+	}
+
+	static float Number(string text)
+	{
+		return float.Parse(text, CultureInfo.InvariantCulture);
+	}
+
+	// 屏幕上可见的文字和按钮, 带路径
+	static void Show(Transform node, string path)
+	{
+		if (!node.gameObject.activeInHierarchy)
+		{
+			return;
+		}
+		Text text = node.GetComponent<Text>();
+		if (text != null && !string.IsNullOrEmpty(text.text))
+		{
+			Console.WriteLine(path + ": " + text.text);
+		}
+		Button button = node.GetComponent<Button>();
+		if (button != null)
+		{
+			Console.WriteLine("[" + path + "]" + (button.interactable ? "" : " (disabled)"));
+		}
+		for (int i = 0; i < node.childCount; i++)
+		{
+			Show(node.GetChild(i), path + "/" + node.GetChild(i).name);
+		}
+	}
+}

@@ -1,0 +1,18 @@
+public enum BuffType
+{
+	ICE,
+	MAD,
+	DOUBLE,
+	PLAYERSHIELD,
+	SPEED,
+	CARMAD,
+	CARLIGHT,
+	CARGRAVITY,
+	PROTECT,  //Boss 技能
+	MOVE,
+	GRAVITY,
+	SEPARATE,
+	BIG,
+	LIMIT,
+	SLOW
+}

@@ -1,0 +1,24 @@
+//音效(值为 AudioCtrl 物体上 AudioSource 的下标)
+public enum AudioType
+{
+	BGMNORMAL,
+	BGMBOSS,
+	UISELECT,
+	UICOUNT,
+	UICOUNTDOWN,
+	WARNING,
+	COINPICK,
+	COINPICK1,
+	COINPICK2,
+	HITS,
+	HITM,
+	HITL,
+	BOOMS,
+	BOOMM,
+	BOOML,
+	BOOMXL,
+	IMPACKSTONE,
+	IMPACKAIR,
+	WEAPON1,
+	WEAPON4
+}
