@@ -31,13 +31,14 @@ namespace UnityEngine
 		internal static void Simulate(float dt)
 		{
 			var bs = All<Rigidbody>();
+			var cs = All<Collider>();
 			int k = Math.Clamp((int)(bs.Select(b => b.velocity.magnitude).DefaultIfEmpty().Max() * dt / .05f) + 1, 1, 16);
 			var now = new HashSet<(Collider, Collider)>();
 			var ev = new List<(Collider, Collider, string)>();
 			for (int i = 0; i < k; i++)
 			{
 				foreach (var b in bs) b.Step(dt / k);
-				Pass(now, ev);
+				Pass(cs, now, ev);
 			}
 			on = now;
 			foreach (var (a, b, m) in ev)
@@ -48,9 +49,9 @@ namespace UnityEngine
 		}
 
 		// one substep, short enough that a falling ball can't pass through the ground
-		static void Pass(HashSet<(Collider, Collider)> now, List<(Collider, Collider, string)> ev)
+		static void Pass(List<Collider> l, HashSet<(Collider, Collider)> now, List<(Collider, Collider, string)> ev)
 		{
-			var cs = All<Collider>().Select(c =>
+			var cs = l.Select(c =>
 			{
 				var t = c.transform;
 				var s = Abs(t.lossyScale);

@@ -1,0 +1,79 @@
+using System;
+using System.IO;
+using System.Reflection;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using UnityEngine.UI;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+// 测试用: 每个测试从场景0开始一局新游戏 (新存档, 固定的网络时间)
+public static class GameRun
+{
+	public static DateTime Today = new DateTime(2026, 3, 2, 10, 0, 0);
+
+	public static void Start(DateTime? now = null, Action<DataCtrl> prefs = null)
+	{
+		Host.Reset();
+		PlayerPrefs.Path = Path.Combine(Path.GetTempPath(), "game-tests-" + Guid.NewGuid().ToString("N") + ".prefs");
+		typeof(DataCtrl).GetField("dataInstance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
+		Ads.AdService.Available = true;
+		Ads.AdService.Skip = false;
+		SdkCtrl.isRewarAdClosed = false;
+		SdkCtrl.isRewardAdGiven = 0;
+		DateTime time = now ?? Today;
+		TimeServer.Clock = () => time;
+		SdkCtrl.timeURL = TimeServer.Start();
+		if (prefs != null)
+		{
+			DataCtrl.Instance.InitData();
+			prefs(DataCtrl.Instance);
+		}
+		GameScenes.Register();
+		SceneManager.LoadScene(0);
+		WaitFor(() => GameObject.Find("Canvas/StartObject") != null && DataCtrl.Instance.isGotTime, 10f);
+		Host.Wait(0.5f);
+	}
+
+	// 等到条件成立 (游戏时间), 超时则失败
+	public static void WaitFor(Func<bool> done, float seconds)
+	{
+		for (float t = 0; !done(); t += 1f / 30f)
+		{
+			Assert.True(t < seconds, "timed out");
+			Host.Step(1f / 30f);
+			System.Threading.Thread.Sleep(1); // 网络时间在后台到达
+		}
+	}
+
+	public static void Click(string path)
+	{
+		Assert.True(Host.Click(path), "no active button at " + path);
+		Host.Step(1f / 30f);
+	}
+
+	public static string Text(string path)
+	{
+		GameObject o = GameObject.Find(path);
+		Assert.True(o != null, "no active text at " + path);
+		return o.GetComponent<Text>().text;
+	}
+
+	public static bool Shown(string path)
+	{
+		return GameObject.Find(path) != null;
+	}
+
+	public static T Get<T>(string path) where T : Component
+	{
+		return GameObject.Find(path).GetComponent<T>();
+	}
+
+	// 手指按下开始一局
+	public static void StartRound()
+	{
+		Input.HostTouch(new Vector2(540, 1500));
+		WaitFor(() => Get<MyGame>("ScriptsMgr").GetStatus() == GameStatus.GAMING, 5f);
+	}
+}
