@@ -25,6 +25,8 @@ namespace Sdkbox
 
 		static readonly HashSet<string> paid = new HashSet<string>();
 
+		static IAP() { Host.ResetHooks += paid.Clear; }
+
 		static readonly (string, string)[] items = { ("gift_package", "$3.99"), ("Car1", "$0.99"), ("Car2", "$1.99"), ("Car3", "$4.99") };
 
 		// tests only: marks a product as paid by the store

@@ -15,12 +15,13 @@ namespace UnityEngine
 	{
 		public static void Log(object m) => Console.WriteLine(m);
 		public static void LogWarning(object m) => Console.WriteLine("Warning: " + m);
-		public static void LogError(object m) => Console.WriteLine("Error: " + m);
+		public static void LogError(object m) { Host.Errors++; Console.WriteLine("Error: " + m); }
 	}
 
 	public static class Host
 	{
 		internal static int frame;
+		public static int Errors;
 		public static event Action Ticked, ResetHooks;
 		public static IEnumerable<GameObject> Roots => GameObject.all.Where(g => g.transform.p is null).ToArray();
 		public static void Step(float dt)
@@ -49,8 +50,8 @@ namespace UnityEngine
 			foreach (var g in GameObject.all) { g.dead = true; g.comps.ForEach(c => c.dead = true); }
 			GameObject.all.Clear(); Behaviour.all.Clear(); Coroutine.list.Clear(); Object.dq.Clear();
 			Time.time = Time.deltaTime = Time.unscaledTime = Time.unscaledDeltaTime = 0; Time.timeScale = 1;
-			SceneManager.pending = -1;
-			Input.Reset(); Physics.Reset();
+			SceneManager.pending = -1; Errors = 0;
+			Input.Reset(); Physics.Reset(); Random.Seed(1);
 			ResetHooks?.Invoke();
 		}
 		public static bool Click(string path)

@@ -115,6 +115,7 @@ namespace UnityEngine
 	public static class Random
 	{
 		static System.Random r = new();
+		internal static void Seed(int s) => r = new(s);
 		public static int Range(int a, int b) => a < b ? r.Next(a, b) : a;
 		public static float Range(float a, float b) => a + (float)r.NextDouble() * (b - a);
 	}
