@@ -1,5 +1,5 @@
 // The host's part of the game, what Unity's player and the device do: starts the time server,
-// loads scene 0, runs the frames, takes typed commands and shows the screen's texts.
+// loads scene 0, runs the frames (60 a second, as the game asks), takes typed commands and shows the screen's texts.
 using System;
 using System.Globalization;
 using UnityEngine;
@@ -8,7 +8,7 @@ using UnityEngine.UI;
 
 public static class Program
 {
-	const float Frame = 1f / 30f;
+	const float Frame = 1f / 60f;
 
 	public static void Main()
 	{
@@ -74,6 +74,12 @@ public static class Program
 		if (text != null && !string.IsNullOrEmpty(text.text))
 		{
 			Console.WriteLine(path + ": " + text.text);
+		}
+		TextMesh ball = node.GetComponent<TextMesh>();
+		if (ball != null && !string.IsNullOrEmpty(ball.text))
+		{
+			Vector3 at = Camera.main.WorldToScreenPoint(node.position);
+			Console.WriteLine(path + ": " + ball.text + " at " + Mathf.RoundToInt(at.x) + " " + Mathf.RoundToInt(at.y));
 		}
 		Button button = node.GetComponent<Button>();
 		if (button != null)

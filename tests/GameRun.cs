@@ -32,25 +32,30 @@ public static class GameRun
 		}
 		GameScenes.Register();
 		SceneManager.LoadScene(0);
-		WaitFor(() => GameObject.Find("Canvas/StartObject") != null && DataCtrl.Instance.isGotTime, 10f);
+		// 网络时间在后台到达: 按真实时间等
+		for (var clock = System.Diagnostics.Stopwatch.StartNew(); !(GameObject.Find("Canvas/StartObject") != null && DataCtrl.Instance.isGotTime) && clock.ElapsedMilliseconds < 20000; )
+		{
+			Host.Step(1f / 60f);
+			System.Threading.Thread.Sleep(2);
+		}
+		Assert.True(GameObject.Find("Canvas/StartObject") != null && DataCtrl.Instance.isGotTime, "no start screen");
 		Host.Wait(0.5f);
 	}
 
 	// 等到条件成立 (游戏时间), 超时则失败
 	public static void WaitFor(Func<bool> done, float seconds)
 	{
-		for (float t = 0; !done(); t += 1f / 30f)
+		for (float t = 0; !done(); t += 1f / 60f)
 		{
 			Assert.True(t < seconds, "timed out");
-			Host.Step(1f / 30f);
-			System.Threading.Thread.Sleep(1); // 网络时间在后台到达
+			Host.Step(1f / 60f);
 		}
 	}
 
 	public static void Click(string path)
 	{
 		Assert.True(Host.Click(path), "no active button at " + path);
-		Host.Step(1f / 30f);
+		Host.Step(1f / 60f);
 	}
 
 	public static string Text(string path)
@@ -62,7 +67,8 @@ public static class GameRun
 
 	public static bool Shown(string path)
 	{
-		return GameObject.Find(path) != null;
+		GameObject o = GameObject.Find(path);
+		return o != null && o.activeInHierarchy;
 	}
 
 	public static T Get<T>(string path) where T : Component

@@ -44,7 +44,7 @@ namespace UnityEngine
 		}
 		static void Each(string m) { foreach (var b in Behaviour.all.ToArray()) if (b.on && b.started) Object.Call(b, m); }
 		static void Try(Action a) { try { a(); } catch (Exception e) { Debug.LogError(e); } }
-		public static void Wait(float s, float dt = 1f / 30f) { for (; s > 1e-4f; s -= dt) Step(dt); }
+		public static void Wait(float s, float dt = 1f / 60f) { for (; s > 1e-4f; s -= dt) Step(dt); }
 		public static void Reset()
 		{
 			foreach (var g in GameObject.all) { g.dead = true; g.comps.ForEach(c => c.dead = true); }

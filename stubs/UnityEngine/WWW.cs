@@ -13,7 +13,8 @@ namespace UnityEngine
 		public WWW(string url) => t = Task.Run(() => c.GetStringAsync(url));
 
 		public bool isDone => t.IsCompleted;
-		public bool keepWaiting => !isDone;
+		// a device's frame lasts real time: while a request is out, the frame waits up to 30 ms for its answer
+		public bool keepWaiting => !((IAsyncResult)t).AsyncWaitHandle.WaitOne(30);
 		public string text => t.IsCompletedSuccessfully ? t.Result : "";
 		public string error => !isDone || t.IsCompletedSuccessfully ? null : t.Exception?.InnerException?.Message ?? "failed";
 	}

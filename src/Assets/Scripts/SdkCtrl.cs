@@ -23,6 +23,7 @@ public class SdkCtrl : MonoBehaviour
     public DataLoading dataLoading;
     private bool loaded;
     private bool gettingTime;
+    private bool sdkLoaded;
 
     void Awake()
     {
@@ -35,8 +36,7 @@ public class SdkCtrl : MonoBehaviour
     {
         //数据加载完成
         dataLoading.AddLoading();
-        //SDK初始化完成
-        dataLoading.AddLoading();
+        GetTimeFormNet();
     }
 
     void Update()
@@ -64,6 +64,12 @@ public class SdkCtrl : MonoBehaviour
         {
             WWW www = new WWW(timeURL);
             yield return www;
+            //SDK初始化完成: 网络时间有了回答或失败
+            if (!sdkLoaded)
+            {
+                sdkLoaded = true;
+                dataLoading.AddLoading();
+            }
             if (string.IsNullOrEmpty(www.error) && www.text.Trim() != string.Empty)
             {
                 SetLogin(www.text.Trim());

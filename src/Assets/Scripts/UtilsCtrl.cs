@@ -521,12 +521,12 @@ public class UtilsCtrl : MonoBehaviour {
             offlineTimeCount[(int)OfflineTime.hour] = ts.Hours;
             offlineTimeCount[(int)OfflineTime.min] = ts.Minutes;
             offlineTimeCount[(int)OfflineTime.sec] = ts.Seconds;
-            offlineSeconds = ts.Hours * 60 * 60 + ts.Minutes * 60 + ts.Seconds;
-            offlineTimeCount[(int)OfflineTime.secFromStr] = offlineSeconds;
+            offlineSeconds = (int)ts.TotalHours * 60 * 60 + ts.Minutes * 60 + ts.Seconds;
 
             if (offlineSeconds > DataCtrl.Instance.commonData.offlineTimeCountMax) {
                 offlineSeconds = DataCtrl.Instance.commonData.offlineTimeCountMax;
             }
+            offlineTimeCount[(int)OfflineTime.secFromStr] = offlineSeconds;
         }
 
         return offlineTimeCount;

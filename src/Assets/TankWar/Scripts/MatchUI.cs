@@ -103,7 +103,7 @@ public class MatchUI : MonoBehaviour {
 	{
 		for (int i = pData.Count - 1; i >= 0; i--)
 		{
-			if (pData[i].lifeTime <= (DataCtrl.Instance.commonData.matchGameTime - timeTotal))
+			if (pData[i].lifeTime < (DataCtrl.Instance.commonData.matchGameTime - timeTotal))
 			{
 				pData.RemoveAt(i);
 			}

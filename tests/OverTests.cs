@@ -1,0 +1,135 @@
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+// 死亡, 复活, 宝箱, 结束面板
+public class OverTests
+{
+	const string P = "Canvas/StartObject/OverPanel/";
+
+	static MyGame Game => GameRun.Get<MyGame>("ScriptsMgr");
+
+	internal static bool On(string path)
+	{
+		GameObject o = GameObject.Find(path);
+		return o != null && o.activeInHierarchy;
+	}
+
+	// 玩到小车被撞: 复活面板, 宝箱或结束面板出现
+	internal static void PlayUntilHit()
+	{
+		if (Game.GetStatus() == GameStatus.GAMING) Input.HostTouch(new Vector2(540, 1500));
+		else GameRun.StartRound();
+		GameRun.WaitFor(() => On(P + "Revive") || On(P + "Over") || On("Canvas/StartObject/Chest"), 60f);
+		Input.HostRelease();
+		Host.Step(1f / 30f);
+	}
+
+	[Fact]
+	public void AWatchedReviveBringsTheRoundBack()
+	{
+		GameRun.Start();
+		PlayUntilHit();
+		Assert.Equal(GameStatus.GAMEPAUSE, Game.GetStatus());
+		Assert.Equal(0, Time.timeScale);
+		Assert.Equal("+55", GameRun.Text(P + "Revive/Coins"));
+		GameRun.Click(P + "Revive/Revive");
+		Assert.False(On(P.TrimEnd('/')));
+		Assert.Equal(GameStatus.GAMING, Game.GetStatus());
+		Assert.Equal(1, Time.timeScale);
+		Assert.Empty(EnemysPool.Instance.GetEnemys());
+		Assert.Equal("55", GameRun.Text("Canvas/Coins"));
+		Assert.Equal(1, DataCtrl.Instance.videoAdsAmount);
+		Host.Wait(2f);
+		Assert.NotEmpty(EnemysPool.Instance.GetEnemys());
+		// 每局只复活一次: 再被撞就结束
+		PlayUntilHit();
+		Assert.True(On(P + "Over"));
+		Assert.Equal(GameStatus.GAMEOVER, Game.GetStatus());
+		Assert.Equal(0, Host.Errors);
+	}
+
+	[Fact]
+	public void DeathLeadsToGameOverWithDoubleCoinsAndScoreThenRestart()
+	{
+		GameRun.Start(prefs: d =>
+		{
+			d.WriteUserLocalIntData(DataObject.CURRENTSTAGE, d.currentStage = 2);
+			d.WriteUserLocalIntData(DataObject.CURRENTMODE, d.currentMode = 1);
+		});
+		PlayUntilHit();
+		GameRun.Click(P + "Revive/Revive");
+		Assert.Equal(0.5f, GameRun.Get<UnityEngine.UI.Image>("Canvas/EndlessLife/Bar").fillAmount);
+		PlayUntilHit();
+		string score = GameRun.Text(P + "Over/Score");
+		Assert.Equal("+155", GameRun.Text(P + "Over/Coins"));
+		GameRun.Click(P + "Over/DoubleCoins");
+		Assert.Equal("+465", GameRun.Text(P + "Over/Coins"));
+		Assert.False(On(P + "Over/DoubleCoins"));
+		Assert.Equal(465, DataCtrl.Instance.coinsAmount);
+		GameRun.Click(P + "Over/DoubleScore");
+		Assert.Equal(int.Parse(score) * 2 + "", GameRun.Text(P + "Over/Score"));
+		Assert.Equal(int.Parse(score) * 2, DataCtrl.Instance.bestScoreEndless);
+		GameRun.Click(P + "Over/Restart");
+		GameRun.WaitFor(() => On("Canvas/StartObject/StartShoot"), 5f);
+		Assert.Equal(GameStatus.READY, Game.GetStatus());
+		Assert.Equal("465", GameRun.Text("Canvas/Coins"));
+		Assert.Equal(465, PlayerPrefs.GetInt(DataObject.COINSAMOUNT, 0));
+		Assert.Equal(0, Host.Errors);
+	}
+
+	[Theory]
+	[InlineData("NoThanks")]
+	[InlineData("Unwatched")]
+	[InlineData("NoAd")]
+	[InlineData("TimeUp")]
+	public void WithoutAWatchedReviveTheRoundEndsAtGameOver(string way)
+	{
+		GameRun.Start();
+		Ads.AdService.Available = way != "NoAd";
+		Ads.AdService.Skip = way == "Unwatched";
+		PlayUntilHit();
+		Assert.Equal(way == "NoAd", On(P + "Over"));
+		if (way == "NoThanks")
+		{
+			Assert.False(On(P + "Revive/NoThanks")); // 倒计时过半才出现
+			GameRun.WaitFor(() => On(P + "Revive/NoThanks"), 3f);
+			GameRun.Click(P + "Revive/NoThanks");
+		}
+		if (way == "Unwatched") GameRun.Click(P + "Revive/Revive");
+		if (way == "TimeUp") Host.Wait(4.5f);
+		Assert.Equal(way == "TimeUp", On(P + "Revive"));
+		Host.Wait(1f);
+		Assert.True(On(P + "Over"));
+		Assert.False(On(P + "Revive"));
+		Assert.Equal(GameStatus.GAMEOVER, Game.GetStatus());
+		Assert.Equal(1, Time.timeScale);
+		Assert.Equal(0, Host.Errors);
+	}
+
+	[Theory]
+	[InlineData("Open")]
+	[InlineData("Skip")]
+	public void AChestAfterALevelUpComesBeforeGameOver(string button)
+	{
+		GameRun.Start();
+		GameRun.StartRound();
+		UtilsCtrl.Instance.islevelUp = true;
+		PlayUntilHit();
+		GameRun.Click(P + "Revive/Revive");
+		PlayUntilHit();
+		Assert.True(On("Canvas/StartObject/Chest"));
+		Assert.False(On(P + "Over"));
+		GameRun.Click("Canvas/StartObject/Chest/" + button);
+		if (button == "Open")
+		{
+			GameRun.WaitFor(() => On("Canvas/Drop"), 3f);
+			Assert.False(On(P + "Over"));
+			GameRun.Click("Canvas/Drop/Collect");
+		}
+		Assert.True(On(P + "Over"));
+		Assert.False(On("Canvas/StartObject/Chest"));
+		Assert.Equal(button == "Open", UtilsCtrl.Instance.isChestOpend);
+		Assert.Equal(0, Host.Errors);
+	}
+}

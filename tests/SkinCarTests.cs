@@ -1,0 +1,134 @@
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+public class SkinCarTests
+{
+	static int Saved(string key) => PlayerPrefs.GetInt(key, -1);
+	static bool On(string path) => GameObject.Find(path).activeInHierarchy;
+
+	[Fact]
+	public void SkinsSelectAnUnlockedOneAndShowProgressOfALockedOne()
+	{
+		GameRun.Start(prefs: d => d.SetSceneUnlocked(1));
+		GameRun.Click("Canvas/StartObject/SkinBtn");
+		Assert.False(On("Canvas/Skins/Skin1/Lock"));
+		Assert.Equal("0/5", GameRun.Text("Canvas/Skins/Skin2/Progress"));
+		GameRun.Click("Canvas/Skins/Skin1");
+		var skins = GameRun.Get<SkinAnimEvent>("Canvas/Skins");
+		Assert.Same(skins.sprite[1], GameRun.Get<SpriteRenderer>("Background").sprite);
+		Assert.True(On("Background/Front1"));
+		Assert.False(On("Background/Front0"));
+		Assert.Equal(1, Saved(DataObject.CURRENTSCENE));
+		GameRun.Click("Canvas/Skins/Skin2");
+		Assert.Equal("Sign in 5 days", GameRun.Text("Canvas/Skins/Desc"));
+		Assert.Equal(1, DataCtrl.Instance.currentScene);
+		Assert.True(On("Background/Front1"));
+		GameRun.Click("Canvas/Skins/Back");
+		Assert.False(On("Canvas/Skins"));
+		Assert.Equal(0, Host.Errors);
+	}
+
+	[Fact]
+	public void CarsSelectUnlockedCarAndWeaponShowLockedProgressAndBuyUnpaid()
+	{
+		GameRun.Start(prefs: d => { d.SetCarUnlocked(1); d.SetWeaponUnlocked(1); });
+		GameRun.Click("Canvas/StartObject/CarBtn");
+		Assert.Equal("0/7", GameRun.Text("Canvas/Cars/Car2/Lock/Text"));
+		Assert.False(On("Canvas/Cars/Car1/Lock"));
+		GameRun.Click("Canvas/Cars/Car1");
+		Assert.Equal(1, Saved(DataObject.SELECTEDTANK));
+		Assert.True(On("Canvas/Cars/Car1/Selected"));
+		GameRun.Click("Canvas/Cars/Car2");
+		Assert.Equal("Sign in 7 days[Electric balls]", GameRun.Text("Canvas/Cars/Desc"));
+		Assert.Equal(1, DataCtrl.Instance.selectedTank);
+		GameRun.Click("Canvas/Cars/Weapon1");
+		Assert.Equal(1, Saved(DataObject.SELECTEDWEAPON));
+		Assert.True(On("Character/Weapon1"));
+		GameRun.Click("Canvas/Cars/Weapon2");
+		Assert.Equal("Opens at level 7", GameRun.Text("Canvas/Msg/Text"));
+		Assert.Equal(1, DataCtrl.Instance.selectedWeapon);
+		GameRun.Click("Canvas/Cars/Car7");
+		GameRun.Click("Canvas/Cars/Buy1");
+		Assert.Equal(0, DataCtrl.Instance.GetCarState(7));
+		Assert.False(On("Canvas/Drop"));
+		Assert.Equal(1, DataCtrl.Instance.selectedTank);
+		GameRun.Click("Canvas/Cars/Back");
+		Assert.True(GameRun.Get<Emitter>("Character").tank[1].activeSelf);
+		Assert.Equal(0, Host.Errors);
+	}
+
+	[Fact]
+	public void TryoutsNeedStageTenOrTheOfferedWeaponAndAWatchedAd()
+	{
+		GameRun.Start(prefs: d =>
+		{
+			d.currentStage = 10;
+			d.fireSpeedLv = d.firePowerLv = d.playTimes = 1;
+			d.SetWeaponUnlocked(0);
+		});
+		Assert.True(On("Canvas/StartObject/CarBtn/Free"));
+		GameRun.Click("Canvas/StartObject/CarBtn");
+		Assert.True(On("Canvas/Cars/Car7/Free"));
+		GameRun.Click("Canvas/Cars/Car7");
+		Ads.AdService.Skip = true;
+		GameRun.Click("Canvas/Cars/TryoutCar");
+		Host.Step(0.1f);
+		Assert.True(On("Canvas/Cars/TryoutCar"));
+		Assert.Equal(0, DataCtrl.Instance.selectedTank);
+		Ads.AdService.Skip = false;
+		GameRun.Click("Canvas/Cars/TryoutCar");
+		Host.Step(0.1f);
+		Assert.Equal("Trying", GameRun.Text("Canvas/Cars/Desc"));
+		Assert.Equal(7, DataCtrl.Instance.selectedTank);
+		Assert.Equal(-1, Saved(DataObject.SELECTEDTANK));
+		GameRun.Click("Canvas/Cars/Weapon0");
+		GameRun.Click("Canvas/Cars/TryoutWeapon");
+		Host.Step(0.1f);
+		Assert.False(On("Canvas/Cars/TryoutWeapon"));
+		GameRun.Click("Canvas/Cars/Back");
+		GameRun.StartRound();
+		Assert.Equal(DataCtrl.Instance.weaponUpdates1.Count - 1, DataCtrl.Instance.weapon1Lv);
+		Assert.True(On("Canvas/StartObject/BuffObject/Skill0"));
+		Assert.Equal(0, Host.Errors);
+	}
+
+	[Theory]
+	[InlineData(7, 0, "CarGravity")]
+	[InlineData(8, 2, "CarMad")]
+	[InlineData(9, 1, "CarLight")]
+	public void BoughtCarsSkillFillsWithBurstsFiresAndEnds(int car, int skill, string buff)
+	{
+		GameRun.Start(prefs: d => { d.SetCarUnlocked(car); d.selectedTank = car; });
+		GameRun.StartRound();
+		var progress = GameRun.Get<CarSkill>("Canvas/StartObject/BuffObject/Skill" + skill).progress;
+		var emitter = GameRun.Get<Emitter>("Character");
+		for (int i = 0; i < 9; i++) emitter.AddEnergy();
+		Assert.Equal(0.9f, progress.fillAmount, 3);
+		Assert.False(On("Canvas/StartObject/BuffObject/" + buff));
+		emitter.AddEnergy();
+		Assert.True(On("Canvas/StartObject/BuffObject/" + buff));
+		Assert.Equal(car == 7 ? -4.905f : -9.81f, Physics.gravity.y, 3);
+		emitter.AddEnergy();
+		// 护盾 (如护盾道具) 让车在技能期间不死
+		GameRun.WaitFor(() => { emitter.SetSafeStatus(true); return !On("Canvas/StartObject/BuffObject/" + buff); }, 6f);
+		Assert.Equal(0f, progress.fillAmount);
+		Assert.Equal(-9.81f, Physics.gravity.y, 3);
+		Assert.Equal(0, Host.Errors);
+	}
+
+	[Theory]
+	[InlineData(1, "PropDouble(Clone)")]
+	[InlineData(2, "PropShield(Clone)")]
+	public void PropCarsPropBallBurstsIntoTheirProp(int car, string prop)
+	{
+		GameRun.Start(prefs: d => { d.SetCarUnlocked(car); d.selectedTank = car; });
+		GameRun.StartRound();
+		GameRun.Get<MyGame>("ScriptsMgr").createCoins(1, Vector3.zero, false, true);
+		var pool = GameObject.Find("PropPool").transform;
+		int shown = 0;
+		for (int i = 0; i < pool.childCount; i++) if (pool.GetChild(i).gameObject.activeSelf) { shown++; Assert.Equal(prop, pool.GetChild(i).name); }
+		Assert.Equal(1, shown);
+		Assert.Equal(0, Host.Errors);
+	}
+}
