@@ -40,8 +40,7 @@ public class OverTests
 		Assert.Empty(EnemysPool.Instance.GetEnemys());
 		Assert.Equal("55", GameRun.Text("Canvas/Coins"));
 		Assert.Equal(1, DataCtrl.Instance.videoAdsAmount);
-		Host.Wait(2f);
-		Assert.NotEmpty(EnemysPool.Instance.GetEnemys());
+		GameRun.WaitFor(() => EnemysPool.Instance.GetEnemys().Count > 0, 5f);
 		// 每局只复活一次: 再被撞就结束
 		PlayUntilHit();
 		Assert.True(On(P + "Over"));

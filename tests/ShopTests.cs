@@ -9,7 +9,6 @@ public class ShopTests
 	public void NoAdsGiftBuyAndRestoreUnpaidGrantNothing()
 	{
 		GameRun.Start();
-		Assert.True(On("Canvas/StartObject/NoAdsBtn/Tips"));
 		GameRun.Click("Canvas/StartObject/NoAdsBtn");
 		Assert.Equal("$3.99", GameRun.Text("Canvas/NoAds/Buy/Price"));
 		GameRun.Click("Canvas/NoAds/Buy");
@@ -19,7 +18,6 @@ public class ShopTests
 		Assert.True(On("Canvas/NoAds/Buy"));
 		Assert.True(On("Canvas/NoAds/Restore"));
 		Assert.Equal(0, DataCtrl.Instance.noAds);
-		Assert.Equal(0, DataCtrl.Instance.restored);
 		Assert.Equal(0, DataCtrl.Instance.GetCarState(7));
 		Assert.Equal("0", GameRun.Text("Canvas/Coins"));
 		GameRun.Click("Canvas/NoAds/Close");

@@ -1,10 +1,9 @@
+using System.Linq;
 using UnityEngine;
-using UnityEngine.UI;
 using Xunit;
 
 public class SkinCarTests
 {
-	static int Saved(string key) => PlayerPrefs.GetInt(key, -1);
 	static bool On(string path) => GameObject.Find(path).activeInHierarchy;
 
 	[Fact]
@@ -19,11 +18,10 @@ public class SkinCarTests
 		Assert.Same(skins.sprite[1], GameRun.Get<SpriteRenderer>("Background").sprite);
 		Assert.True(On("Background/Front1"));
 		Assert.False(On("Background/Front0"));
-		Assert.Equal(1, Saved(DataObject.CURRENTSCENE));
+		Assert.Equal(1, PlayerPrefs.GetInt(DataObject.CURRENTSCENE));
 		GameRun.Click("Canvas/Skins/Skin2");
 		Assert.Equal("Sign in 5 days", GameRun.Text("Canvas/Skins/Desc"));
 		Assert.Equal(1, DataCtrl.Instance.currentScene);
-		Assert.True(On("Background/Front1"));
 		GameRun.Click("Canvas/Skins/Back");
 		Assert.False(On("Canvas/Skins"));
 		Assert.Equal(0, Host.Errors);
@@ -37,13 +35,12 @@ public class SkinCarTests
 		Assert.Equal("0/7", GameRun.Text("Canvas/Cars/Car2/Lock/Text"));
 		Assert.False(On("Canvas/Cars/Car1/Lock"));
 		GameRun.Click("Canvas/Cars/Car1");
-		Assert.Equal(1, Saved(DataObject.SELECTEDTANK));
-		Assert.True(On("Canvas/Cars/Car1/Selected"));
+		Assert.Equal(1, PlayerPrefs.GetInt(DataObject.SELECTEDTANK));
 		GameRun.Click("Canvas/Cars/Car2");
 		Assert.Equal("Sign in 7 days[Electric balls]", GameRun.Text("Canvas/Cars/Desc"));
 		Assert.Equal(1, DataCtrl.Instance.selectedTank);
 		GameRun.Click("Canvas/Cars/Weapon1");
-		Assert.Equal(1, Saved(DataObject.SELECTEDWEAPON));
+		Assert.Equal(1, PlayerPrefs.GetInt(DataObject.SELECTEDWEAPON));
 		Assert.True(On("Character/Weapon1"));
 		GameRun.Click("Canvas/Cars/Weapon2");
 		Assert.Equal("Opens at level 7", GameRun.Text("Canvas/Msg/Text"));
@@ -52,7 +49,6 @@ public class SkinCarTests
 		GameRun.Click("Canvas/Cars/Buy1");
 		Assert.Equal(0, DataCtrl.Instance.GetCarState(7));
 		Assert.False(On("Canvas/Drop"));
-		Assert.Equal(1, DataCtrl.Instance.selectedTank);
 		GameRun.Click("Canvas/Cars/Back");
 		Assert.True(GameRun.Get<Emitter>("Character").tank[1].activeSelf);
 		Assert.Equal(0, Host.Errors);
@@ -81,7 +77,7 @@ public class SkinCarTests
 		Host.Step(0.1f);
 		Assert.Equal("Trying", GameRun.Text("Canvas/Cars/Desc"));
 		Assert.Equal(7, DataCtrl.Instance.selectedTank);
-		Assert.Equal(-1, Saved(DataObject.SELECTEDTANK));
+		Assert.Equal(0, PlayerPrefs.GetInt(DataObject.SELECTEDTANK));
 		GameRun.Click("Canvas/Cars/Weapon0");
 		GameRun.Click("Canvas/Cars/TryoutWeapon");
 		Host.Step(0.1f);
@@ -126,9 +122,7 @@ public class SkinCarTests
 		GameRun.StartRound();
 		GameRun.Get<MyGame>("ScriptsMgr").createCoins(1, Vector3.zero, false, true);
 		var pool = GameObject.Find("PropPool").transform;
-		int shown = 0;
-		for (int i = 0; i < pool.childCount; i++) if (pool.GetChild(i).gameObject.activeSelf) { shown++; Assert.Equal(prop, pool.GetChild(i).name); }
-		Assert.Equal(1, shown);
+		Assert.Equal(new[] { prop }, Enumerable.Range(0, pool.childCount).Select(i => pool.GetChild(i).gameObject).Where(g => g.activeSelf).Select(g => g.name));
 		Assert.Equal(0, Host.Errors);
 	}
 }

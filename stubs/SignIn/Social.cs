@@ -40,6 +40,8 @@ namespace UnityEngine.SocialPlatforms
 		static readonly LocalUser user = new LocalUser();
 		static readonly SortedDictionary<string, long> best = new SortedDictionary<string, long>();
 
+		static Local() { Host.ResetHooks += () => { best.Clear(); user.authenticated = false; }; }
+
 		public LocalUser localUser => user;
 
 		public void ReportScore(long score, string board, Action<bool> callback)

@@ -26,6 +26,8 @@ public static partial class GameScenes
 
 	static void Scene0()
 	{
+		// the project's physics setting: gravity fitted to a world a few units tall
+		Physics.gravity = new Vector3(0, -1.5f, 0);
 		var ui = Make("Canvas");
 		var dl = Make("DataLoading", ui).AddComponent<DataLoading>();
 		dl.loadingText = Txt(dl.gameObject, "Text", "Loading...");
