@@ -14,7 +14,15 @@ namespace UnityEngine
 		// host side: when SetInteger(parameter, value) or SetTrigger(parameter) is called (parameter null: when the animator becomes active), send method(argument) to its object after delay
 		public void AddEvent(string parameter, int value, float delay, string method, object argument = null) => ev = [.. ev, new E(parameter, value, delay, method, argument)];
 
-		public void SetInteger(string name, int value) => Arm(name, value, false);
+		// host side: a clip that animates an object's active state: when SetInteger(parameter, value) is called, target is switched off
+		public void AddSwitch(string parameter, int value, GameObject target) => off = [.. off, (parameter, value, target)];
+		(string p, int v, GameObject g)[] off = { };
+
+		public void SetInteger(string name, int value)
+		{
+			foreach (var o in off) if (o.p == name && o.v == value) o.g.SetActive(false);
+			Arm(name, value, false);
+		}
 		public void SetTrigger(string name) => Arm(name, 0, true);
 		void OnEnable() => Arm(null, 0, true);
 		void OnDisable() => due.Remove(this);

@@ -321,5 +321,13 @@ public static partial class GameScenes
 		rl = Btn(so, "RankBtn", () => rl.onBntRank()).Go().AddComponent<RankList>();
 		Btn(so, "FeedbackBtn", fb.OnBtnFeedback);
 		Btn(so, "MatchBtn", () => mg.SetActive(true));
+
+		// the out-clip (AnimState 2) takes the start screen away; the buffs, the panels and the online coins stay
+		var outClip = so.GetComponent<Animator>();
+		for (int i = 0; i < so.transform.childCount; i++)
+		{
+			var c = so.transform.GetChild(i).gameObject;
+			if (c.name != "BuffObject" && c.name != "OverPanel" && c.name != "Chest" && c.name != "Online") outClip.AddSwitch("AnimState", 2, c);
+		}
 	}
 }
