@@ -100,7 +100,7 @@ public class BossTests
 		for (int id = 0; id < 7; id++)
 		{
 			StartBossStage(stage[id]);
-			Play(() => GameRun.Shown(Buffs + buff[id]), 15f);
+			Play(() => GameRun.Shown(Buffs + buff[id]) && (id != 0 || EnemysPool.Instance.GetEnemys().Any(e => e.GetComponent<EnemyObject>().IsShield())), 15f);
 			Play(() => Boss.transform.localScale.x > 1.4f || id != 4, 1f);
 			Play(() => Mathf.Abs(Boss.transform.position.x) > 0.1f || id != 1, 1f);
 			var boss = Boss;

@@ -25,13 +25,13 @@ public static class GameRun
 		DateTime time = now ?? Today;
 		TimeServer.Clock = () => time;
 		SdkCtrl.timeURL = TimeServer.Start();
-		if (prefs != null)
-		{
-			DataCtrl.Instance.InitData();
-			prefs(DataCtrl.Instance);
-		}
 		GameScenes.Register();
 		SceneManager.LoadScene(0);
+		if (prefs != null)
+		{
+			Host.Step(1f / 60f); // 场景0已建好, 数据已读, 场景1还没开始
+			prefs(DataCtrl.Instance);
+		}
 		// 网络时间在后台到达: 按真实时间等
 		for (var clock = System.Diagnostics.Stopwatch.StartNew(); !(GameObject.Find("Canvas/StartObject") != null && DataCtrl.Instance.isGotTime) && clock.ElapsedMilliseconds < 20000; )
 		{

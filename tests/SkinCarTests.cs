@@ -104,12 +104,13 @@ public class SkinCarTests
 		Assert.False(On("Canvas/StartObject/BuffObject/" + buff));
 		emitter.AddEnergy();
 		Assert.True(On("Canvas/StartObject/BuffObject/" + buff));
-		Assert.Equal(car == 7 ? -4.905f : -9.81f, Physics.gravity.y, 3);
+		float g = DataCtrl.Instance.baseGravity.y;
+		Assert.Equal(car == 7 ? g / 2 : g, Physics.gravity.y, 3);
 		emitter.AddEnergy();
 		// 护盾 (如护盾道具) 让车在技能期间不死
 		GameRun.WaitFor(() => { emitter.SetSafeStatus(true); return !On("Canvas/StartObject/BuffObject/" + buff); }, 6f);
 		Assert.Equal(0f, progress.fillAmount);
-		Assert.Equal(-9.81f, Physics.gravity.y, 3);
+		Assert.Equal(g, Physics.gravity.y, 3);
 		Assert.Equal(0, Host.Errors);
 	}
 

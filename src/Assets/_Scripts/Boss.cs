@@ -36,6 +36,9 @@ public class Boss : MonoBehaviour {
 			return;
 		}
 		float t = (Time.time - skillTime) / conf.param1;
+		if (bossId == 0) {  //护盾期间新来的球也有护盾
+			Shield (true);
+		}
 		if (bossId == 1) {  //左右摇摆
 			Vector3 pos = transform.position;
 			pos.x = posX + Mathf.Sin (Mathf.Min (t, 1f) * Mathf.PI * 2f) * conf.param2 * UtilsCtrl.Instance.screenEdge.width / 2f;
@@ -62,9 +65,7 @@ public class Boss : MonoBehaviour {
 		GetBuff ().CreateBuff (buffTypes [bossId]);
 		switch (bossId) {
 		case 0:  //护盾
-			foreach (GameObject e in EnemysPool.Instance.GetEnemys ()) {
-				e.GetComponent<EnemyObject> ().ShowShield (true);
-			}
+			Shield (true);
 			break;
 		case 2:  //重力
 			Physics.gravity = DataCtrl.Instance.baseGravity * conf.param2;
@@ -114,11 +115,15 @@ public class Boss : MonoBehaviour {
 		return true;
 	}
 
+	void Shield(bool isShow) {
+		foreach (GameObject e in EnemysPool.Instance.GetEnemys ()) {
+			e.GetComponent<EnemyObject> ().ShowShield (isShow);
+		}
+	}
+
 	public void SetShield() {
 		if (StopSkill ()) {
-			foreach (GameObject e in EnemysPool.Instance.GetEnemys ()) {
-				e.GetComponent<EnemyObject> ().ShowShield (false);
-			}
+			Shield (false);
 		}
 	}
 

@@ -127,6 +127,8 @@ public class EnemysPool : MonoBehaviour {
 
             }
         }
+        GameObject.Find("ScriptsMgr").GetComponent<MyGame>().SetEnemyKilled(true, 2);
+        GameObject.Find("ScriptsMgr").GetComponent<MyGame>().SetEnemyNumKilled(0f, true);
     }
     public List<GameObject> GetEnemys()
     {
