@@ -7,16 +7,14 @@ using Xunit;
 
 public class BossTests
 {
-	static IEnumerable<GameObject> All(Transform t) => new[] { t.gameObject }.Concat(Enumerable.Range(0, t.childCount).SelectMany(i => All(t.GetChild(i))));
-	static IEnumerable<GameObject> Active(Func<GameObject, bool> f) => Host.Roots.SelectMany(r => All(r.transform)).Where(g => g.activeInHierarchy && f(g));
-	static GameObject Boss => Active(g => g.tag == "Boss").FirstOrDefault();
+	static GameObject Boss => GameRun.Active(g => g.tag == "Boss").FirstOrDefault();
 	static GameStatus Status => GameRun.Get<MyGame>("ScriptsMgr").GetStatus();
 
 	// 多久后有球落到 x 处的车上 (最多看1秒)
 	static float Danger(float x)
 	{
 		float t = 1f;
-		foreach (var b in Active(g => g.GetComponent<Enemy>()))
+		foreach (var b in GameRun.Active(g => g.GetComponent<Enemy>()))
 		{
 			var rb = b.GetComponent<Rigidbody>();
 			Vector3 p = b.transform.position, v = rb.velocity;
@@ -108,7 +106,7 @@ public class BossTests
 			int Fire() => (int)typeof(Emitter).GetField("fireSpeed", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(em);
 			float Speed() => (float)typeof(Emitter).GetField("speed", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(em);
 			bool Shielded() => EnemysPool.Instance.GetEnemys().Any(e => e.GetComponent<EnemyObject>().IsShield());
-			int Satellites() => Active(g => g.GetComponent<Satellite>()).Count();
+			int Satellites() => GameRun.Active(g => g.GetComponent<Satellite>()).Count();
 			float fire = DataCtrl.Instance.GetCurrFireSpeed(), speed = float.Parse(DataCtrl.Instance.commonData.emitterMoveSpeed);
 			Vector3 g0 = DataCtrl.Instance.baseGravity;
 			bool[] on = { Shielded(), true, Physics.gravity == g0 * 1.5f, Satellites() == 2, true, Fire() < fire, Speed() < speed };

@@ -3,7 +3,6 @@ using Xunit;
 
 public class DailyTests
 {
-	static bool On(string path) => GameRun.Shown(path) && GameObject.Find(path).activeInHierarchy;
 
 	[Fact]
 	public void SignInGivesTheDaysCoinsAndIsRefusedTheSameDay()
@@ -11,15 +10,15 @@ public class DailyTests
 		GameRun.Start();
 		Assert.Equal("0", GameRun.Text("Canvas/Daily/Days"));
 		GameRun.Click("Canvas/Daily/Sign");
-		Assert.False(On("Canvas/Daily"));
+		Assert.False(GameRun.Shown("Canvas/Daily"));
 		Assert.Equal("X 100", GameRun.Text("Canvas/Drop/Count"));
 		Assert.Equal("100", GameRun.Text("Canvas/Coins"));
 		Host.Wait(1.1f);
 		GameRun.Click("Canvas/Drop/Collect");
-		Assert.False(On("Canvas/Drop"));
+		Assert.False(GameRun.Shown("Canvas/Drop"));
 		GameRun.Click("Canvas/StartObject/DailyBtn");
 		Assert.Equal("1", GameRun.Text("Canvas/Daily/Days"));
-		Assert.False(On("Canvas/Daily/Sign"));
+		Assert.False(GameRun.Shown("Canvas/Daily/Sign"));
 		Assert.Equal(0, Host.Errors);
 	}
 
@@ -44,7 +43,7 @@ public class DailyTests
 		Host.Wait(1.1f);
 		GameRun.Click("Canvas/Drop/Collect");
 		GameRun.Click("Canvas/StartObject/DailyBtn");
-		Assert.False(On("Canvas/Daily"));
+		Assert.False(GameRun.Shown("Canvas/Daily"));
 		Assert.Equal(DataCtrl.Instance.localizationData.you, GameRun.Text("Canvas/Msg/Text"));
 	}
 }

@@ -8,11 +8,7 @@ public class EndlessTests
 	static UICtrl Ui => GameRun.Get<UICtrl>("Canvas");
 	static GameStatus Status => GameRun.Get<MyGame>("ScriptsMgr").GetStatus();
 
-	static System.Collections.Generic.IEnumerable<Transform> All(Transform t) =>
-		new[] { t }.Concat(Enumerable.Range(0, t.childCount).SelectMany(i => All(t.GetChild(i))));
-
-	static Transform[] Tagged(string tag) =>
-		Host.Roots.SelectMany(r => All(r.transform)).Where(t => t.gameObject.activeInHierarchy && t.tag == tag).ToArray();
+	static Transform[] Tagged(string tag) => GameRun.Active(g => g.tag == tag).Select(g => g.transform).ToArray();
 
 	// 玩家: 躲开落下的球, 去捡道具, 否则开到最高的球下面射击
 	internal static void Play()

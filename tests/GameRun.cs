@@ -1,5 +1,7 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using System.Reflection;
 using UnityEngine;
 using UnityEngine.SceneManagement;
@@ -70,6 +72,11 @@ public static class GameRun
 		GameObject o = GameObject.Find(path);
 		return o != null && o.activeInHierarchy;
 	}
+
+	// 场景里所有启用的物体 (含子物体) 中满足条件的
+	public static IEnumerable<GameObject> Active(Func<GameObject, bool> f) => Host.Roots.SelectMany(r => All(r.transform)).Where(g => g.activeInHierarchy && f(g));
+
+	static IEnumerable<GameObject> All(Transform t) => new[] { t.gameObject }.Concat(Enumerable.Range(0, t.childCount).SelectMany(i => All(t.GetChild(i))));
 
 	public static T Get<T>(string path) where T : Component
 	{

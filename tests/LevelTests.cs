@@ -6,16 +6,8 @@ using Xunit;
 public class LevelTests
 {
 	static Transform Car => GameObject.Find("Character").transform;
-	static bool On(string path) => GameObject.Find(path).activeInHierarchy;
 
-	// active objects two levels under a pool with a T on them
-	static Transform[] Under<T>(string pool) where T : Component
-	{
-		var t = GameObject.Find(pool).transform;
-		return Enumerable.Range(0, t.childCount).Select(t.GetChild).SelectMany(c => Enumerable.Range(0, c.childCount).Select(c.GetChild).Prepend(c))
-			.Where(c => c.gameObject.activeInHierarchy && c.GetComponent<T>() != null).ToArray();
-	}
-	static Transform[] Balls() => Under<Enemy>("EnemysPool");
+	static Transform[] Balls() => GameRun.Active(g => g.GetComponent<Enemy>() != null).Select(g => g.transform).ToArray();
 
 	// the player, at the 60 frames a second the game asks for: aims at the highest ball,
 	// and keeps the car where no ball comes down in the next moments; plays until done
@@ -59,9 +51,9 @@ public class LevelTests
 		Play(() => DataCtrl.Instance.currentStage == 1, () =>
 		{
 			carMoved = Mathf.Max(carMoved, Mathf.Abs(Car.position.x));
-			fired |= Under<Bullet>("BulletsPool").Length > 0;
+			fired |= GameRun.Active(g => g.GetComponent<Bullet>() != null).Any();
 			split |= Balls().Any(b => b.GetComponent<Enemy>().GetEnemyData().moveDis == 0);
-			levelUp |= On("Canvas/LevelUp");
+			levelUp |= GameRun.Shown("Canvas/LevelUp");
 			if (progress.LastOrDefault() != GameRun.Text("Canvas/Stage/Progress")) progress.Add(GameRun.Text("Canvas/Stage/Progress"));
 		});
 		Assert.True(carMoved > 0.5f && fired && split && levelUp);
@@ -71,7 +63,7 @@ public class LevelTests
 		Assert.Equal("3", GameRun.Text("Canvas/Stage/Next/Text"));
 		Assert.Equal("0%", GameRun.Text("Canvas/Stage/Progress"));
 		Assert.Equal(1, PlayerPrefs.GetInt(DataObject.CURRENTSTAGE));
-		Assert.False(On("Canvas/WeaponCleared"));
+		Assert.False(GameRun.Shown("Canvas/WeaponCleared"));
 		Assert.Equal(0, Host.Errors);
 	}
 
@@ -80,16 +72,16 @@ public class LevelTests
 	{
 		GameRun.Start();
 		Input.HostTouch(new Vector2(540, 1500));
-		Play(() => On("Canvas/WeaponCleared"));
+		Play(() => GameRun.Shown("Canvas/WeaponCleared"));
 		Assert.Equal("Missile", GameRun.Text("Canvas/WeaponCleared/Name"));
 		Assert.Equal("1", GameRun.Text("Canvas/Stage/Now"));
 		Input.HostRelease(); // the finger leaves the game to press the panel's button
 		Host.Wait(0.5f);
 		GameRun.Click("Canvas/WeaponCleared/assembly");
-		Assert.False(On("Canvas/WeaponCleared"));
+		Assert.False(GameRun.Shown("Canvas/WeaponCleared"));
 		Assert.Equal(0, DataCtrl.Instance.selectedWeapon);
 		Assert.Equal(0, PlayerPrefs.GetInt(DataObject.SELECTEDWEAPON));
-		Assert.True(On("Character/Weapon0"));
+		Assert.True(GameRun.Shown("Character/Weapon0"));
 		Assert.Equal("2", GameRun.Text("Canvas/Stage/Now"));
 		Assert.Equal("0%", GameRun.Text("Canvas/Stage/Progress"));
 		Assert.Equal(0, Host.Errors);
@@ -104,12 +96,12 @@ public class LevelTests
 		Assert.Equal("Missile", GameRun.Text("Canvas/WeaponCleared/Name"));
 		Assert.Equal(1, DataCtrl.Instance.GetWeaponStatus(0));
 		GameRun.Click("Canvas/WeaponCleared/cancel");
-		Assert.False(On("Canvas/WeaponCleared"));
+		Assert.False(GameRun.Shown("Canvas/WeaponCleared"));
 		Assert.Equal(-1, DataCtrl.Instance.selectedWeapon);
-		Assert.False(On("Character/Weapon0"));
+		Assert.False(GameRun.Shown("Character/Weapon0"));
 		Assert.Equal("2", GameRun.Text("Canvas/Stage/Now"));
 		ui.GotoNextStage(); // stage 2 cleared: no weapon waits there (the next is stage 4), straight on
-		Assert.False(On("Canvas/WeaponCleared"));
+		Assert.False(GameRun.Shown("Canvas/WeaponCleared"));
 		Assert.Equal("3", GameRun.Text("Canvas/Stage/Now"));
 		Assert.Equal(0, Host.Errors);
 	}

@@ -3,7 +3,6 @@ using Xunit;
 
 public class OfflineTests
 {
-	static bool On(string path) => GameRun.Shown(path) && GameObject.Find(path).activeInHierarchy;
 
 	// 上次登录在 hours 小时前
 	static void StartAway(int hours) => GameRun.Start(prefs: d =>
@@ -20,8 +19,8 @@ public class OfflineTests
 		Assert.Equal("1:0", GameRun.Text("Canvas/Offline/Time"));
 		GameRun.Click("Canvas/Offline/Collect");
 		Assert.Equal("360", GameRun.Text("Canvas/Coins"));
-		Assert.False(On("Canvas/Offline"));
-		Assert.True(On("Canvas/Daily/Sign"));
+		Assert.False(GameRun.Shown("Canvas/Offline"));
+		Assert.True(GameRun.Shown("Canvas/Daily/Sign"));
 		GameRun.WaitFor(() => GameRun.Text("Canvas/StartObject/Online/Time").StartsWith("00"), 5f);
 		Host.Wait(10f);
 		Assert.Equal("+10", GameRun.Text("Canvas/StartObject/Online/Coins"));
@@ -41,13 +40,13 @@ public class OfflineTests
 		Ads.AdService.Skip = true;
 		GameRun.Click("Canvas/Offline/Double");
 		Host.Wait(0.5f);
-		Assert.True(On("Canvas/Offline"));
+		Assert.True(GameRun.Shown("Canvas/Offline"));
 		Assert.Equal("0", GameRun.Text("Canvas/Coins"));
 		Ads.AdService.Skip = false;
 		GameRun.Click("Canvas/Offline/Double");
 		Host.Wait(0.1f);
 		Assert.Equal("2160", GameRun.Text("Canvas/Coins"));
-		Assert.False(On("Canvas/Offline"));
+		Assert.False(GameRun.Shown("Canvas/Offline"));
 		Assert.Equal(GameRun.Today.ToString("yyyy-MM-dd HH:mm:ss"), PlayerPrefs.GetString(DataObject.LOGINTIME));
 	}
 }

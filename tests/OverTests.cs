@@ -9,18 +9,12 @@ public class OverTests
 
 	static MyGame Game => GameRun.Get<MyGame>("ScriptsMgr");
 
-	internal static bool On(string path)
-	{
-		GameObject o = GameObject.Find(path);
-		return o != null && o.activeInHierarchy;
-	}
-
 	// 玩到小车被撞: 复活面板, 宝箱或结束面板出现
 	internal static void PlayUntilHit()
 	{
 		if (Game.GetStatus() == GameStatus.GAMING) Input.HostTouch(new Vector2(540, 1500));
 		else GameRun.StartRound();
-		GameRun.WaitFor(() => On(P + "Revive") || On(P + "Over") || On("Canvas/StartObject/Chest"), 60f);
+		GameRun.WaitFor(() => GameRun.Shown(P + "Revive") || GameRun.Shown(P + "Over") || GameRun.Shown("Canvas/StartObject/Chest"), 60f);
 		Input.HostRelease();
 		Host.Step(1f / 30f);
 	}
@@ -34,7 +28,7 @@ public class OverTests
 		Assert.Equal(0, Time.timeScale);
 		Assert.Equal("+55", GameRun.Text(P + "Revive/Coins"));
 		GameRun.Click(P + "Revive/Revive");
-		Assert.False(On(P.TrimEnd('/')));
+		Assert.False(GameRun.Shown(P.TrimEnd('/')));
 		Assert.Equal(GameStatus.GAMING, Game.GetStatus());
 		Assert.Equal(1, Time.timeScale);
 		Assert.Empty(EnemysPool.Instance.GetEnemys());
@@ -43,7 +37,7 @@ public class OverTests
 		GameRun.WaitFor(() => EnemysPool.Instance.GetEnemys().Count > 0, 5f);
 		// 每局只复活一次: 再被撞就结束
 		PlayUntilHit();
-		Assert.True(On(P + "Over"));
+		Assert.True(GameRun.Shown(P + "Over"));
 		Assert.Equal(GameStatus.GAMEOVER, Game.GetStatus());
 		Assert.Equal(0, Host.Errors);
 	}
@@ -64,13 +58,13 @@ public class OverTests
 		Assert.Equal("+155", GameRun.Text(P + "Over/Coins"));
 		GameRun.Click(P + "Over/DoubleCoins");
 		Assert.Equal("+465", GameRun.Text(P + "Over/Coins"));
-		Assert.False(On(P + "Over/DoubleCoins"));
+		Assert.False(GameRun.Shown(P + "Over/DoubleCoins"));
 		Assert.Equal(465, DataCtrl.Instance.coinsAmount);
 		GameRun.Click(P + "Over/DoubleScore");
 		Assert.Equal(int.Parse(score) * 2 + "", GameRun.Text(P + "Over/Score"));
 		Assert.Equal(int.Parse(score) * 2, DataCtrl.Instance.bestScoreEndless);
 		GameRun.Click(P + "Over/Restart");
-		GameRun.WaitFor(() => On("Canvas/StartObject/StartShoot"), 5f);
+		GameRun.WaitFor(() => GameRun.Shown("Canvas/StartObject/StartShoot"), 5f);
 		Assert.Equal(GameStatus.READY, Game.GetStatus());
 		Assert.Equal("465", GameRun.Text("Canvas/Coins"));
 		Assert.Equal(465, PlayerPrefs.GetInt(DataObject.COINSAMOUNT, 0));
@@ -88,19 +82,19 @@ public class OverTests
 		Ads.AdService.Available = way != "NoAd";
 		Ads.AdService.Skip = way == "Unwatched";
 		PlayUntilHit();
-		Assert.Equal(way == "NoAd", On(P + "Over"));
+		Assert.Equal(way == "NoAd", GameRun.Shown(P + "Over"));
 		if (way == "NoThanks")
 		{
-			Assert.False(On(P + "Revive/NoThanks")); // 倒计时过半才出现
-			GameRun.WaitFor(() => On(P + "Revive/NoThanks"), 3f);
+			Assert.False(GameRun.Shown(P + "Revive/NoThanks")); // 倒计时过半才出现
+			GameRun.WaitFor(() => GameRun.Shown(P + "Revive/NoThanks"), 3f);
 			GameRun.Click(P + "Revive/NoThanks");
 		}
 		if (way == "Unwatched") GameRun.Click(P + "Revive/Revive");
 		if (way == "TimeUp") Host.Wait(4.5f);
-		Assert.Equal(way == "TimeUp", On(P + "Revive"));
+		Assert.Equal(way == "TimeUp", GameRun.Shown(P + "Revive"));
 		Host.Wait(1f);
-		Assert.True(On(P + "Over"));
-		Assert.False(On(P + "Revive"));
+		Assert.True(GameRun.Shown(P + "Over"));
+		Assert.False(GameRun.Shown(P + "Revive"));
 		Assert.Equal(GameStatus.GAMEOVER, Game.GetStatus());
 		Assert.Equal(1, Time.timeScale);
 		Assert.Equal(0, Host.Errors);
@@ -117,17 +111,17 @@ public class OverTests
 		PlayUntilHit();
 		GameRun.Click(P + "Revive/Revive");
 		PlayUntilHit();
-		Assert.True(On("Canvas/StartObject/Chest"));
-		Assert.False(On(P + "Over"));
+		Assert.True(GameRun.Shown("Canvas/StartObject/Chest"));
+		Assert.False(GameRun.Shown(P + "Over"));
 		GameRun.Click("Canvas/StartObject/Chest/" + button);
 		if (button == "Open")
 		{
-			GameRun.WaitFor(() => On("Canvas/Drop"), 3f);
-			Assert.False(On(P + "Over"));
+			GameRun.WaitFor(() => GameRun.Shown("Canvas/Drop"), 3f);
+			Assert.False(GameRun.Shown(P + "Over"));
 			GameRun.Click("Canvas/Drop/Collect");
 		}
-		Assert.True(On(P + "Over"));
-		Assert.False(On("Canvas/StartObject/Chest"));
+		Assert.True(GameRun.Shown(P + "Over"));
+		Assert.False(GameRun.Shown("Canvas/StartObject/Chest"));
 		Assert.Equal(button == "Open", UtilsCtrl.Instance.isChestOpend);
 		Assert.Equal(0, Host.Errors);
 	}

@@ -17,7 +17,7 @@ public class PauseSettingsTests
 		Host.Wait(0.5f);
 		Input.HostRelease();
 		GameRun.Click("Canvas/PauseBtn");
-		Assert.True(OverTests.On("Canvas/Pause"));
+		Assert.True(GameRun.Shown("Canvas/Pause"));
 		Assert.Equal(GameRun.Text("Canvas/Score"), GameRun.Text("Canvas/Pause/Score"));
 		Assert.Equal(0, Time.timeScale);
 		Assert.False(Bgm.isPlaying);
@@ -26,7 +26,7 @@ public class PauseSettingsTests
 		Assert.Equal(t, Time.time);
 		Assert.Equal(GameStatus.GAMING, Game.GetStatus());
 		GameRun.Click("Canvas/Pause/Resume");
-		Assert.False(OverTests.On("Canvas/Pause"));
+		Assert.False(GameRun.Shown("Canvas/Pause"));
 		Assert.True(Bgm.isPlaying);
 		Input.HostTouch(new Vector2(540, 1500));
 		Host.Wait(0.5f);
@@ -35,7 +35,7 @@ public class PauseSettingsTests
 		Input.HostRelease();
 		GameRun.Click("Canvas/PauseBtn");
 		GameRun.Click("Canvas/Pause/Home");
-		GameRun.WaitFor(() => OverTests.On("Canvas/StartObject/StartShoot"), 5f);
+		GameRun.WaitFor(() => GameRun.Shown("Canvas/StartObject/StartShoot"), 5f);
 		Assert.Equal(GameStatus.READY, Game.GetStatus());
 		Assert.Equal(1, Time.timeScale);
 		Assert.Equal(0, Host.Errors);
@@ -50,7 +50,7 @@ public class PauseSettingsTests
 		{
 			GameRun.Start();
 			GameRun.Click("Canvas/SettingsBtn");
-			Assert.False(OverTests.On("Canvas/Settings/Home")); // 只在游戏中
+			Assert.False(GameRun.Shown("Canvas/Settings/Home")); // 只在游戏中
 			GameRun.Click("Canvas/Settings/Back");
 			GameRun.StartRound();
 			GameRun.Click("Canvas/SettingsBtn");
@@ -62,12 +62,12 @@ public class PauseSettingsTests
 			Assert.Equal(1, PlayerPrefs.GetInt(DataObject.VIBRATE, 0));
 			Input.HostRelease();
 			GameRun.Click("Canvas/Settings/Home");
-			GameRun.WaitFor(() => OverTests.On("Canvas/StartObject/StartShoot"), 5f);
+			GameRun.WaitFor(() => GameRun.Shown("Canvas/StartObject/StartShoot"), 5f);
 			Assert.Equal(GameStatus.READY, Game.GetStatus());
 			// 新场景里设置仍然关着
 			GameRun.Click("Canvas/SettingsBtn");
-			Assert.True(OverTests.On("Canvas/Settings/SoundOff"));
-			Assert.True(OverTests.On("Canvas/Settings/VibrateOff"));
+			Assert.True(GameRun.Shown("Canvas/Settings/SoundOff"));
+			Assert.True(GameRun.Shown("Canvas/Settings/VibrateOff"));
 			GameRun.Click("Canvas/Settings/Back");
 			Console.SetOut(log);
 			OverTests.PlayUntilHit();

@@ -4,26 +4,25 @@ using Xunit;
 
 public class SkinCarTests
 {
-	static bool On(string path) => GameObject.Find(path).activeInHierarchy;
 
 	[Fact]
 	public void SkinsSelectAnUnlockedOneAndShowProgressOfALockedOne()
 	{
 		GameRun.Start(prefs: d => d.SetSceneUnlocked(1));
 		GameRun.Click("Canvas/StartObject/SkinBtn");
-		Assert.False(On("Canvas/Skins/Skin1/Lock"));
+		Assert.False(GameRun.Shown("Canvas/Skins/Skin1/Lock"));
 		Assert.Equal("0/5", GameRun.Text("Canvas/Skins/Skin2/Progress"));
 		GameRun.Click("Canvas/Skins/Skin1");
 		var skins = GameRun.Get<SkinAnimEvent>("Canvas/Skins");
 		Assert.Same(skins.sprite[1], GameRun.Get<SpriteRenderer>("Background").sprite);
-		Assert.True(On("Background/Front1"));
-		Assert.False(On("Background/Front0"));
+		Assert.True(GameRun.Shown("Background/Front1"));
+		Assert.False(GameRun.Shown("Background/Front0"));
 		Assert.Equal(1, PlayerPrefs.GetInt(DataObject.CURRENTSCENE));
 		GameRun.Click("Canvas/Skins/Skin2");
 		Assert.Equal("Sign in 5 days", GameRun.Text("Canvas/Skins/Desc"));
 		Assert.Equal(1, DataCtrl.Instance.currentScene);
 		GameRun.Click("Canvas/Skins/Back");
-		Assert.False(On("Canvas/Skins"));
+		Assert.False(GameRun.Shown("Canvas/Skins"));
 		Assert.Equal(0, Host.Errors);
 	}
 
@@ -33,7 +32,7 @@ public class SkinCarTests
 		GameRun.Start(prefs: d => { d.SetCarUnlocked(1); d.SetWeaponUnlocked(1); });
 		GameRun.Click("Canvas/StartObject/CarBtn");
 		Assert.Equal("0/7", GameRun.Text("Canvas/Cars/Car2/Lock/Text"));
-		Assert.False(On("Canvas/Cars/Car1/Lock"));
+		Assert.False(GameRun.Shown("Canvas/Cars/Car1/Lock"));
 		GameRun.Click("Canvas/Cars/Car1");
 		Assert.Equal(1, PlayerPrefs.GetInt(DataObject.SELECTEDTANK));
 		GameRun.Click("Canvas/Cars/Car2");
@@ -41,14 +40,14 @@ public class SkinCarTests
 		Assert.Equal(1, DataCtrl.Instance.selectedTank);
 		GameRun.Click("Canvas/Cars/Weapon1");
 		Assert.Equal(1, PlayerPrefs.GetInt(DataObject.SELECTEDWEAPON));
-		Assert.True(On("Character/Weapon1"));
+		Assert.True(GameRun.Shown("Character/Weapon1"));
 		GameRun.Click("Canvas/Cars/Weapon2");
 		Assert.Equal("Opens at level 7", GameRun.Text("Canvas/Msg/Text"));
 		Assert.Equal(1, DataCtrl.Instance.selectedWeapon);
 		GameRun.Click("Canvas/Cars/Car7");
 		GameRun.Click("Canvas/Cars/Buy1");
 		Assert.Equal(0, DataCtrl.Instance.GetCarState(7));
-		Assert.False(On("Canvas/Drop"));
+		Assert.False(GameRun.Shown("Canvas/Drop"));
 		GameRun.Click("Canvas/Cars/Back");
 		Assert.True(GameRun.Get<Emitter>("Character").tank[1].activeSelf);
 		Assert.Equal(0, Host.Errors);
@@ -63,14 +62,14 @@ public class SkinCarTests
 			d.fireSpeedLv = d.firePowerLv = d.playTimes = 1;
 			d.SetWeaponUnlocked(0);
 		});
-		Assert.True(On("Canvas/StartObject/CarBtn/Free"));
+		Assert.True(GameRun.Shown("Canvas/StartObject/CarBtn/Free"));
 		GameRun.Click("Canvas/StartObject/CarBtn");
-		Assert.True(On("Canvas/Cars/Car7/Free"));
+		Assert.True(GameRun.Shown("Canvas/Cars/Car7/Free"));
 		GameRun.Click("Canvas/Cars/Car7");
 		Ads.AdService.Skip = true;
 		GameRun.Click("Canvas/Cars/TryoutCar");
 		Host.Step(0.1f);
-		Assert.True(On("Canvas/Cars/TryoutCar"));
+		Assert.True(GameRun.Shown("Canvas/Cars/TryoutCar"));
 		Assert.Equal(0, DataCtrl.Instance.selectedTank);
 		Ads.AdService.Skip = false;
 		GameRun.Click("Canvas/Cars/TryoutCar");
@@ -81,11 +80,11 @@ public class SkinCarTests
 		GameRun.Click("Canvas/Cars/Weapon0");
 		GameRun.Click("Canvas/Cars/TryoutWeapon");
 		Host.Step(0.1f);
-		Assert.False(On("Canvas/Cars/TryoutWeapon"));
+		Assert.False(GameRun.Shown("Canvas/Cars/TryoutWeapon"));
 		GameRun.Click("Canvas/Cars/Back");
 		GameRun.StartRound();
 		Assert.Equal(DataCtrl.Instance.weaponUpdates1.Count - 1, DataCtrl.Instance.weapon1Lv);
-		Assert.True(On("Canvas/StartObject/BuffObject/Skill0"));
+		Assert.True(GameRun.Shown("Canvas/StartObject/BuffObject/Skill0"));
 		Assert.Equal(0, Host.Errors);
 	}
 
@@ -101,14 +100,14 @@ public class SkinCarTests
 		var emitter = GameRun.Get<Emitter>("Character");
 		for (int i = 0; i < 9; i++) emitter.AddEnergy();
 		Assert.Equal(0.9f, progress.fillAmount, 3);
-		Assert.False(On("Canvas/StartObject/BuffObject/" + buff));
+		Assert.False(GameRun.Shown("Canvas/StartObject/BuffObject/" + buff));
 		emitter.AddEnergy();
-		Assert.True(On("Canvas/StartObject/BuffObject/" + buff));
+		Assert.True(GameRun.Shown("Canvas/StartObject/BuffObject/" + buff));
 		float g = DataCtrl.Instance.baseGravity.y;
 		Assert.Equal(car == 7 ? g / 2 : g, Physics.gravity.y, 3);
 		emitter.AddEnergy();
 		// 护盾 (如护盾道具) 让车在技能期间不死
-		GameRun.WaitFor(() => { emitter.SetSafeStatus(true); return !On("Canvas/StartObject/BuffObject/" + buff); }, 6f);
+		GameRun.WaitFor(() => { emitter.SetSafeStatus(true); return !GameRun.Shown("Canvas/StartObject/BuffObject/" + buff); }, 6f);
 		Assert.Equal(0f, progress.fillAmount);
 		Assert.Equal(g, Physics.gravity.y, 3);
 		Assert.Equal(0, Host.Errors);

@@ -6,7 +6,6 @@ using Xunit;
 
 public class SocialTests
 {
-	static bool On(string path) => GameObject.Find(path).activeInHierarchy;
 
 	// 控制台上打印出的内容 (排行榜, 打开的网址)
 	static string Printed(Action act)
@@ -27,7 +26,7 @@ public class SocialTests
 		Assert.Contains("YOUR_MAX_LEVEL_LEADERBOARD_ID: Player 1", Printed(() => GameRun.Click("Canvas/StartObject/RankBtn")));
 		GameRun.StartRound();
 		// 手指左右移动, 直到本局结束
-		for (int i = 0; !On("Canvas/StartObject/OverPanel/Over") && i < 60; i++)
+		for (int i = 0; !GameRun.Shown("Canvas/StartObject/OverPanel/Over") && i < 60; i++)
 		{
 			Input.HostTouch(new Vector2(300 + i * 97 % 500, 1500));
 			Host.Wait(0.5f);
@@ -49,14 +48,14 @@ public class SocialTests
 		GameRun.Click("Canvas/StartObject/FeedbackBtn");
 		Assert.Equal("Tell us what you think", GameRun.Text("Canvas/Feedback/Msg"));
 		Assert.Contains("OpenURL: https://m.facebook.com/samplestudio", Printed(() => GameRun.Click("Canvas/Feedback/Go")));
-		Assert.False(On("Canvas/Feedback"));
+		Assert.False(GameRun.Shown("Canvas/Feedback"));
 		GameRun.Click("Canvas/StartObject/FeedbackBtn");
 		GameRun.Click("Canvas/Feedback/Close");
-		Assert.False(On("Canvas/Feedback"));
+		Assert.False(GameRun.Shown("Canvas/Feedback"));
 		Assert.Contains("OpenURL: " + DataCtrl.Instance.localAdsLists[0].appstore, Printed(() => GameRun.Click("Canvas/StartObject/LocalAds/Ad0")));
-		Assert.True(On("Canvas/StartObject/LocalAds"));
+		Assert.True(GameRun.Shown("Canvas/StartObject/LocalAds"));
 		GameRun.Click("Canvas/StartObject/LocalAds/Close");
-		Assert.False(On("Canvas/StartObject/LocalAds"));
+		Assert.False(GameRun.Shown("Canvas/StartObject/LocalAds"));
 		Assert.False(DataCtrl.Instance.localAdsVisable);
 		Assert.Equal(0, Host.Errors);
 	}

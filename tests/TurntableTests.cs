@@ -3,7 +3,6 @@ using Xunit;
 
 public class TurntableTests
 {
-	static bool On(string path) => GameRun.Shown(path) && GameObject.Find(path).activeInHierarchy;
 
 	[Fact]
 	public void SpinWithAnAdGivesThePrizeAndTheDropDoublesIt()
@@ -14,10 +13,10 @@ public class TurntableTests
 		Assert.Equal("X 201", GameRun.Text("Canvas/Turntable/Items/Item0/Count"));
 		GameRun.Click("Canvas/Turntable/Get");
 		GameRun.Click("Canvas/Turntable/Back");
-		Assert.True(On("Canvas/Turntable"));
+		Assert.True(GameRun.Shown("Canvas/Turntable"));
 		Host.Wait(0.5f);
 		Assert.NotEqual(0f, GameRun.Get<Transform>("Canvas/Turntable/Items").localEulerAngles.z);
-		Assert.False(On("Canvas/Drop"));
+		Assert.False(GameRun.Shown("Canvas/Drop"));
 		Host.Wait(1.5f);
 		Assert.Equal("X 402", GameRun.Text("Canvas/Drop/Count"));
 		Assert.Equal("402", GameRun.Text("Canvas/Coins"));
@@ -25,9 +24,9 @@ public class TurntableTests
 		Host.Wait(1f);
 		GameRun.Click("Canvas/Drop/Double");
 		Assert.Equal("1206", GameRun.Text("Canvas/Coins"));
-		Assert.False(On("Canvas/Drop"));
+		Assert.False(GameRun.Shown("Canvas/Drop"));
 		GameRun.Click("Canvas/Turntable/Back");
-		Assert.False(On("Canvas/Turntable"));
+		Assert.False(GameRun.Shown("Canvas/Turntable"));
 		Assert.Equal(0, Host.Errors);
 	}
 
@@ -39,11 +38,11 @@ public class TurntableTests
 		Ads.AdService.Available = false;
 		GameRun.Click("Canvas/Turntable/Get");
 		Host.Wait(2f);
-		Assert.False(On("Canvas/Drop"));
+		Assert.False(GameRun.Shown("Canvas/Drop"));
 		DropData coins = new DropData { dropType = DropType.COIN, num = 50 };
 		UtilsCtrl.Instance.ShowDrop(new() { coins, new DropData { dropType = DropType.SPEEDLV, num = 1 } });
-		Assert.True(On("Canvas/Drop/Upgrade"));
-		Assert.False(On("Canvas/Drop/Double"));
+		Assert.True(GameRun.Shown("Canvas/Drop/Upgrade"));
+		Assert.False(GameRun.Shown("Canvas/Drop/Double"));
 		Assert.Equal(1, DataCtrl.Instance.fireSpeedLv);
 		Host.Wait(1.1f);
 		GameRun.Click("Canvas/Drop/Collect");
@@ -53,9 +52,9 @@ public class TurntableTests
 		Ads.AdService.Skip = true;
 		GameRun.Click("Canvas/Drop/Double");
 		Host.Wait(1.1f);
-		Assert.True(On("Canvas/Drop"));
+		Assert.True(GameRun.Shown("Canvas/Drop"));
 		Assert.Equal("50", GameRun.Text("Canvas/Coins"));
 		GameRun.Click("Canvas/Drop/Collect");
-		Assert.False(On("Canvas/Drop"));
+		Assert.False(GameRun.Shown("Canvas/Drop"));
 	}
 }
