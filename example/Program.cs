@@ -66,9 +66,9 @@ public static class Program
 	// 屏幕上可见的文字和按钮, 带路径
 	static void Show(Transform node, string path)
 	{
-		if (!node.gameObject.activeInHierarchy)
+		if (!node.gameObject.activeInHierarchy || node.localScale.x == 0)
 		{
-			return;
+			return; // 隐藏的或缩成0的看不见
 		}
 		Text text = node.GetComponent<Text>();
 		if (text != null && !string.IsNullOrEmpty(text.text))
