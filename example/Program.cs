@@ -63,6 +63,21 @@ public static class Program
 		return float.Parse(text, CultureInfo.InvariantCulture);
 	}
 
+	// 球号旁边显示着的: 球的种类 (Ball, Elec...), 护盾, 电圈和它的放电
+	static string Beside(Transform num)
+	{
+		string shown = "";
+		for (int i = 0; i < num.parent.childCount; i++)
+		{
+			Transform t = num.parent.GetChild(i);
+			if (t != num && t.gameObject.activeSelf)
+			{
+				shown += (shown == "" ? "" : " ") + t.name + (t.childCount > 0 && t.GetChild(0).gameObject.activeSelf ? "/" + t.GetChild(0).name : "");
+			}
+		}
+		return shown;
+	}
+
 	// 屏幕上可见的文字和按钮, 带路径
 	static void Show(Transform node, string path)
 	{
@@ -79,7 +94,7 @@ public static class Program
 		if (ball != null && !string.IsNullOrEmpty(ball.text))
 		{
 			Vector3 at = Camera.main.WorldToScreenPoint(node.position);
-			Console.WriteLine(path + ": " + ball.text + " at " + Mathf.RoundToInt(at.x) + " " + Mathf.RoundToInt(at.y));
+			Console.WriteLine(path + ": " + ball.text + " at " + Mathf.RoundToInt(at.x) + " " + Mathf.RoundToInt(at.y) + " (" + Beside(node) + ")");
 		}
 		Button button = node.GetComponent<Button>();
 		if (button != null)

@@ -113,16 +113,40 @@ public class SkinCarTests
 		Assert.Equal(0, Host.Errors);
 	}
 
-	[Theory]
-	[InlineData(1, "PropDouble(Clone)")]
-	[InlineData(2, "PropShield(Clone)")]
-	public void PropCarsPropBallBurstsIntoTheirProp(int car, string prop)
+	[Fact]
+	public void PropCarsPropBallBurstsIntoTheirProp()
 	{
-		GameRun.Start(prefs: d => { d.SetCarUnlocked(car); d.selectedTank = car; });
+		GameRun.Start(prefs: d => { d.SetCarUnlocked(1); d.selectedTank = 1; });
 		GameRun.StartRound();
 		GameRun.Get<MyGame>("ScriptsMgr").createCoins(1, Vector3.zero, false, true);
 		var pool = GameObject.Find("PropPool").transform;
-		Assert.Equal(new[] { prop }, Enumerable.Range(0, pool.childCount).Select(i => pool.GetChild(i).gameObject).Where(g => g.activeSelf).Select(g => g.name));
+		Assert.Equal(new[] { "PropDouble(Clone)" }, Enumerable.Range(0, pool.childCount).Select(i => pool.GetChild(i).gameObject).Where(g => g.activeSelf).Select(g => g.name));
+		Assert.Equal(0, Host.Errors);
+	}
+
+	[Fact]
+	public void ElecCarsElectricBallSparksWhenHitAndBurstsIntoCoins()
+	{
+		GameRun.Start(prefs: d => { d.SetCarUnlocked(2); d.selectedTank = 2; var c = d.carLists[2]; c.parm2 = 1; d.carLists[2] = c; });
+		GameRun.StartRound();
+		GameObject ball = null;
+		GameRun.WaitFor(() => (ball = GameRun.Active(g => g.tag == "ElecEnemy").FirstOrDefault()) != null, 5);
+		var ring = ball.transform.parent.GetComponent<EnemyObject>().specialObj[7];
+		Assert.True(ring.activeSelf && ball.GetComponent<Enemy>().GetEnemyData().isElecEnemy);
+		int coins = int.Parse(GameRun.Text("Canvas/Coins"));
+		bool spark = false, gone = false; // 击中时放电, 片刻后隐藏
+		GameRun.WaitFor(() =>
+		{
+			GameRun.Get<Emitter>("Character").SetSafeStatus(true); // 护盾: 球落在车上也不死
+			Input.HostTouch(Camera.main.WorldToScreenPoint(new Vector3(Mathf.Clamp(ball.transform.position.x, -0.8f, 0.8f), 0, 0)));
+			Host.Step(1f / 60f);
+			bool on = ring.transform.GetChild(0).gameObject.activeSelf;
+			gone |= spark && !on;
+			spark |= on;
+			return !ball.activeSelf;
+		}, 10);
+		Assert.True(spark && gone);
+		GameRun.WaitFor(() => int.Parse(GameRun.Text("Canvas/Coins")) > coins, 5);
 		Assert.Equal(0, Host.Errors);
 	}
 }

@@ -73,7 +73,8 @@ public class MyGame : MonoBehaviour {
 		if (DataCtrl.Instance.carLists[DataCtrl.Instance.selectedTank].skillType == QuotaType.SENDPROP || DataCtrl.Instance.carLists[DataCtrl.Instance.selectedTank].skillType == QuotaType.SENDELEC) {
 			float rand = UnityEngine.Random.Range (0, 100)/ 100f;
 			if (rand <= DataCtrl.Instance.carLists [DataCtrl.Instance.selectedTank].parm2) {
-				isPropEnemy = true;
+				isPropEnemy = DataCtrl.Instance.carLists[DataCtrl.Instance.selectedTank].skillType == QuotaType.SENDPROP;
+				isElecEnemy = !isPropEnemy;
 			}
 		}
 
