@@ -44,6 +44,11 @@ public static class Program
 					{
 						Show(root.transform, root.name);
 					}
+					GameObject car = GameObject.Find("Character");
+					if (car != null)
+					{
+						Console.WriteLine("Character: facing " + Mathf.RoundToInt(car.transform.eulerAngles.y)); // 车的朝向 (车库面板里转动)
+					}
 					break;
 				case "quit":
 					TimeServer.Stop();

@@ -62,6 +62,7 @@ public class BossTests
 	static void StartBossStage(int stage)
 	{
 		GameRun.Start(null, d => { d.currentStage = stage; d.WriteUserLocalIntData(DataObject.CURRENTSTAGE, stage); });
+		GameRun.Click("Canvas/Daily/Close");
 		Input.HostTouch(new Vector2(540, 1500));
 	}
 

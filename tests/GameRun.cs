@@ -83,9 +83,10 @@ public static class GameRun
 		return GameObject.Find(path).GetComponent<T>();
 	}
 
-	// 手指按下开始一局
+	// 手指按下开始一局 (先关掉第一次进入时自己打开的每日签到面板)
 	public static void StartRound()
 	{
+		if (Shown("Canvas/Daily")) Click("Canvas/Daily/Close");
 		Input.HostTouch(new Vector2(540, 1500));
 		WaitFor(() => Get<MyGame>("ScriptsMgr").GetStatus() == GameStatus.GAMING, 5f);
 	}

@@ -45,6 +45,7 @@ public class LevelTests
 	{
 		GameRun.Start(prefs: d => d.WriteUserLocalIntData(DataObject.WEAPONSTATE + 0, 1)); // its weapon already won
 		Assert.Equal("Touch to start", GameRun.Text("Canvas/StartObject/StartShoot"));
+		GameRun.Click("Canvas/Daily/Close");
 		bool fired = false, split = false, levelUp = false;
 		float carMoved = 0;
 		var progress = new System.Collections.Generic.List<string>();
@@ -71,6 +72,7 @@ public class LevelTests
 	public void ClearingTheStageThatUnlocksAWeaponShowsItAndAssemblyEquipsIt()
 	{
 		GameRun.Start();
+		GameRun.Click("Canvas/Daily/Close");
 		Input.HostTouch(new Vector2(540, 1500));
 		Play(() => GameRun.Shown("Canvas/WeaponCleared"));
 		Assert.Equal("Missile", GameRun.Text("Canvas/WeaponCleared/Name"));

@@ -8,11 +8,13 @@ public class MatchTests
 	public void MatchAgainstRobotsEndsWithStarsByRank()
 	{
 		GameRun.Start();
+		GameRun.Click("Canvas/Daily/Close");
 		GameRun.Click("Canvas/StartObject/MatchBtn");
 		Assert.Equal("You", GameRun.Text("Canvas/Match/Player0/Name"));
 		Assert.StartsWith("Matching [", GameRun.Text("Canvas/Match/Matched"));
 		GameRun.WaitFor(() => GameObject.Find("Canvas/Match/Ready").activeInHierarchy, 15);
 		Assert.Equal("Ready to fight", GameRun.Text("Canvas/Match/Matched"));
+		Input.HostTouch(new Vector2(540, 1500)); // 倒计时时按下: 比赛面板挡着, 不开始关卡局
 		string robot = GameRun.Text("Canvas/Match/Player5/Name");
 		Assert.Contains(DataCtrl.Instance.robotNames, r => r.name == robot);
 		GameRun.WaitFor(() => GameObject.Find("Canvas/MatchUI").activeInHierarchy, 5);

@@ -54,6 +54,27 @@ public class SkinCarTests
 	}
 
 	[Fact]
+	public void DraggingOnTheCarsPanelTurnsTheCar()
+	{
+		GameRun.Start();
+		GameRun.Click("Canvas/Daily/Close");
+		GameRun.Click("Canvas/StartObject/CarBtn");
+		var car = GameObject.Find("Character").transform;
+		Input.HostTouch(new Vector2(300, 1000));
+		Host.Step(1f / 60f);
+		float y = car.eulerAngles.y;
+		float Turned() => (car.eulerAngles.y - y + 540) % 360 - 180;
+		Input.HostTouch(new Vector2(330, 1000)); // 手指右移30点: 车转 -30 度
+		Host.Step(1f / 60f);
+		Assert.Equal(-30f, Turned(), 3);
+		Input.HostTouch(new Vector2(310, 1000));
+		Host.Step(1f / 60f);
+		Assert.Equal(-10f, Turned(), 3);
+		Assert.Equal(GameStatus.READY, GameRun.Get<MyGame>("ScriptsMgr").GetStatus());
+		Assert.Equal(0, Host.Errors);
+	}
+
+	[Fact]
 	public void TryoutsNeedStageTenOrTheOfferedWeaponAndAWatchedAd()
 	{
 		GameRun.Start(prefs: d =>
@@ -146,7 +167,11 @@ public class SkinCarTests
 			return !ball.activeSelf;
 		}, 10);
 		Assert.True(spark && gone);
-		GameRun.WaitFor(() => int.Parse(GameRun.Text("Canvas/Coins")) > coins, 5);
+		GameRun.WaitFor(() => // 车去接它的金币
+		{
+			foreach (var c in GameRun.Active(g => g.GetComponent<Coin>()).Take(1)) Input.HostTouch(Camera.main.WorldToScreenPoint(new Vector3(Mathf.Clamp(c.transform.position.x, -0.8f, 0.8f), 0, 0)));
+			return int.Parse(GameRun.Text("Canvas/Coins")) > coins;
+		}, 5);
 		Assert.Equal(0, Host.Errors);
 	}
 }

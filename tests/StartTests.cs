@@ -13,4 +13,17 @@ public class StartTests
 		Assert.Equal("2026-03-02", DataCtrl.Instance.dateNow);
 		Assert.NotNull(SdkCtrl.Instance);
 	}
+
+	[Fact]
+	public void ATouchOnAnOpenPanelLeavesTheRoundUnstartedUntilItIsClosed()
+	{
+		GameRun.Start(); // 第一次进入: 每日签到面板开着
+		Input.HostTouch(new Vector2(540, 1500));
+		Host.Wait(1f);
+		Assert.Equal(GameStatus.READY, GameRun.Get<MyGame>("ScriptsMgr").GetStatus());
+		Assert.True(GameRun.Shown("Canvas/Daily") && GameRun.Shown("Canvas/StartObject/StartShoot"));
+		Input.HostRelease();
+		GameRun.StartRound();
+		Assert.Equal(0, Host.Errors);
+	}
 }

@@ -31,6 +31,7 @@ namespace UnityEngine
 	{
 		static string[] n = { "Default", "TransparentFX", "Ignore Raycast", null, "Water", "UI", null, null, "Skin", "Daily", "Car", "Drop", "Feedback" };
 		public static int NameToLayer(string s) => Array.IndexOf(n, s);
+		internal static bool Named(int l) => l > 0 && l < n.Length && n[l] != null;
 	}
 
 	public class Sprite : Object { }

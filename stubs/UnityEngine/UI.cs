@@ -50,7 +50,12 @@ namespace UnityEngine.EventSystems
 	public class EventSystem : MonoBehaviour
 	{
 		public static EventSystem current => FindObjectOfType<EventSystem>();
-		public void RaycastAll(PointerEventData d, List<RaycastResult> r) { }
+		// the UI under the finger; the stand-in's UI has no rectangles: a shown panel on a named layer covers the whole screen, the last made (drawn on top) first
+		public void RaycastAll(PointerEventData d, List<RaycastResult> r)
+		{
+			for (int i = GameObject.all.Count - 1; i >= 0; i--)
+				if (GameObject.all[i].activeInHierarchy && LayerMask.Named(GameObject.all[i].layer)) r.Add(new RaycastResult { gameObject = GameObject.all[i] });
+		}
 	}
 	public class PointerEventData
 	{

@@ -10,6 +10,7 @@ public static partial class GameScenes
 
 	static void Canvas(MyGame game)
 	{
+		Make("EventSystem").AddComponent<UnityEngine.EventSystems.EventSystem>(); // the UI hit test under the finger
 		var ui = Make("Canvas");
 		var u = ui.AddComponent<UICtrl>();
 		var rd = ui.AddComponent<RedDotTips>();
@@ -50,7 +51,7 @@ public static partial class GameScenes
 		mui.liveText = Txt(mu, "Live");
 		mui.timeText = Txt(mu, "Time");
 
-		var pg = Make("Pause", ui, false);
+		var pg = Make("Pause", ui, false).Layer("UI");
 		var pa = pg.AddComponent<Pause>();
 		pa.bestText = Txt(pg, "BestTitle");
 		pa.best = Txt(pg, "Best");
@@ -60,7 +61,7 @@ public static partial class GameScenes
 		pa.homeText = BtnText(pg, "Home", pa.OnBtnRestart);
 		Btn(ui, "PauseBtn", pa.OnBtnPause);
 
-		var sg = Make("Settings", ui, false);
+		var sg = Make("Settings", ui, false).Layer("UI");
 		var se = sg.AddComponent<Settings>();
 		se.titleText = Txt(sg, "Title");
 		se.soundText = Txt(sg, "Sound");
@@ -142,7 +143,7 @@ public static partial class GameScenes
 			return s;
 		});
 
-		var op = Make("OverPanel", so, false);
+		var op = Make("OverPanel", so, false).Layer("UI");
 		var ov = op.AddComponent<OverPanel>();
 		var rv = ov.pauseObj = Make("Revive", op, false);
 		var re = rv.AddComponent<Revive>();
@@ -165,7 +166,7 @@ public static partial class GameScenes
 		ovr.doubleScores = ovr.highestText.transform.parent.gameObject;
 		ovr.restartText = BtnText(og, "Restart", ovr.Restart);
 
-		var ch = ov.chestObj = Make("Chest", so, false);
+		var ch = ov.chestObj = Make("Chest", so, false).Layer("UI");
 		var che = ch.AddComponent<Chest>();
 		che.chestProp = Make("Box", ch);
 		che.chestProp.AddComponent<ChestOpen>().parentNode = ch;
@@ -180,7 +181,7 @@ public static partial class GameScenes
 		lad.adList = Many(1, i => Btn(la, "Ad" + i, lad.OpenAds).Go());
 		Btn(la, "Close", lad.CloseAds);
 
-		var dg = Make("Daily", ui, false);
+		var dg = Make("Daily", ui, false).Layer("Daily");
 		var da = dg.AddComponent<DailyReward>();
 		da.dailyText = Txt(dg, "Title");
 		da.dailyDays = Txt(dg, "Days");
@@ -190,7 +191,7 @@ public static partial class GameScenes
 		da.spriteRewards = Sprites(9);
 		Btn(dg, "Close", da.OnBtnClose);
 
-		var ofg = u.offline = Make("Offline", ui, false);
+		var ofg = u.offline = Make("Offline", ui, false).Layer("UI");
 		var orw = ofg.AddComponent<OfflineReward>();
 		orw.offlineText = Txt(ofg, "Title");
 		orw.offlineCoin = Txt(ofg, "Coins");
@@ -200,7 +201,7 @@ public static partial class GameScenes
 		orw.daily = dg;
 		orw.onlineReward = on;
 
-		var sk = u.skinObj = Make("Skins", ui, false);
+		var sk = u.skinObj = Make("Skins", ui, false).Layer("Skin");
 		var sa = sk.AddComponent<SkinAnimEvent>();
 		sa.skinTitle = Txt(sk, "Title");
 		sa.unlockDesc = Txt(sk, "Desc");
@@ -211,7 +212,7 @@ public static partial class GameScenes
 		sa.sprite = Sprites(11);
 		Btn(sk, "Back", sa.BtnBack);
 
-		var cg = Make("Cars", ui, false);
+		var cg = Make("Cars", ui, false).Layer("Car");
 		var cl = cg.AddComponent<CarList>();
 		cl.mainCamera = cam;
 		cl.character = character;
@@ -239,7 +240,7 @@ public static partial class GameScenes
 		cl.price3 = prices[3] = Txt(cl.buy3, "Price");
 		Btn(cg, "Back", cl.BtnBack);
 
-		var tg = Make("Turntable", ui, false);
+		var tg = Make("Turntable", ui, false).Layer("UI");
 		var tu = tg.AddComponent<Turn>();
 		tu.btnGet = Btn(tg, "Get", tu.BtnGet);
 		tu.getText = Txt(tu.btnGet.Go(), "Text");
@@ -250,7 +251,7 @@ public static partial class GameScenes
 		for (int i = 0; i < 10; i++) { var it = Make("Item" + i, items); Img(it, "Icon"); Txt(it, "Count"); }
 		Btn(tg, "Back", tu.BntBack);
 
-		var ng = Make("NoAds", ui, false);
+		var ng = Make("NoAds", ui, false).Layer("UI");
 		var na = ng.AddComponent<NoAds>();
 		na.title = Txt(ng, "Title");
 		na.buyObj = Btn(ng, "Buy", () => na.Buy("gift_package")).Go();
@@ -259,14 +260,14 @@ public static partial class GameScenes
 		na.restoredObj = na.restoreText.transform.parent.gameObject;
 		Btn(ng, "Close", na.Close);
 
-		var fg = Make("Feedback", ui, false);
+		var fg = Make("Feedback", ui, false).Layer("Feedback");
 		var fb = fg.AddComponent<Feedback>();
 		fb.feedbackText = Txt(fg, "Title");
 		fb.feedbackMsg = Txt(fg, "Msg");
 		Btn(fg, "Go", fb.BtnGotoFb);
 		Btn(fg, "Close", fb.Close);
 
-		var mg = Make("Match", ui, false);
+		var mg = Make("Match", ui, false).Layer("UI");
 		var io = mg.AddComponent<IOGame>();
 		io.matchUI = mu;
 		io.AlreadyTimeText = Txt(mg, "Time");
@@ -275,7 +276,7 @@ public static partial class GameScenes
 		io.btnCancel = BtnText(mg, "Cancel", io.OnBtnCancel).transform.parent.gameObject;
 		io.players = Many(6, i => { var p = Make("Player" + i, mg, false); Txt(p, "Name"); return p; });
 
-		var wg = u.weaponCleared = Make("WeaponCleared", ui, false);
+		var wg = u.weaponCleared = Make("WeaponCleared", ui, false).Layer("UI");
 		var wc = wg.AddComponent<WeaponCleared>();
 		wc.weaponName = Txt(wg, "Name");
 		wc.weaponIcon = Img(wg, "Icon");
@@ -283,7 +284,7 @@ public static partial class GameScenes
 		Btn(wg, "assembly", wc.OnAssembly);
 		Btn(wg, "cancel", wc.OnCancel);
 
-		drop = Make("Drop", ui, false);
+		drop = Make("Drop", ui, false).Layer("Drop");
 		var cd = drop.AddComponent<CommonDrop>();
 		cd.dropText = Txt(drop, "Title");
 		cd.dropImage = Img(drop, "Icon");

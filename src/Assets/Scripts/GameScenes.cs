@@ -80,6 +80,13 @@ public static partial class GameScenes
 
 	static GameObject Go(this Component c) => c.gameObject;
 
+	// a panel that covers the game: on its layer, the UI hit test finds it under the finger
+	static GameObject Layer(this GameObject g, string layer)
+	{
+		g.layer = LayerMask.NameToLayer(layer);
+		return g;
+	}
+
 	static Sprite[] Sprites(int n)
 	{
 		var s = new Sprite[n];
