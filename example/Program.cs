@@ -101,6 +101,11 @@ public static class Program
 			Vector3 at = Camera.main.WorldToScreenPoint(node.position);
 			Console.WriteLine(path + ": " + ball.text + " at " + Mathf.RoundToInt(at.x) + " " + Mathf.RoundToInt(at.y) + " (" + Beside(node) + ")");
 		}
+		if (node.GetComponent<Prop>() != null) // 掉落的道具 (只有图)
+		{
+			Vector3 at = Camera.main.WorldToScreenPoint(node.position);
+			Console.WriteLine(path + " at " + Mathf.RoundToInt(at.x) + " " + Mathf.RoundToInt(at.y));
+		}
 		Button button = node.GetComponent<Button>();
 		if (button != null)
 		{

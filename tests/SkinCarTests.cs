@@ -167,6 +167,7 @@ public class SkinCarTests
 			return !ball.activeSelf;
 		}, 10);
 		Assert.True(spark && gone);
+		Assert.Equal(new[] { "PropShield(Clone)" }, GameRun.Active(g => g.transform.parent && g.transform.parent.name == "PropPool").Select(g => g.name)); // 车的道具: 保护
 		GameRun.WaitFor(() => // 车去接它的金币
 		{
 			foreach (var c in GameRun.Active(g => g.GetComponent<Coin>()).Take(1)) Aim(c);

@@ -209,7 +209,7 @@ public class Enemy : MonoBehaviour
 				bool isCoinsBaoji = UnityEngine.Random.Range(0f, 100f) / 100f 
 					< float.Parse(DataCtrl.Instance.commonData.coinsBaojiRate);
 				GameObject.Find("ScriptsMgr").GetComponent<MyGame>().createCoins(
-					coinVal, transform.position,isCoinsBaoji,eData.isPropEnemy);
+					coinVal, transform.position,isCoinsBaoji,eData.isPropEnemy || eData.isElecEnemy);
 				ParticlePool.Instance.SetCoinsExtra(isCoinsBaoji);
 				var ef = ParticlePool.Instance.GetPooledObject(transform.position, 2, eData.size);
 				ef.SetActive(true);
