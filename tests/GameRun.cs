@@ -83,6 +83,9 @@ public static class GameRun
 		return GameObject.Find(path).GetComponent<T>();
 	}
 
+	// 手指移到物体下面 (车开不出 -0.8..0.8)
+	public static void Aim(GameObject o) => Input.HostTouch(Camera.main.WorldToScreenPoint(new Vector3(Mathf.Clamp(o.transform.position.x, -0.8f, 0.8f), 0, 0)));
+
 	// 手指按下开始一局 (先关掉第一次进入时自己打开的每日签到面板)
 	public static void StartRound()
 	{

@@ -41,11 +41,17 @@ public class PropTests
 	public void CarPicksUpAPropInAnEndlessRound()
 	{
 		Endless();
+		var car = GameRun.Get<Emitter>("Character");
 		GameObject prop = null;
-		GameRun.WaitFor(() => { EndlessTests.Play(); prop = Kids("PropPool").FirstOrDefault(); return prop != null; }, 60);
+		GameRun.WaitFor(() => // 护盾: 不用躲球, 一直射最高的球
+		{
+			car.SetSafeStatus(true);
+			foreach (var b in Balls().OrderByDescending(b => b.transform.position.y).Take(1)) GameRun.Aim(b.gameObject);
+			return (prop = Kids("PropPool").FirstOrDefault()) != null;
+		}, 60);
 		Assert.Equal("PropLife(Clone)", prop.name);
 		float life = Ui.endlessLifeBar.fillAmount;
-		GameRun.WaitFor(() => { EndlessTests.Play(); return !prop.activeSelf; }, 4.5f); // 5秒没捡到就消失
+		GameRun.WaitFor(() => { car.SetSafeStatus(true); GameRun.Aim(prop); return !prop.activeSelf; }, 5.5f); // 手指在道具下面; 5秒没捡到就消失
 		Assert.Equal(life + 0.25f, Ui.endlessLifeBar.fillAmount);
 		Assert.Equal(0, Host.Errors);
 	}

@@ -155,12 +155,11 @@ public class SkinCarTests
 		var ring = ball.transform.parent.GetComponent<EnemyObject>().specialObj[7];
 		Assert.True(ring.activeSelf && ball.GetComponent<Enemy>().GetEnemyData().isElecEnemy);
 		int coins = int.Parse(GameRun.Text("Canvas/Coins"));
-		void Aim(GameObject o) => Input.HostTouch(Camera.main.WorldToScreenPoint(new Vector3(Mathf.Clamp(o.transform.position.x, -0.8f, 0.8f), 0, 0)));
 		bool spark = false, gone = false; // 击中时放电, 片刻后隐藏
 		GameRun.WaitFor(() =>
 		{
 			GameRun.Get<Emitter>("Character").SetSafeStatus(true); // 护盾: 球落在车上也不死
-			Aim(ball);
+			GameRun.Aim(ball);
 			bool on = ring.transform.GetChild(0).gameObject.activeSelf;
 			gone |= spark && !on;
 			spark |= on;
@@ -170,7 +169,7 @@ public class SkinCarTests
 		Assert.Equal(new[] { "PropShield(Clone)" }, GameRun.Active(g => g.transform.parent && g.transform.parent.name == "PropPool").Select(g => g.name)); // 车的道具: 保护
 		GameRun.WaitFor(() => // 车去接它的金币
 		{
-			foreach (var c in GameRun.Active(g => g.GetComponent<Coin>()).Take(1)) Aim(c);
+			foreach (var c in GameRun.Active(g => g.GetComponent<Coin>()).Take(1)) GameRun.Aim(c);
 			return int.Parse(GameRun.Text("Canvas/Coins")) > coins;
 		}, 5);
 		Assert.Equal(0, Host.Errors);
