@@ -83,6 +83,13 @@ public static class Program
 		return shown;
 	}
 
+	// 物体在屏幕上的点
+	static string At(Transform node)
+	{
+		Vector3 at = Camera.main.WorldToScreenPoint(node.position);
+		return " at " + Mathf.RoundToInt(at.x) + " " + Mathf.RoundToInt(at.y);
+	}
+
 	// 屏幕上可见的文字和按钮, 带路径
 	static void Show(Transform node, string path)
 	{
@@ -98,13 +105,11 @@ public static class Program
 		TextMesh ball = node.GetComponent<TextMesh>();
 		if (ball != null && !string.IsNullOrEmpty(ball.text))
 		{
-			Vector3 at = Camera.main.WorldToScreenPoint(node.position);
-			Console.WriteLine(path + ": " + ball.text + " at " + Mathf.RoundToInt(at.x) + " " + Mathf.RoundToInt(at.y) + " (" + Beside(node) + ")");
+			Console.WriteLine(path + ": " + ball.text + At(node) + " (" + Beside(node) + ")");
 		}
 		if (node.GetComponent<Prop>() != null) // 掉落的道具 (只有图)
 		{
-			Vector3 at = Camera.main.WorldToScreenPoint(node.position);
-			Console.WriteLine(path + " at " + Mathf.RoundToInt(at.x) + " " + Mathf.RoundToInt(at.y));
+			Console.WriteLine(path + At(node));
 		}
 		Button button = node.GetComponent<Button>();
 		if (button != null)
