@@ -21,43 +21,50 @@ public static class Program
 		while ((line = Console.ReadLine()) != null)
 		{
 			string[] words = line.Trim().Split(' ', 2);
-			switch (words[0])
+			try
 			{
-				case "wait":
-					Host.Wait(Number(words[1]));
-					break;
-				case "touch":
-					string[] xy = words[1].Split(' ');
-					Input.HostTouch(new Vector2(Number(xy[0]), Number(xy[1])));
-					Host.Step(Frame);
-					break;
-				case "release":
-					Input.HostRelease();
-					Host.Step(Frame);
-					break;
-				case "click":
-					Console.WriteLine(Host.Click(words[1]) ? "clicked " + words[1] : "no active button at " + words[1]);
-					Host.Step(Frame);
-					break;
-				case "show":
-					foreach (GameObject root in Host.Roots)
-					{
-						Show(root.transform, root.name);
-					}
-					GameObject car = GameObject.Find("Character");
-					if (car != null)
-					{
-						Console.WriteLine("Character: facing " + Mathf.RoundToInt(car.transform.eulerAngles.y)); // 车的朝向 (车库面板里转动)
-					}
-					break;
-				case "quit":
-					TimeServer.Stop();
-					return;
-				case "":
-					break;
-				default:
-					Console.WriteLine("unknown command: " + words[0]);
-					break;
+				switch (words[0])
+				{
+					case "wait":
+						Host.Wait(Number(words[1]));
+						break;
+					case "touch":
+						string[] xy = words[1].Split(' ');
+						Input.HostTouch(new Vector2(Number(xy[0]), Number(xy[1])));
+						Host.Step(Frame);
+						break;
+					case "release":
+						Input.HostRelease();
+						Host.Step(Frame);
+						break;
+					case "click":
+						Console.WriteLine(Host.Click(words[1]) ? "clicked " + words[1] : "no active button at " + words[1]);
+						Host.Step(Frame);
+						break;
+					case "show":
+						foreach (GameObject root in Host.Roots)
+						{
+							Show(root.transform, root.name);
+						}
+						GameObject car = GameObject.Find("Character");
+						if (car != null)
+						{
+							Console.WriteLine("Character: facing " + Mathf.RoundToInt(car.transform.eulerAngles.y)); // 车的朝向 (车库面板里转动)
+						}
+						break;
+					case "quit":
+						TimeServer.Stop();
+						return;
+					case "":
+						break;
+					default:
+						Console.WriteLine("unknown command: " + words[0]);
+						break;
+				}
+			}
+			catch (Exception e) when (e is IndexOutOfRangeException || e is FormatException)
+			{
+				Console.WriteLine("bad command: " + line); // 少了参数或不是数
 			}
 		}
 		TimeServer.Stop();

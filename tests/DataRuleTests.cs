@@ -49,6 +49,19 @@ public class DataRuleTests
 		typeof(DataCtrl).GetField("dataInstance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
 		D.InitData();
 		Assert.Equal(5, D.loginDays);
+		float power = C("FirePower", 1, 1);
+		var culture = System.Globalization.CultureInfo.CurrentCulture;
+		System.Globalization.CultureInfo.CurrentCulture = new System.Globalization.CultureInfo("de-DE"); // 小数点是逗号的设备
+		try
+		{
+			typeof(DataCtrl).GetField("dataInstance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
+			D.InitData();
+			Assert.Equal(power, D.firePowers[1].power);
+		}
+		finally
+		{
+			System.Globalization.CultureInfo.CurrentCulture = culture;
+		}
 	}
 
 	[Fact]

@@ -41,6 +41,13 @@ public class PropTests
 	public void CarPicksUpAPropInAnEndlessRound()
 	{
 		Endless();
+		for (int i = 0; i < 3; i++) // 只掉生命道具
+		{
+			var p = DataCtrl.Instance.endlessProps[i];
+			p.rate = 0;
+			DataCtrl.Instance.endlessProps[i] = p;
+		}
+		UtilsCtrl.Instance.InitProps();
 		var car = GameRun.Get<Emitter>("Character");
 		GameObject prop = null;
 		GameRun.WaitFor(() => // 护盾: 不用躲球, 一直射最高的球
@@ -100,6 +107,13 @@ public class PropTests
 		Assert.Equal(0, Host.Errors);
 	}
 
+	// 车一直有护盾 (这一局不会结束), 躲球射球
+	static void Safe()
+	{
+		GameRun.Get<Emitter>("Character").SetSafeStatus(true);
+		EndlessTests.Play();
+	}
+
 	[Fact]
 	public void BounceBallGrowsOnEachOfItsBounces()
 	{
@@ -121,16 +135,21 @@ public class PropTests
 		Assert.InRange(d.num, row.lowRate * dps, row.highRate * dps);
 		Assert.Equal(row.times, d.bounceTimes);
 		var cur = typeof(Enemy).GetField("currNum", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance);
+		cur.SetValue(ball, 1000f); // 子弹打不完它
 		for (int n = row.times - 1; n >= 0; n--) // 每次落地数字变大
 		{
 			float num = 0;
-			GameRun.WaitFor(() => { num = (float)cur.GetValue(ball); EndlessTests.Play(); return ball.GetEnemyData().bounceTimes == n; }, 10);
+			for (float t = 0; ball.GetEnemyData().bounceTimes != n; t += 1f / 30f) // 记下落地那一步之前的数字
+			{
+				Assert.True(t < 10, "timed out");
+				num = (float)cur.GetValue(ball);
+				Safe();
+			}
 			Assert.Equal(num * (1 + row.rate), ball.GetEnemyData().num, 3);
 		}
 		float grown = ball.GetEnemyData().num; // 次数用完: 再落地不变大
-		GameRun.WaitFor(() => { EndlessTests.Play(); return ball.transform.position.y > -1; }, 10);
-		GameRun.WaitFor(() => { EndlessTests.Play(); return ball.transform.position.y < -1.3f; }, 10);
-		Host.Step(1f / 30f);
+		GameRun.WaitFor(() => { Safe(); return ball.transform.position.y > -1; }, 10);
+		GameRun.WaitFor(() => { float y = ball.transform.position.y; Safe(); return y < -1 && ball.transform.position.y > y; }, 10); // 落地弹起
 		Assert.Equal(grown, ball.GetEnemyData().num);
 		Assert.Equal(0, Host.Errors);
 	}

@@ -23,7 +23,8 @@ public class TurntableTests
 		Assert.Equal(0f, GameRun.Get<Transform>("Canvas/Turntable/Items").localEulerAngles.z);
 		Host.Wait(1f);
 		GameRun.Click("Canvas/Drop/Double");
-		Assert.Equal("1206", GameRun.Text("Canvas/Coins"));
+		Assert.Equal("804", GameRun.Text("Canvas/Coins"));
+		Assert.Contains(GameRun.Active(g => g.name == "CoinsFx(Clone)"), g => g.transform.localScale == new Vector3(0.3f, 0.3f, 0.3f)); // 翻倍的金币闪光更大
 		Assert.False(GameRun.Shown("Canvas/Drop"));
 		GameRun.Click("Canvas/Turntable/Back");
 		Assert.False(GameRun.Shown("Canvas/Turntable"));

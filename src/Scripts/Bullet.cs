@@ -1,4 +1,5 @@
 using UnityEngine;
+using System.Globalization;
 
 public class Bullet : MonoBehaviour
 {
@@ -10,7 +11,7 @@ public class Bullet : MonoBehaviour
 	float moveXtime=3f;
 	void Start()
 	{
-		speed = float.Parse(DataCtrl.Instance.commonData.bulletSpeed);
+		speed = float.Parse(DataCtrl.Instance.commonData.bulletSpeed, CultureInfo.InvariantCulture);
 	}
 	public void Init(float tPosX, Vector3 initPos, float scale)
 	{
@@ -68,6 +69,10 @@ public class Bullet : MonoBehaviour
 		{
 			nextLightHurt = Time.time + DataCtrl.Instance.carLists[DataCtrl.Instance.selectedTank].parm8;
 			hurt = DataCtrl.Instance.GetDps(false) * DataCtrl.Instance.carLists[DataCtrl.Instance.selectedTank].parm2;
+		}
+		else if (gameObject.layer == 22)
+		{
+			return;
 		}
 		if (other.tag == "Enemy" || other.tag == "ElecEnemy")
 		{

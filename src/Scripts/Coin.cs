@@ -1,4 +1,5 @@
 using UnityEngine;
+using System.Globalization;
 
 public class Coin : MonoBehaviour
 {
@@ -22,7 +23,7 @@ public class Coin : MonoBehaviour
 	}
 	void Update()
 	{
-		if (Time.time - time > float.Parse(DataCtrl.Instance.commonData.coinsStayTime))
+		if (Time.time - time > float.Parse(DataCtrl.Instance.commonData.coinsStayTime, CultureInfo.InvariantCulture))
 		{
 			gameObject.SetActive(false);
 		}

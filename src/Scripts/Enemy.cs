@@ -1,6 +1,7 @@
 using UnityEngine;
 using DG.Tweening;
 using System;
+using System.Globalization;
 
 public class Enemy : MonoBehaviour
 {
@@ -35,7 +36,7 @@ public class Enemy : MonoBehaviour
 		if (!eData.isBossEnemy && !eData.isPropEnemy && !eData.isElecEnemy)
 		{
 			float rate = DataCtrl.Instance.GetDps(false) 
-				* float.Parse(DataCtrl.Instance.commonData.normalDpsRate) / enemyColors.Length;
+				* float.Parse(DataCtrl.Instance.commonData.normalDpsRate, CultureInfo.InvariantCulture) / enemyColors.Length;
 			int colorIndex = Mathf.FloorToInt(currNumInt / rate);
 			if (colorIndex >= enemyColors.Length)
 			{
@@ -207,7 +208,7 @@ public class Enemy : MonoBehaviour
 					coinVal *= DataCtrl.Instance.stageProps[3].rate;
 				}
 				bool isCoinsBaoji = UnityEngine.Random.Range(0f, 100f) / 100f 
-					< float.Parse(DataCtrl.Instance.commonData.coinsBaojiRate);
+					< float.Parse(DataCtrl.Instance.commonData.coinsBaojiRate, CultureInfo.InvariantCulture);
 				GameObject.Find("ScriptsMgr").GetComponent<MyGame>().createCoins(
 					coinVal, transform.position,isCoinsBaoji,eData.isPropEnemy || eData.isElecEnemy);
 				ParticlePool.Instance.SetCoinsExtra(isCoinsBaoji);

@@ -5,7 +5,7 @@ using System.Threading.Tasks;
 
 namespace UnityEngine
 {
-	public class WWW : IYieldWait
+	public class WWW : IYieldWait, IDisposable
 	{
 		static readonly HttpClient c = new() { Timeout = TimeSpan.FromSeconds(10) };
 		readonly Task<string> t;
@@ -17,5 +17,7 @@ namespace UnityEngine
 		public bool keepWaiting => !((IAsyncResult)t).AsyncWaitHandle.WaitOne(30);
 		public string text => t.IsCompletedSuccessfully ? t.Result : "";
 		public string error => !isDone || t.IsCompletedSuccessfully ? null : t.Exception?.InnerException?.Message ?? "failed";
+		// frees the wait handle of the request (an unfinished request runs out on its own)
+		public void Dispose() { if (t.IsCompleted) t.Dispose(); }
 	}
 }

@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using UnityEngine;
 using DG.Tweening;
 using UnityEngine.UI;
+using System.Globalization;
 
 
 public class Emitter : MonoBehaviour
@@ -55,7 +56,7 @@ public class Emitter : MonoBehaviour
     void Start()
     {
         ShowTankModel(DataCtrl.Instance.selectedTank, false);
-        speed = float.Parse(DataCtrl.Instance.commonData.emitterMoveSpeed);
+        speed = float.Parse(DataCtrl.Instance.commonData.emitterMoveSpeed, CultureInfo.InvariantCulture);
     }
 
     public GameObject GetSelectedTank()
@@ -232,7 +233,7 @@ public class Emitter : MonoBehaviour
 
     public void ResetSpeedScale()
     {
-        speed = float.Parse(DataCtrl.Instance.commonData.emitterMoveSpeed);
+        speed = float.Parse(DataCtrl.Instance.commonData.emitterMoveSpeed, CultureInfo.InvariantCulture);
     }
 
     public void SetSafeStatus(bool safe, bool isPropEnemy = false)
@@ -375,7 +376,7 @@ public class Emitter : MonoBehaviour
                 //weapon1 animation
                 if (Time.time > nextWeaponTime1)
                 {
-                    nextWeaponTime1 = Time.time + float.Parse(DataCtrl.Instance.commonData.weapon1CreateInterval);
+                    nextWeaponTime1 = Time.time + float.Parse(DataCtrl.Instance.commonData.weapon1CreateInterval, CultureInfo.InvariantCulture);
 
                     GameObject groupObj = BulletsPool.Instance.GetPooledObject(2);
 
@@ -434,7 +435,7 @@ public class Emitter : MonoBehaviour
                     if (Time.time - weaponTime4 > DataCtrl.Instance.weaponUpdates4[DataCtrl.Instance.weapon4Lv].interval)
                     {
                         weaponHurting4 = false;
-                        nextWeaponTime4 = Time.time + float.Parse(DataCtrl.Instance.commonData.weapon4CreateInterval);
+                        nextWeaponTime4 = Time.time + float.Parse(DataCtrl.Instance.commonData.weapon4CreateInterval, CultureInfo.InvariantCulture);
                         gameObject.GetComponent<Weapon>().ShowWeaponFire(false);
                     }
                 }

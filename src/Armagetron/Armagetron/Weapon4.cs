@@ -1,5 +1,6 @@
 using UnityEngine;
 using DG.Tweening;
+using System.Globalization;
 
 public class Weapon4 : MonoBehaviour
 {
@@ -13,7 +14,7 @@ public class Weapon4 : MonoBehaviour
         float dps = DataCtrl.Instance.GetDps(false) * DataCtrl.Instance.weaponUpdates4[DataCtrl.Instance.weapon4Lv].damage;
         if (Time.time >= nextFireHurt)
         {
-            nextFireHurt = Time.time + float.Parse(DataCtrl.Instance.commonData.weapon4HurtInterval);
+            nextFireHurt = Time.time + float.Parse(DataCtrl.Instance.commonData.weapon4HurtInterval, CultureInfo.InvariantCulture);
 
             if (other.tag == "Enemy" || other.tag == "ElecEnemy")
             {

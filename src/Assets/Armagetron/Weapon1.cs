@@ -1,5 +1,6 @@
 using UnityEngine;
 using DG.Tweening;
+using System.Globalization;
 
 public class Weapon1 : MonoBehaviour
 {
@@ -11,11 +12,11 @@ public class Weapon1 : MonoBehaviour
     {
         if (DataCtrl.Instance.selectedWeapon == 0)
         {
-            speed = float.Parse(DataCtrl.Instance.commonData.weapon1MoveSpeed);
+            speed = float.Parse(DataCtrl.Instance.commonData.weapon1MoveSpeed, CultureInfo.InvariantCulture);
         }
         else if (DataCtrl.Instance.selectedWeapon == 1)
         {
-            speed = float.Parse(DataCtrl.Instance.commonData.bulletSpeed);
+            speed = float.Parse(DataCtrl.Instance.commonData.bulletSpeed, CultureInfo.InvariantCulture);
         }
 
     }

@@ -1,6 +1,7 @@
 using UnityEngine;
 using UnityEngine.Rendering;
 using DG.Tweening;
+using System.Globalization;
 
 public class Weapon3 : MonoBehaviour
 {
@@ -29,8 +30,8 @@ public class Weapon3 : MonoBehaviour
 
     void OnEnable()
     {
-        nextLightHurt = Time.time + float.Parse(DataCtrl.Instance.commonData.weapon3HurtInterval);
-        removeInterval = Time.time + float.Parse(DataCtrl.Instance.commonData.weapon3HurtInterval) * 2.05f;
+        nextLightHurt = Time.time + float.Parse(DataCtrl.Instance.commonData.weapon3HurtInterval, CultureInfo.InvariantCulture);
+        removeInterval = Time.time + float.Parse(DataCtrl.Instance.commonData.weapon3HurtInterval, CultureInfo.InvariantCulture) * 2.05f;
     }
 
     void OnTriggerEnter(Collider other)
@@ -38,7 +39,7 @@ public class Weapon3 : MonoBehaviour
         float dps = DataCtrl.Instance.GetDps(false);
         if (Time.time >= nextLightHurt)
         {
-            nextLightHurt = Time.time + float.Parse(DataCtrl.Instance.commonData.weapon3HurtInterval);
+            nextLightHurt = Time.time + float.Parse(DataCtrl.Instance.commonData.weapon3HurtInterval, CultureInfo.InvariantCulture);
 
             if (other.tag == "Enemy" || other.tag == "ElecEnemy")
             {

@@ -2,6 +2,7 @@ using LitJson;
 using System;
 using System.Collections.Generic;
 using UnityEngine;
+using System.Globalization;
 
 public class DataCtrl
 {
@@ -364,7 +365,7 @@ public class DataCtrl
 				','
 			});
 			item.level = int.Parse(array2[0]);
-			item.power = float.Parse(array2[1]);
+			item.power = float.Parse(array2[1], CultureInfo.InvariantCulture);
 			item.cost = int.Parse(array2[2]);
 			this.firePowers.Add(item);
 		}
@@ -386,7 +387,7 @@ public class DataCtrl
 				','
 			});
 			item.level = int.Parse(array2[0]);
-			item.bonus = float.Parse(array2[1]);
+			item.bonus = float.Parse(array2[1], CultureInfo.InvariantCulture);
 			item.cost = int.Parse(array2[2]);
 			this.coinsUpgrades.Add(item);
 		}
@@ -408,7 +409,7 @@ public class DataCtrl
 				','
 			});
 			item.level = int.Parse(array2[0]);
-			item.bonus = float.Parse(array2[1]);
+			item.bonus = float.Parse(array2[1], CultureInfo.InvariantCulture);
 			item.cost = int.Parse(array2[2]);
 			this.offlineCoins.Add(item);
 		}
@@ -430,8 +431,8 @@ public class DataCtrl
 				','
 			});
 			item.level = int.Parse(array2[0]);
-			item.damage = float.Parse(array2[1]);
-			item.range = float.Parse(array2[2]);
+			item.damage = float.Parse(array2[1], CultureInfo.InvariantCulture);
+			item.range = float.Parse(array2[2], CultureInfo.InvariantCulture);
 			item.coins = int.Parse(array2[3]);
 			this.weaponUpdates1.Add(item);
 		}
@@ -453,8 +454,8 @@ public class DataCtrl
 				','
 			});
 			item.level = int.Parse(array2[0]);
-			item.speed = float.Parse(array2[1]);
-			item.damage = float.Parse(array2[2]);
+			item.speed = float.Parse(array2[1], CultureInfo.InvariantCulture);
+			item.damage = float.Parse(array2[2], CultureInfo.InvariantCulture);
 			item.coins = int.Parse(array2[3]);
 			this.weaponUpdates2.Add(item);
 		}
@@ -476,8 +477,8 @@ public class DataCtrl
 				','
 			});
 			item.level = int.Parse(array2[0]);
-			item.interval = float.Parse(array2[1]);
-			item.width = float.Parse(array2[2]);
+			item.interval = float.Parse(array2[1], CultureInfo.InvariantCulture);
+			item.width = float.Parse(array2[2], CultureInfo.InvariantCulture);
 			item.coins = int.Parse(array2[3]);
 			this.weaponUpdates3.Add(item);
 		}
@@ -499,8 +500,8 @@ public class DataCtrl
 				','
 			});
 			item.level = int.Parse(array2[0]);
-			item.interval = float.Parse(array2[1]);
-			item.damage = float.Parse(array2[2]);
+			item.interval = float.Parse(array2[1], CultureInfo.InvariantCulture);
+			item.damage = float.Parse(array2[2], CultureInfo.InvariantCulture);
 			item.coins = int.Parse(array2[3]);
 			this.weaponUpdates4.Add(item);
 		}
@@ -570,16 +571,16 @@ public class DataCtrl
 			item.type = int.Parse(array2[1]);
 			item.parm1 = int.Parse(array2[2]);
 			item.skillType = int.Parse(array2[3]);
-			item.shape_level = float.Parse(array2[4]);
-			item.gold_level = float.Parse(array2[5]);
-			item.parm2 = float.Parse(array2[6]);
-			item.parm3 = float.Parse(array2[7]);
-			item.parm4 = float.Parse(array2[8]);
-			item.parm5 = float.Parse(array2[9]);
-			item.parm6 = float.Parse(array2[10]);
-			item.parm7 = float.Parse(array2[11]);
-			item.parm8 = float.Parse(array2[12]);
-			item.totalEnergy = float.Parse(array2[13]);
+			item.shape_level = float.Parse(array2[4], CultureInfo.InvariantCulture);
+			item.gold_level = float.Parse(array2[5], CultureInfo.InvariantCulture);
+			item.parm2 = float.Parse(array2[6], CultureInfo.InvariantCulture);
+			item.parm3 = float.Parse(array2[7], CultureInfo.InvariantCulture);
+			item.parm4 = float.Parse(array2[8], CultureInfo.InvariantCulture);
+			item.parm5 = float.Parse(array2[9], CultureInfo.InvariantCulture);
+			item.parm6 = float.Parse(array2[10], CultureInfo.InvariantCulture);
+			item.parm7 = float.Parse(array2[11], CultureInfo.InvariantCulture);
+			item.parm8 = float.Parse(array2[12], CultureInfo.InvariantCulture);
+			item.totalEnergy = float.Parse(array2[13], CultureInfo.InvariantCulture);
 			this.carLists.Add(item);
 		}
 	}
@@ -601,8 +602,8 @@ public class DataCtrl
 			});
 			item.id = int.Parse(array2[0]);
 			item.type = int.Parse(array2[1]);
-			item.param = float.Parse(array2[2]);
-			item.rate = float.Parse(array2[3]);
+			item.param = float.Parse(array2[2], CultureInfo.InvariantCulture);
+			item.rate = float.Parse(array2[3], CultureInfo.InvariantCulture);
 			this.turnTableLists.Add(item);
 		}
 	}
@@ -628,16 +629,16 @@ public class DataCtrl
 			item.parm2 = int.Parse(array2[3]);
 			item.sceneId = int.Parse(array2[4]);
 			item.degree = int.Parse(array2[5]);
-			item.hardRate = float.Parse(array2[6]);
-			item.specialEnemyRate = float.Parse(array2[7]);
+			item.hardRate = float.Parse(array2[6], CultureInfo.InvariantCulture);
+			item.specialEnemyRate = float.Parse(array2[7], CultureInfo.InvariantCulture);
 			item.maxSpecialEnemyCount = int.Parse(array2[8]);
 			item.extraEnemyCount = int.Parse(array2[9]);
-			item.extraEnemyDPSRate = float.Parse(array2[10]);
-			item.propRate = float.Parse(array2[11]);
-			item.propRate1 = float.Parse(array2[12]);
-			item.propRate2 = float.Parse(array2[13]);
-			item.propRate3 = float.Parse(array2[14]);
-			item.propRate4 = float.Parse(array2[15]);
+			item.extraEnemyDPSRate = float.Parse(array2[10], CultureInfo.InvariantCulture);
+			item.propRate = float.Parse(array2[11], CultureInfo.InvariantCulture);
+			item.propRate1 = float.Parse(array2[12], CultureInfo.InvariantCulture);
+			item.propRate2 = float.Parse(array2[13], CultureInfo.InvariantCulture);
+			item.propRate3 = float.Parse(array2[14], CultureInfo.InvariantCulture);
+			item.propRate4 = float.Parse(array2[15], CultureInfo.InvariantCulture);
 			this.stageLists.Add(item);
 		}
 	}
@@ -660,7 +661,7 @@ public class DataCtrl
 			item.level = int.Parse(array2[0]);
 			item.type = int.Parse(array2[1]);
 			item.place = int.Parse(array2[2]);
-			item.distance = float.Parse(array2[3]);
+			item.distance = float.Parse(array2[3], CultureInfo.InvariantCulture);
 			this.spaceDistances.Add(item);
 		}
 	}
@@ -681,8 +682,8 @@ public class DataCtrl
 				','
 			});
 			item.level = int.Parse(array2[0]);
-			item.time = float.Parse(array2[1]);
-			item.rate = float.Parse(array2[2]);
+			item.time = float.Parse(array2[1], CultureInfo.InvariantCulture);
+			item.rate = float.Parse(array2[2], CultureInfo.InvariantCulture);
 			this.stageProps.Add(item);
 		}
 	}
@@ -725,9 +726,9 @@ public class DataCtrl
 			});
 			item.bossId = int.Parse(array2[0]);
 			item.skillType = int.Parse(array2[1]);
-			item.cd = float.Parse(array2[2]);
-			item.param1 = float.Parse(array2[3]);
-			item.param2 = float.Parse(array2[4]);
+			item.cd = float.Parse(array2[2], CultureInfo.InvariantCulture);
+			item.param1 = float.Parse(array2[3], CultureInfo.InvariantCulture);
+			item.param2 = float.Parse(array2[4], CultureInfo.InvariantCulture);
 			this.bossConfigs.Add(item);
 		}
 	}
@@ -749,11 +750,11 @@ public class DataCtrl
 			});
 			item.ballId = int.Parse(array2[0]);
 			item.ballType = int.Parse(array2[1]);
-			item.lowRate = float.Parse(array2[2]);
-			item.highRate = float.Parse(array2[3]);
-			item.time = float.Parse(array2[4]);
-			item.param1 = float.Parse(array2[5]);
-			item.param2 = float.Parse(array2[6]);
+			item.lowRate = float.Parse(array2[2], CultureInfo.InvariantCulture);
+			item.highRate = float.Parse(array2[3], CultureInfo.InvariantCulture);
+			item.time = float.Parse(array2[4], CultureInfo.InvariantCulture);
+			item.param1 = float.Parse(array2[5], CultureInfo.InvariantCulture);
+			item.param2 = float.Parse(array2[6], CultureInfo.InvariantCulture);
 			this.bonusBalls.Add(item);
 		}
 	}
@@ -775,11 +776,11 @@ public class DataCtrl
 			});
 			item.skillId = int.Parse(array2[0]);
 			item.skillType = int.Parse(array2[1]);
-			item.time = float.Parse(array2[2]);
-			item.lowRate = float.Parse(array2[3]);
-			item.highRate = float.Parse(array2[4]);
-			item.param1 = float.Parse(array2[5]);
-			item.param2 = float.Parse(array2[6]);
+			item.time = float.Parse(array2[2], CultureInfo.InvariantCulture);
+			item.lowRate = float.Parse(array2[3], CultureInfo.InvariantCulture);
+			item.highRate = float.Parse(array2[4], CultureInfo.InvariantCulture);
+			item.param1 = float.Parse(array2[5], CultureInfo.InvariantCulture);
+			item.param2 = float.Parse(array2[6], CultureInfo.InvariantCulture);
 			this.bossSkills.Add(item);
 		}
 	}
@@ -802,15 +803,15 @@ public class DataCtrl
 			item.stage = int.Parse(array2[0]);
 			item.type = int.Parse(array2[1]);
 			item.number = int.Parse(array2[2]);
-			item.maxNumRate = float.Parse(array2[3]);
-			item.dpsRate = float.Parse(array2[4]);
-			item.propRate = float.Parse(array2[5]);
-			item.smallRate = float.Parse(array2[6]);
-			item.middleRate = float.Parse(array2[7]);
-			item.largeRate = float.Parse(array2[8]);
+			item.maxNumRate = float.Parse(array2[3], CultureInfo.InvariantCulture);
+			item.dpsRate = float.Parse(array2[4], CultureInfo.InvariantCulture);
+			item.propRate = float.Parse(array2[5], CultureInfo.InvariantCulture);
+			item.smallRate = float.Parse(array2[6], CultureInfo.InvariantCulture);
+			item.middleRate = float.Parse(array2[7], CultureInfo.InvariantCulture);
+			item.largeRate = float.Parse(array2[8], CultureInfo.InvariantCulture);
 			item.enemyTotal = int.Parse(array2[9]);
-			item.enemyInterval = float.Parse(array2[10]);
-			item.bounceBallRate = float.Parse(array2[11]);
+			item.enemyInterval = float.Parse(array2[10], CultureInfo.InvariantCulture);
+			item.bounceBallRate = float.Parse(array2[11], CultureInfo.InvariantCulture);
 			this.endlessStages.Add(item);
 		}
 	}
@@ -832,10 +833,10 @@ public class DataCtrl
 			});
 			item.propId = int.Parse(array2[0]);
 			item.type = int.Parse(array2[1]);
-			item.parm1 = float.Parse(array2[2]);
-			item.parm2 = float.Parse(array2[3]);
-			item.rate = float.Parse(array2[4]);
-			item.rateSpecial = float.Parse(array2[5]);
+			item.parm1 = float.Parse(array2[2], CultureInfo.InvariantCulture);
+			item.parm2 = float.Parse(array2[3], CultureInfo.InvariantCulture);
+			item.rate = float.Parse(array2[4], CultureInfo.InvariantCulture);
+			item.rateSpecial = float.Parse(array2[5], CultureInfo.InvariantCulture);
 			this.endlessProps.Add(item);
 		}
 	}
@@ -858,10 +859,10 @@ public class DataCtrl
 			item.bounceId = int.Parse(array2[0]);
 			item.type = int.Parse(array2[1]);
 			item.times = int.Parse(array2[2]);
-			item.rate = float.Parse(array2[3]);
-			item.reward = float.Parse(array2[4]);
-			item.lowRate = float.Parse(array2[5]);
-			item.highRate = float.Parse(array2[6]);
+			item.rate = float.Parse(array2[3], CultureInfo.InvariantCulture);
+			item.reward = float.Parse(array2[4], CultureInfo.InvariantCulture);
+			item.lowRate = float.Parse(array2[5], CultureInfo.InvariantCulture);
+			item.highRate = float.Parse(array2[6], CultureInfo.InvariantCulture);
 			this.bounceBalls.Add(item);
 		}
 	}
@@ -883,7 +884,7 @@ public class DataCtrl
 			});
 			item.rewardId = int.Parse(array2[0]);
 			item.type = int.Parse(array2[1]);
-			item.rate = float.Parse(array2[2]);
+			item.rate = float.Parse(array2[2], CultureInfo.InvariantCulture);
 			this.chestRewards.Add(item);
 		}
 	}
@@ -964,21 +965,21 @@ public class DataCtrl
 		switch (this.selectedWeapon)
 		{
 		case 0:
-			num2 = this.weaponUpdates1[this.weapon1Lv].damage / float.Parse(this.commonData.weapon1DpsParm1) * this.weaponUpdates1[this.weapon1Lv].range * (1f - float.Parse(this.commonData.weapon1DpsParm2) * (float)this.weapon1Lv);
+			num2 = this.weaponUpdates1[this.weapon1Lv].damage / float.Parse(this.commonData.weapon1DpsParm1, CultureInfo.InvariantCulture) * this.weaponUpdates1[this.weapon1Lv].range * (1f - float.Parse(this.commonData.weapon1DpsParm2, CultureInfo.InvariantCulture) * (float)this.weapon1Lv);
 			break;
 		case 1:
-			num2 = this.weaponUpdates2[this.weapon2Lv].speed * this.weaponUpdates2[this.weapon2Lv].damage * (1f - float.Parse(this.commonData.weapon2DpsParm1)) * (float)this.weapon2Lv * float.Parse(this.commonData.weapon2DpsParm2);
+			num2 = this.weaponUpdates2[this.weapon2Lv].speed * this.weaponUpdates2[this.weapon2Lv].damage * (1f - float.Parse(this.commonData.weapon2DpsParm1, CultureInfo.InvariantCulture)) * (float)this.weapon2Lv * float.Parse(this.commonData.weapon2DpsParm2, CultureInfo.InvariantCulture);
 			break;
 		case 2:
-			num2 = 1f / this.weaponUpdates3[this.weapon3Lv].interval * float.Parse(this.commonData.weapon3DpsParm1) * this.weaponUpdates3[this.weapon3Lv].width * (float.Parse(this.commonData.weapon3DpsParm2) - float.Parse(this.commonData.weapon3DpsParm3) * (float)this.weapon3Lv);
+			num2 = 1f / this.weaponUpdates3[this.weapon3Lv].interval * float.Parse(this.commonData.weapon3DpsParm1, CultureInfo.InvariantCulture) * this.weaponUpdates3[this.weapon3Lv].width * (float.Parse(this.commonData.weapon3DpsParm2, CultureInfo.InvariantCulture) - float.Parse(this.commonData.weapon3DpsParm3, CultureInfo.InvariantCulture) * (float)this.weapon3Lv);
 			break;
 		case 3:
-			num2 = this.weaponUpdates4[this.weapon4Lv].damage / float.Parse(this.commonData.weapon4DpsParm1) * this.weaponUpdates4[this.weapon4Lv].interval * (float.Parse(this.commonData.weapon4DpsParm2) - float.Parse(this.commonData.weapon4DpsParm3) * (float)this.weapon4Lv);
+			num2 = this.weaponUpdates4[this.weapon4Lv].damage / float.Parse(this.commonData.weapon4DpsParm1, CultureInfo.InvariantCulture) * this.weaponUpdates4[this.weapon4Lv].interval * (float.Parse(this.commonData.weapon4DpsParm2, CultureInfo.InvariantCulture) - float.Parse(this.commonData.weapon4DpsParm3, CultureInfo.InvariantCulture) * (float)this.weapon4Lv);
 			break;
 		}
 		if (this.currentMode == 0 && this.selectedWeapon >= 0 && this.tryoutWeapon == this.selectedWeapon)
 		{
-			num2 *= float.Parse(this.commonData.weaponTryoutDps[this.selectedWeapon]);
+			num2 *= float.Parse(this.commonData.weaponTryoutDps[this.selectedWeapon], CultureInfo.InvariantCulture);
 		}
 		return num + num2;
 	}
@@ -988,7 +989,7 @@ public class DataCtrl
 		float result = 0f;
 		if (this.currentMode == 0)
 		{
-			result = this.GetDps(false) * float.Parse(this.commonData.dpsRate) * (1f + (float)(this.stageLists[this.currentStage].degree - 1) * float.Parse(this.commonData.totalNumParm));
+			result = this.GetDps(false) * float.Parse(this.commonData.dpsRate, CultureInfo.InvariantCulture) * (1f + (float)(this.stageLists[this.currentStage].degree - 1) * float.Parse(this.commonData.totalNumParm, CultureInfo.InvariantCulture));
 		}
 		else if (this.currentMode == 1)
 		{
@@ -1027,7 +1028,7 @@ public class DataCtrl
 
 	public float GetBossEnemyParm()
 	{
-		return 1f + (float)(GameObject.Find("BossObject").GetComponent<BossCtrl>().GetBossEnemyStage() - 1) * float.Parse(this.commonData.bossEnemyParm);
+		return 1f + (float)(GameObject.Find("BossObject").GetComponent<BossCtrl>().GetBossEnemyStage() - 1) * float.Parse(this.commonData.bossEnemyParm, CultureInfo.InvariantCulture);
 	}
 
 	public int GetCarTryout(int carId)
@@ -1420,11 +1421,11 @@ public class DataCtrl
 		float result = 0f;
 		if (this.currentMode == 0)
 		{
-			result = num * float.Parse(this.commonData.coinsCountRate) * this.coinsUpgrades[this.coinsUpgradeLv].bonus * (1f + ((float)this.carLists[this.selectedTank].gold_level - 3f) * 0.05f);
+			result = num * float.Parse(this.commonData.coinsCountRate, CultureInfo.InvariantCulture) * this.coinsUpgrades[this.coinsUpgradeLv].bonus * (1f + ((float)this.carLists[this.selectedTank].gold_level - 3f) * 0.05f);
 		}
 		else if (this.currentMode == 1)
 		{
-			result = num * float.Parse(this.commonData.coinsCountRateEndless) * this.coinsUpgrades[this.coinsUpgradeLv].bonus * (1f + ((float)this.carLists[this.selectedTank].gold_level - 3f) * 0.05f);
+			result = num * float.Parse(this.commonData.coinsCountRateEndless, CultureInfo.InvariantCulture) * this.coinsUpgrades[this.coinsUpgradeLv].bonus * (1f + ((float)this.carLists[this.selectedTank].gold_level - 3f) * 0.05f);
 		}
 		return result;
 	}

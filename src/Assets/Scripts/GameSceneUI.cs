@@ -80,7 +80,7 @@ public static partial class GameScenes
 		Btn(ui, "SettingsBtn", se.OnBtnSettings);
 
 		var so = Make("StartObject", ui);
-		so.AddComponent<StartAminEvent>();
+		so.AddComponent<StartAnimEvent>();
 		// the start screen's out-clip ends by starting the round
 		so.AddComponent<Animator>().AddEvent("AnimState", 2, 0.5f, "AnimFunc", 1);
 		u.startShoot = Txt(so, "StartShoot");

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using UnityEngine.UI;
 using System;
 using System.Collections;
+using System.Globalization;
 
 public class Offline : MonoBehaviour
 {
@@ -32,7 +33,7 @@ public class Offline : MonoBehaviour
 
     IEnumerator GetTime()
     {
-        WWW www = new WWW(SdkCtrl.timeURL);
+        using WWW www = new WWW(SdkCtrl.timeURL);
         while (!www.isDone)
         {
             yield return www;
@@ -58,7 +59,7 @@ public class Offline : MonoBehaviour
     {
         int currOfflineTime = Mathf.FloorToInt(timeCount);
         offlineTime.text = UtilsCtrl.Instance.FormatTime(currOfflineTime);
-        coins = Mathf.FloorToInt(currOfflineTime * float.Parse(DataCtrl.Instance.commonData.offlineCoinsBase) * DataCtrl.Instance.offlineCoins[DataCtrl.Instance.offlineCoinsLv].bonus) * 10;
+        coins = Mathf.FloorToInt(currOfflineTime * float.Parse(DataCtrl.Instance.commonData.offlineCoinsBase, CultureInfo.InvariantCulture) * DataCtrl.Instance.offlineCoins[DataCtrl.Instance.offlineCoinsLv].bonus) * 10;
         offlineCoins.text = "+" + coins;
         RedDotTips.Instance.RefreshOnlineTips(coins > 0);
     }
@@ -76,7 +77,7 @@ public class Offline : MonoBehaviour
             rewards.Add(single);
             UtilsCtrl.Instance.ShowDrop(rewards, false);
             timeCount = 0;
-            DataCtrl.Instance.loginTime = DataCtrl.Instance.timeNow;
+            DataCtrl.Instance.loginTime = Convert.ToDateTime(DataCtrl.Instance.timeNow).AddSeconds(Time.time - startWWWTime).ToString("yyyy-MM-dd HH:mm:ss", CultureInfo.InvariantCulture);
             DataCtrl.Instance.WriteUserLocalStringData(DataObject.LOGINTIME, DataCtrl.Instance.loginTime);
         }
     }

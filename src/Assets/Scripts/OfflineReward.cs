@@ -1,6 +1,7 @@
 using UnityEngine;
 using System.Collections.Generic;
 using UnityEngine.UI;
+using System.Globalization;
 
 public class OfflineReward : MonoBehaviour
 {
@@ -23,7 +24,7 @@ public class OfflineReward : MonoBehaviour
     public void ShowOfflineCoins(List<int> offlineTime)
     {
         int time = offlineTime[offlineTime.Count - 1];
-        coins = Mathf.CeilToInt(time * float.Parse(DataCtrl.Instance.commonData.offlineCoinsBase) * DataCtrl.Instance.offlineCoins[DataCtrl.Instance.offlineCoinsLv].bonus);
+        coins = Mathf.CeilToInt(time * float.Parse(DataCtrl.Instance.commonData.offlineCoinsBase, CultureInfo.InvariantCulture) * DataCtrl.Instance.offlineCoins[DataCtrl.Instance.offlineCoinsLv].bonus);
         if (time > 0 && coins > 0 && DataCtrl.Instance.isGotOfflineCoins == false)
         {
             offlineCoin.text = "X " + coins;

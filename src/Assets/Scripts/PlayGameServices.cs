@@ -18,9 +18,9 @@ public class ELVOFENGameManager
 
 	private ELVOFENGameManager()
 	{
-		mHighestPostedScore = DataCtrl.Instance.bestScore;
-		mHighestPostedEndlessScore = DataCtrl.Instance.bestScoreEndless;
-		mHighestPostedEndlessTime = DataCtrl.Instance.bestEndlessTime;
+		mHighestPostedScore = 0;
+		mHighestPostedEndlessScore = 0;
+		mHighestPostedEndlessTime = 0;
 	}
 
 	public static ELVOFENGameManager Instance

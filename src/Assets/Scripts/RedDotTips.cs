@@ -1,5 +1,6 @@
 using UnityEngine;
 using UnityEngine.UI;
+using System.Globalization;
 
 public class RedDotTips : MonoBehaviour
 {
@@ -40,7 +41,7 @@ public class RedDotTips : MonoBehaviour
 
     public void RefreshWeaponTryout()
     {
-        if ((DataCtrl.Instance.fireSpeedLv + DataCtrl.Instance.firePowerLv) >= DataCtrl.Instance.commonData.weaponTryoutLevel && DataCtrl.Instance.playTimes >= DataCtrl.Instance.commonData.weaponTryoutPlayTimes && DataCtrl.Instance.HasWeaponAvailable() && Random.Range(0f, 100f) <= float.Parse(DataCtrl.Instance.commonData.weaponTryoutRate))
+        if ((DataCtrl.Instance.fireSpeedLv + DataCtrl.Instance.firePowerLv) >= DataCtrl.Instance.commonData.weaponTryoutLevel && DataCtrl.Instance.playTimes >= DataCtrl.Instance.commonData.weaponTryoutPlayTimes && DataCtrl.Instance.HasWeaponAvailable() && Random.Range(0f, 100f) <= float.Parse(DataCtrl.Instance.commonData.weaponTryoutRate, CultureInfo.InvariantCulture))
         {
             DataCtrl.Instance.tryoutWeapon = UtilsCtrl.Instance.GetWeaponTryoutId();
             weaponTips.SetActive(true);

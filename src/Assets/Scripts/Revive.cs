@@ -1,5 +1,6 @@
 using UnityEngine;
 using UnityEngine.UI;
+using System.Globalization;
 
 public class Revive : MonoBehaviour
 {
@@ -20,7 +21,7 @@ public class Revive : MonoBehaviour
     {
         AudioCtrl.Instance.PlaySfx(AudioType.UICOUNTDOWN);
         btnSkip.SetActive(false);
-        timeTotal = float.Parse(DataCtrl.Instance.commonData.reviveTime);
+        timeTotal = float.Parse(DataCtrl.Instance.commonData.reviveTime, CultureInfo.InvariantCulture);
         timeCount = timeTotal;
         progress.fillAmount = 1.0f;
         reviveCoins = Mathf.CeilToInt(DataCtrl.Instance.GetDps(false) * 0.9f + (DataCtrl.Instance.currentStage  + 1 ) * 50);

@@ -62,7 +62,7 @@ public class SdkCtrl : MonoBehaviour
     {
         while (true)
         {
-            WWW www = new WWW(timeURL);
+            using WWW www = new WWW(timeURL);
             yield return www;
             //SDK初始化完成: 网络时间有了回答或失败
             if (!sdkLoaded)

@@ -5,6 +5,7 @@ using UnityEngine.UI;
 using UnityEngine.SceneManagement;
 using UnityEngine.EventSystems;
 using DG.Tweening;
+using System.Globalization;
 
 public class UtilsCtrl : MonoBehaviour {
     public static UtilsCtrl Instance {
@@ -89,7 +90,7 @@ public class UtilsCtrl : MonoBehaviour {
         if (isPorpEnemy || isElecEnemy)
             return 1;
 
-        int randNum = UnityEngine.Random.Range(1, totalSum - 1);
+        int randNum = UnityEngine.Random.Range(1, totalSum + 1);
         for (int i = 0; i < enemySize.Count; i++) {
             randNum -= enemySize[i];
             if (randNum <= 0)
@@ -109,15 +110,15 @@ public class UtilsCtrl : MonoBehaviour {
         else if (skillId == -1) {
             if (DataCtrl.Instance.currentMode == (int)GameMode.level) {
                 if (enemyTotal < DataCtrl.Instance.commonData.initLowDpsBallCount && !isInitedBalls) {
-                    number = UnityEngine.Random.Range(1, DataCtrl.Instance.GetDps(false) * float.Parse(DataCtrl.Instance.commonData.initDpsRate));
+                    number = UnityEngine.Random.Range(1, DataCtrl.Instance.GetDps(false) * float.Parse(DataCtrl.Instance.commonData.initDpsRate, CultureInfo.InvariantCulture));
                 } else {
                     if (!isInitedBalls) {
                         isInitedBalls = true;
                     }
                     if (UnityEngine.Random.Range(0, 100) / 100f < DynamicCtrl.Instance.GetHardRate()) {
-                       number = UnityEngine.Random.Range(DataCtrl.Instance.GetDps(false) * float.Parse(DataCtrl.Instance.commonData.normalDpsRate), DataCtrl.Instance.GetDps(false) * float.Parse(DataCtrl.Instance.commonData.hardDpsRate) * DataCtrl.Instance.dynamicRate);
+                       number = UnityEngine.Random.Range(DataCtrl.Instance.GetDps(false) * float.Parse(DataCtrl.Instance.commonData.normalDpsRate, CultureInfo.InvariantCulture), DataCtrl.Instance.GetDps(false) * float.Parse(DataCtrl.Instance.commonData.hardDpsRate, CultureInfo.InvariantCulture) * DataCtrl.Instance.dynamicRate);
                     } else {
-                        number = UnityEngine.Random.Range(1, DataCtrl.Instance.GetDps(false) * float.Parse(DataCtrl.Instance.commonData.normalDpsRate) * DataCtrl.Instance.dynamicRate);
+                        number = UnityEngine.Random.Range(1, DataCtrl.Instance.GetDps(false) * float.Parse(DataCtrl.Instance.commonData.normalDpsRate, CultureInfo.InvariantCulture) * DataCtrl.Instance.dynamicRate);
                     }
                 }
                 number *= DynamicCtrl.Instance.GetNomalEnemyNumRate();
@@ -127,9 +128,9 @@ public class UtilsCtrl : MonoBehaviour {
                         number = UnityEngine.Random.Range(DataCtrl.Instance.GetDps(false) * DataCtrl.Instance.bounceBalls[bounceIdx].lowRate,
                             DataCtrl.Instance.GetDps(false) * DataCtrl.Instance.bounceBalls[bounceIdx].highRate);
                     } else if (UnityEngine.Random.Range(0, 100) / 100f < DataCtrl.Instance.endlessStages[DataCtrl.Instance.currentEndlessStage].maxNumRate) {
-                        number = UnityEngine.Random.Range(DataCtrl.Instance.GetDps(false) * float.Parse(DataCtrl.Instance.commonData.normalDpsRate), DataCtrl.Instance.GetDps(false) * float.Parse(DataCtrl.Instance.commonData.hardDpsRate));
+                        number = UnityEngine.Random.Range(DataCtrl.Instance.GetDps(false) * float.Parse(DataCtrl.Instance.commonData.normalDpsRate, CultureInfo.InvariantCulture), DataCtrl.Instance.GetDps(false) * float.Parse(DataCtrl.Instance.commonData.hardDpsRate, CultureInfo.InvariantCulture));
                     } else {
-                        number = UnityEngine.Random.Range(1, DataCtrl.Instance.GetDps(false) * float.Parse(DataCtrl.Instance.commonData.normalDpsRate));
+                        number = UnityEngine.Random.Range(1, DataCtrl.Instance.GetDps(false) * float.Parse(DataCtrl.Instance.commonData.normalDpsRate, CultureInfo.InvariantCulture));
                     }
                 }
             }
@@ -168,7 +169,7 @@ public class UtilsCtrl : MonoBehaviour {
         if (DataCtrl.Instance.currentMode == (int)GameMode.endless) {
             if (DataCtrl.Instance.endlessStages[DataCtrl.Instance.currentEndlessStage].type == (int)EndlessType.normal) {
                 if (UnityEngine.Random.Range(0, 100) / 100f < DynamicCtrl.Instance.GetEndlessPropRate()) {
-                    int randNum = UnityEngine.Random.Range(1, totalPropSum - 1);
+                    int randNum = UnityEngine.Random.Range(1, totalPropSum + 1);
                     for (int i = 0; i < propSize.Count; i++) {
                         randNum -= propSize[i];
                         if (randNum <= 0)
@@ -206,7 +207,7 @@ public class UtilsCtrl : MonoBehaviour {
         if (DataCtrl.Instance.currentMode == (int)GameMode.level) {
             if (DataCtrl.Instance.stageLists[DataCtrl.Instance.currentStage].type == (int)EndlessType.normal) {
                 if (UnityEngine.Random.Range(0, 100) / 100f < DataCtrl.Instance.stageLists[DataCtrl.Instance.currentStage].propRate) {
-                    int randNum = UnityEngine.Random.Range(1, totalPropLevelSum - 1);
+                    int randNum = UnityEngine.Random.Range(1, totalPropLevelSum + 1);
                     for (int i = 0; i < propLevelSize.Count; i++) {
                         randNum -= propLevelSize[i];
                         if (randNum <= 0)
@@ -258,7 +259,7 @@ public class UtilsCtrl : MonoBehaviour {
     public int GetChest() {
         if (DataCtrl.Instance.currentMode == (int)GameMode.level && (islevelUp || GameObject.Find("Canvas").GetComponent<UICtrl>().GetScoreCount() >= DataCtrl.Instance.GetDps(false) * 20 || DataCtrl.Instance.currentStage >= 30) || (DataCtrl.Instance.currentMode == (int)GameMode.endless && DataCtrl.Instance.ioMode == (int)RankMode.stages && DataCtrl.Instance.currentEndlessStage >= 2) || (DataCtrl.Instance.currentMode == (int)GameMode.endless && DataCtrl.Instance.ioMode == (int)RankMode.rank && DataCtrl.Instance.playerRank <= 3)) {
             if (UnityEngine.Random.Range(0, 100) < 70) {
-                int randNum = UnityEngine.Random.Range(1, totalChestSum - 1);
+                int randNum = UnityEngine.Random.Range(1, totalChestSum + 1);
                 for (int i = 0; i < chestSize.Count; i++) {
                     randNum -= chestSize[i];
                     if (randNum <= 0)
@@ -284,7 +285,7 @@ public class UtilsCtrl : MonoBehaviour {
         }
     }
     public int GetTurn() {
-        int randNum = UnityEngine.Random.Range(1, totalTurnSum - 1);
+        int randNum = UnityEngine.Random.Range(1, totalTurnSum + 1);
         for (int i = 0; i < turnSize.Count; i++) {
             randNum -= turnSize[i];
             if (randNum <= 0)

@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using UnityEngine;
+using System.Globalization;
 
 public class BossCtrl : MonoBehaviour {
 	public GameObject[] bossList;
@@ -106,7 +107,7 @@ public class BossCtrl : MonoBehaviour {
 			timeCount += enemyInterval;
 			if (timeCount >= totalTime) {
 				timeCount = 0;
-				nextEnemy = Time.time + (float.Parse(DataCtrl.Instance.commonData.bossCommSkillTime));
+				nextEnemy = Time.time + (float.Parse(DataCtrl.Instance.commonData.bossCommSkillTime, CultureInfo.InvariantCulture));
 				RandBossSkill();
 				bossEnemyStage++;
 			} else {

@@ -4,6 +4,7 @@ using LitJson;
 using UnityEngine;
 using UnityEngine.UI;
 using UnityEngine.SceneManagement;
+using System.Globalization;
 
 public class MyGame : MonoBehaviour {
 
@@ -49,7 +50,7 @@ public class MyGame : MonoBehaviour {
 
 	public void SetEnemyInterval(){
 		if (DataCtrl.Instance.currentMode == 0) {
-			enemyInterval = float.Parse(DataCtrl.Instance.commonData.enemyInterval);
+			enemyInterval = float.Parse(DataCtrl.Instance.commonData.enemyInterval, CultureInfo.InvariantCulture);
 		}else if (DataCtrl.Instance.currentMode == 1) {
 			if (DataCtrl.Instance.endlessStages [DataCtrl.Instance.currentEndlessStage].type == 1) {
 				enemyInterval = DataCtrl.Instance.endlessStages [DataCtrl.Instance.currentEndlessStage].enemyInterval;
@@ -80,7 +81,7 @@ public class MyGame : MonoBehaviour {
 
 		if (gameStatus == GameStatus.GAMING) {
 			if (enemyNumAmount >= DataCtrl.Instance.GetTotalEnemyNumLimit () || enemyAmount >= DataCtrl.Instance.GetMaxActiveLimit () 
-				|| ((Time.time - enemyPeriod < float.Parse(DataCtrl.Instance.commonData.enemyPeriod) && enemyNumAmount > 5)
+				|| ((Time.time - enemyPeriod < float.Parse(DataCtrl.Instance.commonData.enemyPeriod, CultureInfo.InvariantCulture) && enemyNumAmount > 5)
 					|| (DataCtrl.Instance.currentMode == 0 && GameObject.Find("Canvas").GetComponent<UICtrl>().IsReachLvAmount()))) {
 				return;
 			}
@@ -90,12 +91,12 @@ public class MyGame : MonoBehaviour {
 			enemyData.isBounce = UtilsCtrl.Instance.IsBounce();
 			enemyData.isPropEnemy = isPropEnemy;
 			enemyData.isElecEnemy = isElecEnemy;
-			enemyData.initPos = new Vector3 (direction * UtilsCtrl.Instance.screenEdge.width / 2f, UnityEngine.Random.Range (float.Parse(DataCtrl.Instance.commonData.initHeight[0]), float.Parse(DataCtrl.Instance.commonData.initHeight[1])) * UtilsCtrl.Instance.screenEdge.height / 2f, UtilsCtrl.Instance.screenEdge.gamePosZ);
+			enemyData.initPos = new Vector3 (direction * UtilsCtrl.Instance.screenEdge.width / 2f, UnityEngine.Random.Range (float.Parse(DataCtrl.Instance.commonData.initHeight[0], CultureInfo.InvariantCulture), float.Parse(DataCtrl.Instance.commonData.initHeight[1], CultureInfo.InvariantCulture)) * UtilsCtrl.Instance.screenEdge.height / 2f, UtilsCtrl.Instance.screenEdge.gamePosZ);
 			enemyData.size = UtilsCtrl.Instance.GetEnemySize (isPropEnemy, isElecEnemy);
 			enemyData.num = UtilsCtrl.Instance.GetEnemyNum (enemyTotal, enemyData.isBounce, enemyData.size, -1,-1, isPropEnemy, isElecEnemy);
-			enemyData.moveDis = UnityEngine.Random.Range (float.Parse(DataCtrl.Instance.commonData.moveDis[0]), float.Parse(DataCtrl.Instance.commonData.moveDis[1]))* UtilsCtrl.Instance.screenEdge.width;
-			enemyData.rSpeed = new Vector3 (0f, direction * UnityEngine.Random.Range(float.Parse(DataCtrl.Instance.commonData.initAngularVelocityY[0]), float.Parse(DataCtrl.Instance.commonData.initAngularVelocityY[1])), 0f);
-			enemyData.hSpeed = new Vector3 (-direction * float.Parse(DataCtrl.Instance.commonData.initVelocityX), 0f, 0f);
+			enemyData.moveDis = UnityEngine.Random.Range (float.Parse(DataCtrl.Instance.commonData.moveDis[0], CultureInfo.InvariantCulture), float.Parse(DataCtrl.Instance.commonData.moveDis[1], CultureInfo.InvariantCulture))* UtilsCtrl.Instance.screenEdge.width;
+			enemyData.rSpeed = new Vector3 (0f, direction * UnityEngine.Random.Range(float.Parse(DataCtrl.Instance.commonData.initAngularVelocityY[0], CultureInfo.InvariantCulture), float.Parse(DataCtrl.Instance.commonData.initAngularVelocityY[1], CultureInfo.InvariantCulture)), 0f);
+			enemyData.hSpeed = new Vector3 (-direction * float.Parse(DataCtrl.Instance.commonData.initVelocityX, CultureInfo.InvariantCulture), 0f, 0f);
 			enemyData.isBossEnemy = false;
 			enemyData.enemyId = -1;
 			enemyData.bounceTimes = DataCtrl.Instance.bounceBalls [enemyData.size].times;
@@ -123,8 +124,8 @@ public class MyGame : MonoBehaviour {
 			enemyData.isPropEnemy = isPropEnemy;
 			enemyData.isElecEnemy = isElecEnemy;
 			enemyData.moveDis = 0.2f * UtilsCtrl.Instance.screenEdge.width;
-			enemyData.rSpeed = new Vector3 (0f, bossEnemyDirection * UnityEngine.Random.Range(float.Parse(DataCtrl.Instance.commonData.initAngularVelocityY[0]), float.Parse(DataCtrl.Instance.commonData.initAngularVelocityY[1])), 0f);
-			enemyData.hSpeed = new Vector3 (-bossEnemyDirection * float.Parse(DataCtrl.Instance.commonData.initVelocityX), 0f, 0f);
+			enemyData.rSpeed = new Vector3 (0f, bossEnemyDirection * UnityEngine.Random.Range(float.Parse(DataCtrl.Instance.commonData.initAngularVelocityY[0], CultureInfo.InvariantCulture), float.Parse(DataCtrl.Instance.commonData.initAngularVelocityY[1], CultureInfo.InvariantCulture)), 0f);
+			enemyData.hSpeed = new Vector3 (-bossEnemyDirection * float.Parse(DataCtrl.Instance.commonData.initVelocityX, CultureInfo.InvariantCulture), 0f, 0f);
 			enemyData.isBossEnemy = true;
 			enemyData.bounceTimes = 0;
 
@@ -182,14 +183,14 @@ public class MyGame : MonoBehaviour {
 		enemyData.num = Mathf.Ceil(num / 2f);
 		enemyData.size = size - 1;
 		enemyData.moveDis = 0f;
-		enemyData.rSpeed = new Vector3(0f, UnityEngine.Random.Range (float.Parse(DataCtrl.Instance.commonData.initAngularVelocityY[0]), float.Parse(DataCtrl.Instance.commonData.initAngularVelocityY[1])), 0f);
+		enemyData.rSpeed = new Vector3(0f, UnityEngine.Random.Range (float.Parse(DataCtrl.Instance.commonData.initAngularVelocityY[0], CultureInfo.InvariantCulture), float.Parse(DataCtrl.Instance.commonData.initAngularVelocityY[1], CultureInfo.InvariantCulture)), 0f);
 		float hight = 0f;
 		if (pos.y >= 0f) {
 			hight = 0.5f;
 		} else {
 			hight = -pos.y + 0.7f;
 		}
-		enemyData.hSpeed = new Vector3 (-float.Parse(DataCtrl.Instance.commonData.initVelocityX), hight, 0f);
+		enemyData.hSpeed = new Vector3 (-float.Parse(DataCtrl.Instance.commonData.initVelocityX, CultureInfo.InvariantCulture), hight, 0f);
 		GameObject e = EnemysPool.Instance.GetPooledObject (enemyData.size);
 		if (e != null) {
 			e.GetComponent<EnemyObject> ().Init (enemyData);
@@ -201,7 +202,7 @@ public class MyGame : MonoBehaviour {
 			e.SetActive (true);
 		}
 		enemyData.rSpeed *= -1f;
-		enemyData.hSpeed = new Vector3(float.Parse(DataCtrl.Instance.commonData.initVelocityX), hight, 0f);
+		enemyData.hSpeed = new Vector3(float.Parse(DataCtrl.Instance.commonData.initVelocityX, CultureInfo.InvariantCulture), hight, 0f);
 		 e = EnemysPool.Instance.GetPooledObject (enemyData.size);
 		if (e != null) {
 			e.GetComponent<EnemyObject> ().Init (enemyData);
@@ -218,7 +219,7 @@ public class MyGame : MonoBehaviour {
 	{
 		float fcoins = DataCtrl.Instance.GetCoins (num);
 		if (extra) {
-            fcoins *= float.Parse(DataCtrl.Instance.commonData.coinsExtraRate);
+            fcoins *= float.Parse(DataCtrl.Instance.commonData.coinsExtraRate, CultureInfo.InvariantCulture);
 		}
 
 		int coins = Mathf.CeilToInt(fcoins);
@@ -387,7 +388,7 @@ public class MyGame : MonoBehaviour {
 				UtilsCtrl.Instance.InitEnemySize();//开始前随机重置每个球的size
 
 				gameStatus = GameStatus.ANIMATION;
-				GameObject.Find("Canvas/StartObject").GetComponent<StartAminEvent>().AnimOut();
+				GameObject.Find("Canvas/StartObject").GetComponent<StartAnimEvent>().AnimOut();
 			} else if (gameStatus == GameStatus.GAMING || gameStatus == GameStatus.BOSSREADY || gameStatus == GameStatus.BOSSCOMMING || gameStatus == GameStatus.BOSSING) {
 				ResetPause();
 				v3 = Input.mousePosition;

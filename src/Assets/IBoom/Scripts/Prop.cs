@@ -1,5 +1,6 @@
 using System;
 using UnityEngine;
+using System.Globalization;
 
 public class Prop : MonoBehaviour {
 	float time;
@@ -17,7 +18,7 @@ public class Prop : MonoBehaviour {
 
 	// Update is called once per frame
 	void Update () {
-		if (Time.time - time > float.Parse(DataCtrl.Instance.commonData.coinsStayTime)) {
+		if (Time.time - time > float.Parse(DataCtrl.Instance.commonData.coinsStayTime, CultureInfo.InvariantCulture)) {
 			gameObject.SetActive (false);
 		}
 	}

@@ -72,7 +72,7 @@ public class ParticlePool : MonoBehaviour
 		}
 	}
 
-	public GameObject GetPooledObject(Vector3 pos, int particleType, int enemySize = 0)
+	public GameObject GetPooledObject(Vector3 pos, int particleType, int enemySize = -1)
 	{
 		for (int i = 0; i < pooledObjects[particleType].Count; i++)
 		{
@@ -81,6 +81,7 @@ public class ParticlePool : MonoBehaviour
 			{
 				currentIndex = (idx + 1) % pooledObjects[particleType].Count;
 				pooledObjects[particleType][idx].transform.position = pos;
+				pooledObjects[particleType][idx].transform.localScale = GetScale(particleType, enemySize);
 				return pooledObjects[particleType][idx];
 			}
 		}
@@ -90,6 +91,7 @@ public class ParticlePool : MonoBehaviour
 			GameObject obj = (GameObject)Instantiate(particleObjects[particleType]);
 			obj.transform.SetParent(transform);
 			obj.transform.position = pos;
+			obj.transform.localScale = GetScale(particleType, enemySize);
 			pooledObjects[particleType].Add(obj);
 			return obj;
 		}

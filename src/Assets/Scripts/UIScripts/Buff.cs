@@ -10,6 +10,7 @@ public class Buff : MonoBehaviour {
 
 	public void Init()
 	{
+		fillAmount = 0.0f;
 		transform.GetChild (0).GetComponent<Image> ().fillAmount = 0.0f;
 		this.gameObject.SetActive (true);
 	}

@@ -132,7 +132,7 @@ public class IOGame : MonoBehaviour {
 				BulletsPool.Instance.InitBulletPool();
 				UtilsCtrl.Instance.InitEnemySize();
 				GameObject.Find("ScriptsMgr").GetComponent<MyGame>().setStatus(GameStatus.ANIMATION);
-				GameObject.Find("Canvas/StartObject").GetComponent<StartAminEvent>().AnimOut();
+				GameObject.Find("Canvas/StartObject").GetComponent<StartAnimEvent>().AnimOut();
 				ShowMatchUI();
 			}
 			gameObject.SetActive(false);

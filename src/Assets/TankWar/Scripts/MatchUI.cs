@@ -31,6 +31,10 @@ public class MatchUI : MonoBehaviour {
 		isCountDown = false;
 		pData.Clear();
 		pData.AddRange(playerData);
+		for (int i = 0; i < ranks.Length; i++)
+		{
+			ranks[i].gameObject.SetActive(true);
+		}
 		RefreshRank();
     }
 

@@ -355,7 +355,7 @@ public class CommonDrop : MonoBehaviour
             if (SdkCtrl.isRewardAdGiven == 1)
             {
                 SdkCtrl.Instance.ResetRewardState();
-                GameObject.Find("Canvas").GetComponent<UICtrl>().AddCoinsAndRefreshUpgrade(dropData.num*2);
+                GameObject.Find("Canvas").GetComponent<UICtrl>().AddCoinsAndRefreshUpgrade(dropData.num);
                 AudioCtrl.Instance.PlaySfx(AudioType.COINPICK);
                 ParticlePool.Instance.SetCoinsExtra(true);
                 GameObject glittering = ParticlePool.Instance.GetPooledObject(Vector3.zero, 2);

@@ -1,6 +1,6 @@
 using UnityEngine;
 
-public class StartAminEvent : MonoBehaviour
+public class StartAnimEvent : MonoBehaviour
 {
     private void AnimFunc(int state)
     {
