@@ -37,6 +37,7 @@ public class OverTests
 		GameRun.WaitFor(() => EnemysPool.Instance.GetEnemys().Count > 0, 5f);
 		// 每局只复活一次: 再被撞就结束
 		PlayUntilHit();
+		if (GameRun.Shown("Canvas/StartObject/Chest")) GameRun.Click("Canvas/StartObject/Chest/Skip"); // 分数够了, 结束前先出宝箱
 		Assert.True(GameRun.Shown(P + "Over"));
 		Assert.Equal(GameStatus.GAMEOVER, Game.GetStatus());
 		Assert.Equal(0, Host.Errors);
@@ -106,12 +107,21 @@ public class OverTests
 	public void AChestAfterALevelUpComesBeforeGameOver(string button)
 	{
 		GameRun.Start();
-		GameRun.StartRound();
-		UtilsCtrl.Instance.islevelUp = true;
-		PlayUntilHit();
-		GameRun.Click(P + "Revive/Revive");
-		PlayUntilHit();
-		Assert.True(GameRun.Shown("Canvas/StartObject/Chest"));
+		for (int round = 0; !GameRun.Shown("Canvas/StartObject/Chest"); round++) // 宝箱有七成机会出现: 没出就重开一局
+		{
+			Assert.True(round < 5, "no chest");
+			if (round > 0)
+			{
+				GameRun.Click(P + "Over/Restart");
+				GameRun.WaitFor(() => GameRun.Shown("Canvas/StartObject/StartShoot"), 5f);
+				for (Host.Wait(1.1f); GameRun.Shown("Canvas/Drop"); Host.Wait(1.1f)) GameRun.Click("Canvas/Drop/Collect"); // 看过的广告解锁的车
+			}
+			GameRun.StartRound();
+			UtilsCtrl.Instance.islevelUp = true;
+			PlayUntilHit();
+			GameRun.Click(P + "Revive/Revive");
+			PlayUntilHit();
+		}
 		Assert.False(GameRun.Shown(P + "Over"));
 		GameRun.Click("Canvas/StartObject/Chest/" + button);
 		if (button == "Open")
