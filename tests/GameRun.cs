@@ -22,7 +22,7 @@ public static class GameRun
 		typeof(DataCtrl).GetField("dataInstance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
 		Ads.AdService.Available = true;
 		Ads.AdService.Skip = false;
-		SdkCtrl.isRewarAdClosed = false;
+		SdkCtrl.isRewardAdClosed = false;
 		SdkCtrl.isRewardAdGiven = 0;
 		DateTime time = now ?? Today;
 		TimeServer.Clock = () => time;

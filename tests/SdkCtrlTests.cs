@@ -54,18 +54,18 @@ public class SdkCtrlTests
 		SdkCtrl s = SdkCtrl.Instance;
 		DataCtrl d = DataCtrl.Instance;
 		s.ShowAds(SdkCtrl.ad_reward);
-		Assert.Equal((true, 1, 1), (SdkCtrl.isRewarAdClosed, SdkCtrl.isRewardAdGiven, d.videoAdsAmount));
+		Assert.Equal((true, 1, 1), (SdkCtrl.isRewardAdClosed, SdkCtrl.isRewardAdGiven, d.videoAdsAmount));
 		Ads.AdService.Skip = true;
 		s.ShowAds(SdkCtrl.ad_reward);
-		Assert.Equal((true, 0, 1), (SdkCtrl.isRewarAdClosed, SdkCtrl.isRewardAdGiven, d.videoAdsAmount));
+		Assert.Equal((true, 0, 1), (SdkCtrl.isRewardAdClosed, SdkCtrl.isRewardAdGiven, d.videoAdsAmount));
 		Ads.AdService.Skip = false;
 		Ads.AdService.Available = false;
 		s.ShowAds(SdkCtrl.ad_overCoinsDouble);
-		Assert.Equal((true, 0, 0), (SdkCtrl.isRewarAdClosed, SdkCtrl.isRewardAdGiven, d.doubleAdsAmount));
+		Assert.Equal((true, 0, 0), (SdkCtrl.isRewardAdClosed, SdkCtrl.isRewardAdGiven, d.doubleAdsAmount));
 		Ads.AdService.Available = true;
 		s.ShowAds(SdkCtrl.ad_overCoinsDouble);
 		s.ShowAds(SdkCtrl.ad_int);
-		Assert.Equal((true, 1, 1, 1), (SdkCtrl.isRewarAdClosed, SdkCtrl.isRewardAdGiven, d.doubleAdsAmount, d.videoAdsAmount));
+		Assert.Equal((true, 1, 1, 1), (SdkCtrl.isRewardAdClosed, SdkCtrl.isRewardAdGiven, d.doubleAdsAmount, d.videoAdsAmount));
 		Assert.Equal(1, PlayerPrefs.GetInt(DataObject.VIDEOADSAMOUNT, 0));
 	}
 }

@@ -20,7 +20,7 @@ public class ChestOpen : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-        if (SdkCtrl.isRewarAdClosed)
+        if (SdkCtrl.isRewardAdClosed)
         {
             if (SdkCtrl.isRewardAdGiven == 1)
             {

@@ -350,7 +350,7 @@ public class CommonDrop : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-        if (SdkCtrl.isRewarAdClosed && dropType == DropType.COIN)
+        if (SdkCtrl.isRewardAdClosed && dropType == DropType.COIN)
         {
             if (SdkCtrl.isRewardAdGiven == 1)
             {

@@ -98,7 +98,7 @@ public class DataCtrl
 
 	public int vibrate { get; set; }
 
-	public int sountOff { get; set; }
+	public int soundOff { get; set; }
 
 	public int bestScore { get; set; }
 
@@ -276,21 +276,21 @@ public class DataCtrl
 	private void ReadLocalAdsData()
 	{
 		TextAsset textAsset = Resources.Load<TextAsset>("LocalAdsList");
-		string[] array = textAsset.text.Split(new char[]
+		string[] lines = textAsset.text.Split(new char[]
 		{
 			'\r',
 			'\n'
 		}, StringSplitOptions.RemoveEmptyEntries);
-		for (int i = 1; i < array.Length; i++)
+		for (int i = 1; i < lines.Length; i++)
 		{
 			LocalAdsList item;
-			string[] array2 = array[i].Split(new char[]
+			string[] cells = lines[i].Split(new char[]
 			{
 				','
 			});
-			item.id = int.Parse(array2[0]);
-			item.gp = array2[1];
-			item.appstore = array2[2];
+			item.id = int.Parse(cells[0]);
+			item.gp = cells[1];
+			item.appstore = cells[2];
 			this.localAdsLists.Add(item);
 		}
 	}
@@ -330,21 +330,21 @@ public class DataCtrl
 	private void ReadFireSpeed()
 	{
 		TextAsset textAsset = Resources.Load<TextAsset>("FireSpeed");
-		string[] array = textAsset.text.Split(new char[]
+		string[] lines = textAsset.text.Split(new char[]
 		{
 			'\r',
 			'\n'
 		}, StringSplitOptions.RemoveEmptyEntries);
-		for (int i = 1; i < array.Length; i++)
+		for (int i = 1; i < lines.Length; i++)
 		{
 			FireSpeed item;
-			string[] array2 = array[i].Split(new char[]
+			string[] cells = lines[i].Split(new char[]
 			{
 				','
 			});
-			item.level = int.Parse(array2[0]);
-			item.speed = int.Parse(array2[1]);
-			item.cost = int.Parse(array2[2]);
+			item.level = int.Parse(cells[0]);
+			item.speed = int.Parse(cells[1]);
+			item.cost = int.Parse(cells[2]);
 			this.fireSpeeds.Add(item);
 		}
 	}
@@ -352,21 +352,21 @@ public class DataCtrl
 	private void ReadFirePower()
 	{
 		TextAsset textAsset = Resources.Load<TextAsset>("FirePower");
-		string[] array = textAsset.text.Split(new char[]
+		string[] lines = textAsset.text.Split(new char[]
 		{
 			'\r',
 			'\n'
 		}, StringSplitOptions.RemoveEmptyEntries);
-		for (int i = 1; i < array.Length; i++)
+		for (int i = 1; i < lines.Length; i++)
 		{
 			FirePower item;
-			string[] array2 = array[i].Split(new char[]
+			string[] cells = lines[i].Split(new char[]
 			{
 				','
 			});
-			item.level = int.Parse(array2[0]);
-			item.power = float.Parse(array2[1], CultureInfo.InvariantCulture);
-			item.cost = int.Parse(array2[2]);
+			item.level = int.Parse(cells[0]);
+			item.power = float.Parse(cells[1], CultureInfo.InvariantCulture);
+			item.cost = int.Parse(cells[2]);
 			this.firePowers.Add(item);
 		}
 	}
@@ -374,21 +374,21 @@ public class DataCtrl
 	private void ReadCoinsUpgrade()
 	{
 		TextAsset textAsset = Resources.Load<TextAsset>("CoinsUpgrade");
-		string[] array = textAsset.text.Split(new char[]
+		string[] lines = textAsset.text.Split(new char[]
 		{
 			'\r',
 			'\n'
 		}, StringSplitOptions.RemoveEmptyEntries);
-		for (int i = 1; i < array.Length; i++)
+		for (int i = 1; i < lines.Length; i++)
 		{
 			CoinsUpgrade item;
-			string[] array2 = array[i].Split(new char[]
+			string[] cells = lines[i].Split(new char[]
 			{
 				','
 			});
-			item.level = int.Parse(array2[0]);
-			item.bonus = float.Parse(array2[1], CultureInfo.InvariantCulture);
-			item.cost = int.Parse(array2[2]);
+			item.level = int.Parse(cells[0]);
+			item.bonus = float.Parse(cells[1], CultureInfo.InvariantCulture);
+			item.cost = int.Parse(cells[2]);
 			this.coinsUpgrades.Add(item);
 		}
 	}
@@ -396,21 +396,21 @@ public class DataCtrl
 	private void ReadOfflineCoin()
 	{
 		TextAsset textAsset = Resources.Load<TextAsset>("OfflineCoins");
-		string[] array = textAsset.text.Split(new char[]
+		string[] lines = textAsset.text.Split(new char[]
 		{
 			'\r',
 			'\n'
 		}, StringSplitOptions.RemoveEmptyEntries);
-		for (int i = 1; i < array.Length; i++)
+		for (int i = 1; i < lines.Length; i++)
 		{
 			OfflineCoins item;
-			string[] array2 = array[i].Split(new char[]
+			string[] cells = lines[i].Split(new char[]
 			{
 				','
 			});
-			item.level = int.Parse(array2[0]);
-			item.bonus = float.Parse(array2[1], CultureInfo.InvariantCulture);
-			item.cost = int.Parse(array2[2]);
+			item.level = int.Parse(cells[0]);
+			item.bonus = float.Parse(cells[1], CultureInfo.InvariantCulture);
+			item.cost = int.Parse(cells[2]);
 			this.offlineCoins.Add(item);
 		}
 	}
@@ -418,22 +418,22 @@ public class DataCtrl
 	private void ReadWeapon1Upgrade()
 	{
 		TextAsset textAsset = Resources.Load<TextAsset>("WeaponUpdate1");
-		string[] array = textAsset.text.Split(new char[]
+		string[] lines = textAsset.text.Split(new char[]
 		{
 			'\r',
 			'\n'
 		}, StringSplitOptions.RemoveEmptyEntries);
-		for (int i = 1; i < array.Length; i++)
+		for (int i = 1; i < lines.Length; i++)
 		{
 			WeaponUpdate1 item;
-			string[] array2 = array[i].Split(new char[]
+			string[] cells = lines[i].Split(new char[]
 			{
 				','
 			});
-			item.level = int.Parse(array2[0]);
-			item.damage = float.Parse(array2[1], CultureInfo.InvariantCulture);
-			item.range = float.Parse(array2[2], CultureInfo.InvariantCulture);
-			item.coins = int.Parse(array2[3]);
+			item.level = int.Parse(cells[0]);
+			item.damage = float.Parse(cells[1], CultureInfo.InvariantCulture);
+			item.range = float.Parse(cells[2], CultureInfo.InvariantCulture);
+			item.coins = int.Parse(cells[3]);
 			this.weaponUpdates1.Add(item);
 		}
 	}
@@ -441,22 +441,22 @@ public class DataCtrl
 	private void ReadWeapon2Upgrade()
 	{
 		TextAsset textAsset = Resources.Load<TextAsset>("WeaponUpdate2");
-		string[] array = textAsset.text.Split(new char[]
+		string[] lines = textAsset.text.Split(new char[]
 		{
 			'\r',
 			'\n'
 		}, StringSplitOptions.RemoveEmptyEntries);
-		for (int i = 1; i < array.Length; i++)
+		for (int i = 1; i < lines.Length; i++)
 		{
 			WeaponUpdate2 item;
-			string[] array2 = array[i].Split(new char[]
+			string[] cells = lines[i].Split(new char[]
 			{
 				','
 			});
-			item.level = int.Parse(array2[0]);
-			item.speed = float.Parse(array2[1], CultureInfo.InvariantCulture);
-			item.damage = float.Parse(array2[2], CultureInfo.InvariantCulture);
-			item.coins = int.Parse(array2[3]);
+			item.level = int.Parse(cells[0]);
+			item.speed = float.Parse(cells[1], CultureInfo.InvariantCulture);
+			item.damage = float.Parse(cells[2], CultureInfo.InvariantCulture);
+			item.coins = int.Parse(cells[3]);
 			this.weaponUpdates2.Add(item);
 		}
 	}
@@ -464,22 +464,22 @@ public class DataCtrl
 	private void ReadWeapon3Upgrade()
 	{
 		TextAsset textAsset = Resources.Load<TextAsset>("WeaponUpdate3");
-		string[] array = textAsset.text.Split(new char[]
+		string[] lines = textAsset.text.Split(new char[]
 		{
 			'\r',
 			'\n'
 		}, StringSplitOptions.RemoveEmptyEntries);
-		for (int i = 1; i < array.Length; i++)
+		for (int i = 1; i < lines.Length; i++)
 		{
 			WeaponUpdate3 item;
-			string[] array2 = array[i].Split(new char[]
+			string[] cells = lines[i].Split(new char[]
 			{
 				','
 			});
-			item.level = int.Parse(array2[0]);
-			item.interval = float.Parse(array2[1], CultureInfo.InvariantCulture);
-			item.width = float.Parse(array2[2], CultureInfo.InvariantCulture);
-			item.coins = int.Parse(array2[3]);
+			item.level = int.Parse(cells[0]);
+			item.interval = float.Parse(cells[1], CultureInfo.InvariantCulture);
+			item.width = float.Parse(cells[2], CultureInfo.InvariantCulture);
+			item.coins = int.Parse(cells[3]);
 			this.weaponUpdates3.Add(item);
 		}
 	}
@@ -487,22 +487,22 @@ public class DataCtrl
 	private void ReadWeapon4Upgrade()
 	{
 		TextAsset textAsset = Resources.Load<TextAsset>("WeaponUpdate4");
-		string[] array = textAsset.text.Split(new char[]
+		string[] lines = textAsset.text.Split(new char[]
 		{
 			'\r',
 			'\n'
 		}, StringSplitOptions.RemoveEmptyEntries);
-		for (int i = 1; i < array.Length; i++)
+		for (int i = 1; i < lines.Length; i++)
 		{
 			WeaponUpdate4 item;
-			string[] array2 = array[i].Split(new char[]
+			string[] cells = lines[i].Split(new char[]
 			{
 				','
 			});
-			item.level = int.Parse(array2[0]);
-			item.interval = float.Parse(array2[1], CultureInfo.InvariantCulture);
-			item.damage = float.Parse(array2[2], CultureInfo.InvariantCulture);
-			item.coins = int.Parse(array2[3]);
+			item.level = int.Parse(cells[0]);
+			item.interval = float.Parse(cells[1], CultureInfo.InvariantCulture);
+			item.damage = float.Parse(cells[2], CultureInfo.InvariantCulture);
+			item.coins = int.Parse(cells[3]);
 			this.weaponUpdates4.Add(item);
 		}
 	}
@@ -510,21 +510,21 @@ public class DataCtrl
 	private void ReadSignAward()
 	{
 		TextAsset textAsset = Resources.Load<TextAsset>("SignAward");
-		string[] array = textAsset.text.Split(new char[]
+		string[] lines = textAsset.text.Split(new char[]
 		{
 			'\r',
 			'\n'
 		}, StringSplitOptions.RemoveEmptyEntries);
-		for (int i = 1; i < array.Length; i++)
+		for (int i = 1; i < lines.Length; i++)
 		{
 			SignAward item;
-			string[] array2 = array[i].Split(new char[]
+			string[] cells = lines[i].Split(new char[]
 			{
 				','
 			});
-			item.id = int.Parse(array2[0]);
-			item.type = int.Parse(array2[1]);
-			item.award = int.Parse(array2[2]);
+			item.id = int.Parse(cells[0]);
+			item.type = int.Parse(cells[1]);
+			item.award = int.Parse(cells[2]);
 			this.signAwards.Add(item);
 		}
 	}
@@ -532,22 +532,22 @@ public class DataCtrl
 	private void ReadSceneList()
 	{
 		TextAsset textAsset = Resources.Load<TextAsset>("SceneList");
-		string[] array = textAsset.text.Split(new char[]
+		string[] lines = textAsset.text.Split(new char[]
 		{
 			'\r',
 			'\n'
 		}, StringSplitOptions.RemoveEmptyEntries);
-		for (int i = 1; i < array.Length; i++)
+		for (int i = 1; i < lines.Length; i++)
 		{
 			SceneList item;
-			string[] array2 = array[i].Split(new char[]
+			string[] cells = lines[i].Split(new char[]
 			{
 				','
 			});
-			item.id = int.Parse(array2[0]);
-			item.type = int.Parse(array2[1]);
-			item.parm1 = int.Parse(array2[2]);
-			item.desc = array2[3];
+			item.id = int.Parse(cells[0]);
+			item.type = int.Parse(cells[1]);
+			item.parm1 = int.Parse(cells[2]);
+			item.desc = cells[3];
 			this.sceneLists.Add(item);
 		}
 	}
@@ -555,32 +555,32 @@ public class DataCtrl
 	private void ReadCarList()
 	{
 		TextAsset textAsset = Resources.Load<TextAsset>("CarList");
-		string[] array = textAsset.text.Split(new char[]
+		string[] lines = textAsset.text.Split(new char[]
 		{
 			'\r',
 			'\n'
 		}, StringSplitOptions.RemoveEmptyEntries);
-		for (int i = 1; i < array.Length; i++)
+		for (int i = 1; i < lines.Length; i++)
 		{
 			CarsList item;
-			string[] array2 = array[i].Split(new char[]
+			string[] cells = lines[i].Split(new char[]
 			{
 				','
 			});
-			item.id = int.Parse(array2[0]);
-			item.type = int.Parse(array2[1]);
-			item.parm1 = int.Parse(array2[2]);
-			item.skillType = int.Parse(array2[3]);
-			item.shape_level = float.Parse(array2[4], CultureInfo.InvariantCulture);
-			item.gold_level = float.Parse(array2[5], CultureInfo.InvariantCulture);
-			item.parm2 = float.Parse(array2[6], CultureInfo.InvariantCulture);
-			item.parm3 = float.Parse(array2[7], CultureInfo.InvariantCulture);
-			item.parm4 = float.Parse(array2[8], CultureInfo.InvariantCulture);
-			item.parm5 = float.Parse(array2[9], CultureInfo.InvariantCulture);
-			item.parm6 = float.Parse(array2[10], CultureInfo.InvariantCulture);
-			item.parm7 = float.Parse(array2[11], CultureInfo.InvariantCulture);
-			item.parm8 = float.Parse(array2[12], CultureInfo.InvariantCulture);
-			item.totalEnergy = float.Parse(array2[13], CultureInfo.InvariantCulture);
+			item.id = int.Parse(cells[0]);
+			item.type = int.Parse(cells[1]);
+			item.parm1 = int.Parse(cells[2]);
+			item.skillType = int.Parse(cells[3]);
+			item.shape_level = float.Parse(cells[4], CultureInfo.InvariantCulture);
+			item.gold_level = float.Parse(cells[5], CultureInfo.InvariantCulture);
+			item.parm2 = float.Parse(cells[6], CultureInfo.InvariantCulture);
+			item.parm3 = float.Parse(cells[7], CultureInfo.InvariantCulture);
+			item.parm4 = float.Parse(cells[8], CultureInfo.InvariantCulture);
+			item.parm5 = float.Parse(cells[9], CultureInfo.InvariantCulture);
+			item.parm6 = float.Parse(cells[10], CultureInfo.InvariantCulture);
+			item.parm7 = float.Parse(cells[11], CultureInfo.InvariantCulture);
+			item.parm8 = float.Parse(cells[12], CultureInfo.InvariantCulture);
+			item.totalEnergy = float.Parse(cells[13], CultureInfo.InvariantCulture);
 			this.carLists.Add(item);
 		}
 	}
@@ -588,22 +588,22 @@ public class DataCtrl
 	private void ReadTurnTableList()
 	{
 		TextAsset textAsset = Resources.Load<TextAsset>("TurntableList");
-		string[] array = textAsset.text.Split(new char[]
+		string[] lines = textAsset.text.Split(new char[]
 		{
 			'\r',
 			'\n'
 		}, StringSplitOptions.RemoveEmptyEntries);
-		for (int i = 1; i < array.Length; i++)
+		for (int i = 1; i < lines.Length; i++)
 		{
 			TurnTableList item;
-			string[] array2 = array[i].Split(new char[]
+			string[] cells = lines[i].Split(new char[]
 			{
 				','
 			});
-			item.id = int.Parse(array2[0]);
-			item.type = int.Parse(array2[1]);
-			item.param = float.Parse(array2[2], CultureInfo.InvariantCulture);
-			item.rate = float.Parse(array2[3], CultureInfo.InvariantCulture);
+			item.id = int.Parse(cells[0]);
+			item.type = int.Parse(cells[1]);
+			item.param = float.Parse(cells[2], CultureInfo.InvariantCulture);
+			item.rate = float.Parse(cells[3], CultureInfo.InvariantCulture);
 			this.turnTableLists.Add(item);
 		}
 	}
@@ -611,34 +611,34 @@ public class DataCtrl
 	private void ReadStageList()
 	{
 		TextAsset textAsset = Resources.Load<TextAsset>("StageList");
-		string[] array = textAsset.text.Split(new char[]
+		string[] lines = textAsset.text.Split(new char[]
 		{
 			'\r',
 			'\n'
 		}, StringSplitOptions.RemoveEmptyEntries);
-		for (int i = 1; i < array.Length; i++)
+		for (int i = 1; i < lines.Length; i++)
 		{
 			StageList item;
-			string[] array2 = array[i].Split(new char[]
+			string[] cells = lines[i].Split(new char[]
 			{
 				','
 			});
-			item.stageId = int.Parse(array2[0]);
-			item.type = int.Parse(array2[1]);
-			item.parm1 = int.Parse(array2[2]);
-			item.parm2 = int.Parse(array2[3]);
-			item.sceneId = int.Parse(array2[4]);
-			item.degree = int.Parse(array2[5]);
-			item.hardRate = float.Parse(array2[6], CultureInfo.InvariantCulture);
-			item.specialEnemyRate = float.Parse(array2[7], CultureInfo.InvariantCulture);
-			item.maxSpecialEnemyCount = int.Parse(array2[8]);
-			item.extraEnemyCount = int.Parse(array2[9]);
-			item.extraEnemyDPSRate = float.Parse(array2[10], CultureInfo.InvariantCulture);
-			item.propRate = float.Parse(array2[11], CultureInfo.InvariantCulture);
-			item.propRate1 = float.Parse(array2[12], CultureInfo.InvariantCulture);
-			item.propRate2 = float.Parse(array2[13], CultureInfo.InvariantCulture);
-			item.propRate3 = float.Parse(array2[14], CultureInfo.InvariantCulture);
-			item.propRate4 = float.Parse(array2[15], CultureInfo.InvariantCulture);
+			item.stageId = int.Parse(cells[0]);
+			item.type = int.Parse(cells[1]);
+			item.parm1 = int.Parse(cells[2]);
+			item.parm2 = int.Parse(cells[3]);
+			item.sceneId = int.Parse(cells[4]);
+			item.degree = int.Parse(cells[5]);
+			item.hardRate = float.Parse(cells[6], CultureInfo.InvariantCulture);
+			item.specialEnemyRate = float.Parse(cells[7], CultureInfo.InvariantCulture);
+			item.maxSpecialEnemyCount = int.Parse(cells[8]);
+			item.extraEnemyCount = int.Parse(cells[9]);
+			item.extraEnemyDPSRate = float.Parse(cells[10], CultureInfo.InvariantCulture);
+			item.propRate = float.Parse(cells[11], CultureInfo.InvariantCulture);
+			item.propRate1 = float.Parse(cells[12], CultureInfo.InvariantCulture);
+			item.propRate2 = float.Parse(cells[13], CultureInfo.InvariantCulture);
+			item.propRate3 = float.Parse(cells[14], CultureInfo.InvariantCulture);
+			item.propRate4 = float.Parse(cells[15], CultureInfo.InvariantCulture);
 			this.stageLists.Add(item);
 		}
 	}
@@ -646,22 +646,22 @@ public class DataCtrl
 	private void ReadSpaceDistanceList()
 	{
 		TextAsset textAsset = Resources.Load<TextAsset>("SpaceDistance");
-		string[] array = textAsset.text.Split(new char[]
+		string[] lines = textAsset.text.Split(new char[]
 		{
 			'\r',
 			'\n'
 		}, StringSplitOptions.RemoveEmptyEntries);
-		for (int i = 1; i < array.Length; i++)
+		for (int i = 1; i < lines.Length; i++)
 		{
 			SpaceDistance item;
-			string[] array2 = array[i].Split(new char[]
+			string[] cells = lines[i].Split(new char[]
 			{
 				','
 			});
-			item.level = int.Parse(array2[0]);
-			item.type = int.Parse(array2[1]);
-			item.place = int.Parse(array2[2]);
-			item.distance = float.Parse(array2[3], CultureInfo.InvariantCulture);
+			item.level = int.Parse(cells[0]);
+			item.type = int.Parse(cells[1]);
+			item.place = int.Parse(cells[2]);
+			item.distance = float.Parse(cells[3], CultureInfo.InvariantCulture);
 			this.spaceDistances.Add(item);
 		}
 	}
@@ -669,21 +669,21 @@ public class DataCtrl
 	private void ReadStagePropList()
 	{
 		TextAsset textAsset = Resources.Load<TextAsset>("StagePropList");
-		string[] array = textAsset.text.Split(new char[]
+		string[] lines = textAsset.text.Split(new char[]
 		{
 			'\r',
 			'\n'
 		}, StringSplitOptions.RemoveEmptyEntries);
-		for (int i = 1; i < array.Length; i++)
+		for (int i = 1; i < lines.Length; i++)
 		{
 			StagePropList item;
-			string[] array2 = array[i].Split(new char[]
+			string[] cells = lines[i].Split(new char[]
 			{
 				','
 			});
-			item.level = int.Parse(array2[0]);
-			item.time = float.Parse(array2[1], CultureInfo.InvariantCulture);
-			item.rate = float.Parse(array2[2], CultureInfo.InvariantCulture);
+			item.level = int.Parse(cells[0]);
+			item.time = float.Parse(cells[1], CultureInfo.InvariantCulture);
+			item.rate = float.Parse(cells[2], CultureInfo.InvariantCulture);
 			this.stageProps.Add(item);
 		}
 	}
@@ -691,20 +691,20 @@ public class DataCtrl
 	private void ReadRobotName()
 	{
 		TextAsset textAsset = Resources.Load<TextAsset>("RobotNames");
-		string[] array = textAsset.text.Split(new char[]
+		string[] lines = textAsset.text.Split(new char[]
 		{
 			'\r',
 			'\n'
 		}, StringSplitOptions.RemoveEmptyEntries);
-		for (int i = 1; i < array.Length; i++)
+		for (int i = 1; i < lines.Length; i++)
 		{
 			RobotName item;
-			string[] array2 = array[i].Split(new char[]
+			string[] cells = lines[i].Split(new char[]
 			{
 				','
 			});
-			item.id = int.Parse(array2[0]);
-			item.name = array2[1];
+			item.id = int.Parse(cells[0]);
+			item.name = cells[1];
 			this.robotNames.Add(item);
 		}
 	}
@@ -712,23 +712,23 @@ public class DataCtrl
 	private void ReadBossConfig()
 	{
 		TextAsset textAsset = Resources.Load<TextAsset>("BossConfig");
-		string[] array = textAsset.text.Split(new char[]
+		string[] lines = textAsset.text.Split(new char[]
 		{
 			'\r',
 			'\n'
 		}, StringSplitOptions.RemoveEmptyEntries);
-		for (int i = 1; i < array.Length; i++)
+		for (int i = 1; i < lines.Length; i++)
 		{
 			BossConfig item;
-			string[] array2 = array[i].Split(new char[]
+			string[] cells = lines[i].Split(new char[]
 			{
 				','
 			});
-			item.bossId = int.Parse(array2[0]);
-			item.skillType = int.Parse(array2[1]);
-			item.cd = float.Parse(array2[2], CultureInfo.InvariantCulture);
-			item.param1 = float.Parse(array2[3], CultureInfo.InvariantCulture);
-			item.param2 = float.Parse(array2[4], CultureInfo.InvariantCulture);
+			item.bossId = int.Parse(cells[0]);
+			item.skillType = int.Parse(cells[1]);
+			item.cd = float.Parse(cells[2], CultureInfo.InvariantCulture);
+			item.param1 = float.Parse(cells[3], CultureInfo.InvariantCulture);
+			item.param2 = float.Parse(cells[4], CultureInfo.InvariantCulture);
 			this.bossConfigs.Add(item);
 		}
 	}
@@ -736,25 +736,25 @@ public class DataCtrl
 	private void ReadBonusBalls()
 	{
 		TextAsset textAsset = Resources.Load<TextAsset>("BonusBalls");
-		string[] array = textAsset.text.Split(new char[]
+		string[] lines = textAsset.text.Split(new char[]
 		{
 			'\r',
 			'\n'
 		}, StringSplitOptions.RemoveEmptyEntries);
-		for (int i = 1; i < array.Length; i++)
+		for (int i = 1; i < lines.Length; i++)
 		{
 			BonusBalls item;
-			string[] array2 = array[i].Split(new char[]
+			string[] cells = lines[i].Split(new char[]
 			{
 				','
 			});
-			item.ballId = int.Parse(array2[0]);
-			item.ballType = int.Parse(array2[1]);
-			item.lowRate = float.Parse(array2[2], CultureInfo.InvariantCulture);
-			item.highRate = float.Parse(array2[3], CultureInfo.InvariantCulture);
-			item.time = float.Parse(array2[4], CultureInfo.InvariantCulture);
-			item.param1 = float.Parse(array2[5], CultureInfo.InvariantCulture);
-			item.param2 = float.Parse(array2[6], CultureInfo.InvariantCulture);
+			item.ballId = int.Parse(cells[0]);
+			item.ballType = int.Parse(cells[1]);
+			item.lowRate = float.Parse(cells[2], CultureInfo.InvariantCulture);
+			item.highRate = float.Parse(cells[3], CultureInfo.InvariantCulture);
+			item.time = float.Parse(cells[4], CultureInfo.InvariantCulture);
+			item.param1 = float.Parse(cells[5], CultureInfo.InvariantCulture);
+			item.param2 = float.Parse(cells[6], CultureInfo.InvariantCulture);
 			this.bonusBalls.Add(item);
 		}
 	}
@@ -762,25 +762,25 @@ public class DataCtrl
 	private void ReadBossSkills()
 	{
 		TextAsset textAsset = Resources.Load<TextAsset>("BossSkill");
-		string[] array = textAsset.text.Split(new char[]
+		string[] lines = textAsset.text.Split(new char[]
 		{
 			'\r',
 			'\n'
 		}, StringSplitOptions.RemoveEmptyEntries);
-		for (int i = 1; i < array.Length; i++)
+		for (int i = 1; i < lines.Length; i++)
 		{
 			BossSkills item;
-			string[] array2 = array[i].Split(new char[]
+			string[] cells = lines[i].Split(new char[]
 			{
 				','
 			});
-			item.skillId = int.Parse(array2[0]);
-			item.skillType = int.Parse(array2[1]);
-			item.time = float.Parse(array2[2], CultureInfo.InvariantCulture);
-			item.lowRate = float.Parse(array2[3], CultureInfo.InvariantCulture);
-			item.highRate = float.Parse(array2[4], CultureInfo.InvariantCulture);
-			item.param1 = float.Parse(array2[5], CultureInfo.InvariantCulture);
-			item.param2 = float.Parse(array2[6], CultureInfo.InvariantCulture);
+			item.skillId = int.Parse(cells[0]);
+			item.skillType = int.Parse(cells[1]);
+			item.time = float.Parse(cells[2], CultureInfo.InvariantCulture);
+			item.lowRate = float.Parse(cells[3], CultureInfo.InvariantCulture);
+			item.highRate = float.Parse(cells[4], CultureInfo.InvariantCulture);
+			item.param1 = float.Parse(cells[5], CultureInfo.InvariantCulture);
+			item.param2 = float.Parse(cells[6], CultureInfo.InvariantCulture);
 			this.bossSkills.Add(item);
 		}
 	}
@@ -788,30 +788,30 @@ public class DataCtrl
 	private void ReadEndlessStages()
 	{
 		TextAsset textAsset = Resources.Load<TextAsset>("EndlessStage");
-		string[] array = textAsset.text.Split(new char[]
+		string[] lines = textAsset.text.Split(new char[]
 		{
 			'\r',
 			'\n'
 		}, StringSplitOptions.RemoveEmptyEntries);
-		for (int i = 1; i < array.Length; i++)
+		for (int i = 1; i < lines.Length; i++)
 		{
 			EndlessStage item;
-			string[] array2 = array[i].Split(new char[]
+			string[] cells = lines[i].Split(new char[]
 			{
 				','
 			});
-			item.stage = int.Parse(array2[0]);
-			item.type = int.Parse(array2[1]);
-			item.number = int.Parse(array2[2]);
-			item.maxNumRate = float.Parse(array2[3], CultureInfo.InvariantCulture);
-			item.dpsRate = float.Parse(array2[4], CultureInfo.InvariantCulture);
-			item.propRate = float.Parse(array2[5], CultureInfo.InvariantCulture);
-			item.smallRate = float.Parse(array2[6], CultureInfo.InvariantCulture);
-			item.middleRate = float.Parse(array2[7], CultureInfo.InvariantCulture);
-			item.largeRate = float.Parse(array2[8], CultureInfo.InvariantCulture);
-			item.enemyTotal = int.Parse(array2[9]);
-			item.enemyInterval = float.Parse(array2[10], CultureInfo.InvariantCulture);
-			item.bounceBallRate = float.Parse(array2[11], CultureInfo.InvariantCulture);
+			item.stage = int.Parse(cells[0]);
+			item.type = int.Parse(cells[1]);
+			item.number = int.Parse(cells[2]);
+			item.maxNumRate = float.Parse(cells[3], CultureInfo.InvariantCulture);
+			item.dpsRate = float.Parse(cells[4], CultureInfo.InvariantCulture);
+			item.propRate = float.Parse(cells[5], CultureInfo.InvariantCulture);
+			item.smallRate = float.Parse(cells[6], CultureInfo.InvariantCulture);
+			item.middleRate = float.Parse(cells[7], CultureInfo.InvariantCulture);
+			item.largeRate = float.Parse(cells[8], CultureInfo.InvariantCulture);
+			item.enemyTotal = int.Parse(cells[9]);
+			item.enemyInterval = float.Parse(cells[10], CultureInfo.InvariantCulture);
+			item.bounceBallRate = float.Parse(cells[11], CultureInfo.InvariantCulture);
 			this.endlessStages.Add(item);
 		}
 	}
@@ -819,24 +819,24 @@ public class DataCtrl
 	private void ReadEndlessProps()
 	{
 		TextAsset textAsset = Resources.Load<TextAsset>("EndlessProp");
-		string[] array = textAsset.text.Split(new char[]
+		string[] lines = textAsset.text.Split(new char[]
 		{
 			'\r',
 			'\n'
 		}, StringSplitOptions.RemoveEmptyEntries);
-		for (int i = 1; i < array.Length; i++)
+		for (int i = 1; i < lines.Length; i++)
 		{
 			EndlessProp item;
-			string[] array2 = array[i].Split(new char[]
+			string[] cells = lines[i].Split(new char[]
 			{
 				','
 			});
-			item.propId = int.Parse(array2[0]);
-			item.type = int.Parse(array2[1]);
-			item.parm1 = float.Parse(array2[2], CultureInfo.InvariantCulture);
-			item.parm2 = float.Parse(array2[3], CultureInfo.InvariantCulture);
-			item.rate = float.Parse(array2[4], CultureInfo.InvariantCulture);
-			item.rateSpecial = float.Parse(array2[5], CultureInfo.InvariantCulture);
+			item.propId = int.Parse(cells[0]);
+			item.type = int.Parse(cells[1]);
+			item.parm1 = float.Parse(cells[2], CultureInfo.InvariantCulture);
+			item.parm2 = float.Parse(cells[3], CultureInfo.InvariantCulture);
+			item.rate = float.Parse(cells[4], CultureInfo.InvariantCulture);
+			item.rateSpecial = float.Parse(cells[5], CultureInfo.InvariantCulture);
 			this.endlessProps.Add(item);
 		}
 	}
@@ -844,25 +844,25 @@ public class DataCtrl
 	private void ReadBounceBalls()
 	{
 		TextAsset textAsset = Resources.Load<TextAsset>("BounceBall");
-		string[] array = textAsset.text.Split(new char[]
+		string[] lines = textAsset.text.Split(new char[]
 		{
 			'\r',
 			'\n'
 		}, StringSplitOptions.RemoveEmptyEntries);
-		for (int i = 1; i < array.Length; i++)
+		for (int i = 1; i < lines.Length; i++)
 		{
 			BounceBall item;
-			string[] array2 = array[i].Split(new char[]
+			string[] cells = lines[i].Split(new char[]
 			{
 				','
 			});
-			item.bounceId = int.Parse(array2[0]);
-			item.type = int.Parse(array2[1]);
-			item.times = int.Parse(array2[2]);
-			item.rate = float.Parse(array2[3], CultureInfo.InvariantCulture);
-			item.reward = float.Parse(array2[4], CultureInfo.InvariantCulture);
-			item.lowRate = float.Parse(array2[5], CultureInfo.InvariantCulture);
-			item.highRate = float.Parse(array2[6], CultureInfo.InvariantCulture);
+			item.bounceId = int.Parse(cells[0]);
+			item.type = int.Parse(cells[1]);
+			item.times = int.Parse(cells[2]);
+			item.rate = float.Parse(cells[3], CultureInfo.InvariantCulture);
+			item.reward = float.Parse(cells[4], CultureInfo.InvariantCulture);
+			item.lowRate = float.Parse(cells[5], CultureInfo.InvariantCulture);
+			item.highRate = float.Parse(cells[6], CultureInfo.InvariantCulture);
 			this.bounceBalls.Add(item);
 		}
 	}
@@ -870,21 +870,21 @@ public class DataCtrl
 	private void ReadChestRewards()
 	{
 		TextAsset textAsset = Resources.Load<TextAsset>("ChestReward");
-		string[] array = textAsset.text.Split(new char[]
+		string[] lines = textAsset.text.Split(new char[]
 		{
 			'\r',
 			'\n'
 		}, StringSplitOptions.RemoveEmptyEntries);
-		for (int i = 1; i < array.Length; i++)
+		for (int i = 1; i < lines.Length; i++)
 		{
 			ChestReward item;
-			string[] array2 = array[i].Split(new char[]
+			string[] cells = lines[i].Split(new char[]
 			{
 				','
 			});
-			item.rewardId = int.Parse(array2[0]);
-			item.type = int.Parse(array2[1]);
-			item.rate = float.Parse(array2[2], CultureInfo.InvariantCulture);
+			item.rewardId = int.Parse(cells[0]);
+			item.type = int.Parse(cells[1]);
+			item.rate = float.Parse(cells[2], CultureInfo.InvariantCulture);
 			this.chestRewards.Add(item);
 		}
 	}
@@ -892,7 +892,7 @@ public class DataCtrl
 	private void ReadUserLocalData()
 	{
 		this.vibrate = PlayerPrefs.GetInt(DataObject.VIBRATE, 0);
-		this.sountOff = PlayerPrefs.GetInt(DataObject.SOUNDOFF, 0);
+		this.soundOff = PlayerPrefs.GetInt(DataObject.SOUNDOFF, 0);
 		this.bestScore = PlayerPrefs.GetInt(DataObject.BESTSCORE, 0);
 		this.bestEndlessTime = PlayerPrefs.GetFloat(DataObject.BESTENDLESSTIME, 0f);
 		this.coinsAmount = PlayerPrefs.GetInt(DataObject.COINSAMOUNT, 0);
@@ -956,32 +956,32 @@ public class DataCtrl
 
 	public float GetDps(bool isBase = false)
 	{
-		float num = (float)(this.fireSpeeds[this.fireSpeedLv].speed + this.commonData.initFireSpeed) * this.firePowers[this.firePowerLv].power;
+		float baseDps = (float)(this.fireSpeeds[this.fireSpeedLv].speed + this.commonData.initFireSpeed) * this.firePowers[this.firePowerLv].power;
 		if (isBase)
 		{
-			return num;
+			return baseDps;
 		}
-		float num2 = 0f;
+		float weaponDps = 0f;
 		switch (this.selectedWeapon)
 		{
 		case 0:
-			num2 = this.weaponUpdates1[this.weapon1Lv].damage / float.Parse(this.commonData.weapon1DpsParm1, CultureInfo.InvariantCulture) * this.weaponUpdates1[this.weapon1Lv].range * (1f - float.Parse(this.commonData.weapon1DpsParm2, CultureInfo.InvariantCulture) * (float)this.weapon1Lv);
+			weaponDps = this.weaponUpdates1[this.weapon1Lv].damage / float.Parse(this.commonData.weapon1DpsParm1, CultureInfo.InvariantCulture) * this.weaponUpdates1[this.weapon1Lv].range * (1f - float.Parse(this.commonData.weapon1DpsParm2, CultureInfo.InvariantCulture) * (float)this.weapon1Lv);
 			break;
 		case 1:
-			num2 = this.weaponUpdates2[this.weapon2Lv].speed * this.weaponUpdates2[this.weapon2Lv].damage * (1f - float.Parse(this.commonData.weapon2DpsParm1, CultureInfo.InvariantCulture)) * (float)this.weapon2Lv * float.Parse(this.commonData.weapon2DpsParm2, CultureInfo.InvariantCulture);
+			weaponDps = this.weaponUpdates2[this.weapon2Lv].speed * this.weaponUpdates2[this.weapon2Lv].damage * (1f - float.Parse(this.commonData.weapon2DpsParm1, CultureInfo.InvariantCulture)) * (float)this.weapon2Lv * float.Parse(this.commonData.weapon2DpsParm2, CultureInfo.InvariantCulture);
 			break;
 		case 2:
-			num2 = 1f / this.weaponUpdates3[this.weapon3Lv].interval * float.Parse(this.commonData.weapon3DpsParm1, CultureInfo.InvariantCulture) * this.weaponUpdates3[this.weapon3Lv].width * (float.Parse(this.commonData.weapon3DpsParm2, CultureInfo.InvariantCulture) - float.Parse(this.commonData.weapon3DpsParm3, CultureInfo.InvariantCulture) * (float)this.weapon3Lv);
+			weaponDps = 1f / this.weaponUpdates3[this.weapon3Lv].interval * float.Parse(this.commonData.weapon3DpsParm1, CultureInfo.InvariantCulture) * this.weaponUpdates3[this.weapon3Lv].width * (float.Parse(this.commonData.weapon3DpsParm2, CultureInfo.InvariantCulture) - float.Parse(this.commonData.weapon3DpsParm3, CultureInfo.InvariantCulture) * (float)this.weapon3Lv);
 			break;
 		case 3:
-			num2 = this.weaponUpdates4[this.weapon4Lv].damage / float.Parse(this.commonData.weapon4DpsParm1, CultureInfo.InvariantCulture) * this.weaponUpdates4[this.weapon4Lv].interval * (float.Parse(this.commonData.weapon4DpsParm2, CultureInfo.InvariantCulture) - float.Parse(this.commonData.weapon4DpsParm3, CultureInfo.InvariantCulture) * (float)this.weapon4Lv);
+			weaponDps = this.weaponUpdates4[this.weapon4Lv].damage / float.Parse(this.commonData.weapon4DpsParm1, CultureInfo.InvariantCulture) * this.weaponUpdates4[this.weapon4Lv].interval * (float.Parse(this.commonData.weapon4DpsParm2, CultureInfo.InvariantCulture) - float.Parse(this.commonData.weapon4DpsParm3, CultureInfo.InvariantCulture) * (float)this.weapon4Lv);
 			break;
 		}
 		if (this.currentMode == 0 && this.selectedWeapon >= 0 && this.tryoutWeapon == this.selectedWeapon)
 		{
-			num2 *= float.Parse(this.commonData.weaponTryoutDps[this.selectedWeapon], CultureInfo.InvariantCulture);
+			weaponDps *= float.Parse(this.commonData.weaponTryoutDps[this.selectedWeapon], CultureInfo.InvariantCulture);
 		}
-		return num + num2;
+		return baseDps + weaponDps;
 	}
 
 	public float GetTotalEnemyNumLimit()

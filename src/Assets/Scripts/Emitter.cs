@@ -43,7 +43,7 @@ public class Emitter : MonoBehaviour
     private bool safeStatus = false;
     private float safeTime = 0.0f;
 
-    private float enemyTime = 0.0f;
+    private float madTime = 0.0f;
     private float lightTime = 0.0f;
     private float gravityTime = 0.0f;
 
@@ -86,7 +86,7 @@ public class Emitter : MonoBehaviour
     public void SetCarMad()
     {
         madStatus = true;
-        enemyTime = Time.time;
+        madTime = Time.time;
         ParticlePool.Instance.Mad();
         GameObject.Find("Canvas/StartObject/BuffObject").GetComponent<BuffObject>().CreateBuff(BuffType.CARMAD);
     }
@@ -461,8 +461,8 @@ public class Emitter : MonoBehaviour
 
         if (madStatus)
         {
-            GameObject.Find("Canvas/StartObject/BuffObject").GetComponent<BuffObject>().UpdateBuff(BuffType.CARMAD, (Time.time - enemyTime) / DataCtrl.Instance.carLists[DataCtrl.Instance.selectedTank].parm4);
-            if (Time.time - enemyTime >= DataCtrl.Instance.carLists[DataCtrl.Instance.selectedTank].parm4)
+            GameObject.Find("Canvas/StartObject/BuffObject").GetComponent<BuffObject>().UpdateBuff(BuffType.CARMAD, (Time.time - madTime) / DataCtrl.Instance.carLists[DataCtrl.Instance.selectedTank].parm4);
+            if (Time.time - madTime >= DataCtrl.Instance.carLists[DataCtrl.Instance.selectedTank].parm4)
             {
                 madStatus = false;
                 GameObject.Find("Canvas/StartObject/BuffObject").GetComponent<CarSkillObject>().ResetEnergy();

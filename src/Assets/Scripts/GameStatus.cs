@@ -13,7 +13,7 @@ public enum GameStatus
 	BOSSING
 }
 
-public enum BossModeStatue
+public enum BossModeStatus
 {
 	BOSSNULL,
 	UNREADY,

@@ -22,7 +22,7 @@ public class MyGame : MonoBehaviour {
 	float enemyInterval;
 	float enemyPeriod;
 	int bossEnemyDirection = -1;
-	BossModeStatue bossMode = BossModeStatue.BOSSNULL;
+	BossModeStatus bossMode = BossModeStatus.BOSSNULL;
 	float pauseTime;
 	bool isPause = false;
 
@@ -333,7 +333,7 @@ public class MyGame : MonoBehaviour {
 		}else if (gameStatus == GameStatus.BOSSREADY) {
 			Time.timeScale = 1;
 		}else if (gameStatus == GameStatus.BOSSING) {
-			bossMode = BossModeStatue.BOSSGAMGING;
+			bossMode = BossModeStatus.BOSSGAMGING;
 			Time.timeScale = 1;
 		}
 	}
@@ -350,12 +350,12 @@ public class MyGame : MonoBehaviour {
 		return (gameStatus == GameStatus.READY);
 	}
 
-	public BossModeStatue GetBossMode () {
+	public BossModeStatus GetBossMode () {
 		return bossMode;
 	}
 
-	public void SetBossMode (BossModeStatue bossModeStatue) {
-		bossMode = bossModeStatue;
+	public void SetBossMode (BossModeStatus bossModeStatus) {
+		bossMode = bossModeStatus;
 	}
 
 	public void ResetPause()

@@ -21,7 +21,7 @@ public class Offline : MonoBehaviour
 
     }
 
-    public void GetTimeFormNet()
+    public void GetTimeFromNet()
     {
            
         if (isGotTime == false)
@@ -51,7 +51,7 @@ public class Offline : MonoBehaviour
         }
         else
         {
-            GetTimeFormNet();
+            GetTimeFromNet();
         }
     }
 

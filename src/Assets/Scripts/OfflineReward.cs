@@ -62,7 +62,7 @@ public class OfflineReward : MonoBehaviour
 
     void Update()
     {
-        if (SdkCtrl.isRewarAdClosed && SdkCtrl.isRewardAdGiven == 1)
+        if (SdkCtrl.isRewardAdClosed && SdkCtrl.isRewardAdGiven == 1)
         {
             SdkCtrl.Instance.ResetRewardState();
             DataCtrl.Instance.loginTime = DataCtrl.Instance.timeNow;
@@ -79,7 +79,7 @@ public class OfflineReward : MonoBehaviour
 
     private void ShowCarAward()
     {
-        onlineReward.GetComponent<Offline>().GetTimeFormNet();
+        onlineReward.GetComponent<Offline>().GetTimeFromNet();
         List<DropData> rewards = DataCtrl.Instance.GetCarUnlockList(2);
         List<DropData> rewards2 = DataCtrl.Instance.GetCarUnlockList(3);
         List<DropData> rewards3 = DataCtrl.Instance.GetCarUnlockList(4);

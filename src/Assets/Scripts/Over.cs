@@ -88,7 +88,7 @@ public class Over : MonoBehaviour
 
     void Update()
     {
-        if (SdkCtrl.isRewarAdClosed && SdkCtrl.isRewardAdGiven == 1)
+        if (SdkCtrl.isRewardAdClosed && SdkCtrl.isRewardAdGiven == 1)
         {
             SdkCtrl.Instance.ResetRewardState();
             if (doubleType == 0)

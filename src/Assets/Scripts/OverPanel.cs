@@ -19,11 +19,11 @@ public class OverPanel : MonoBehaviour
         if (overType == OverType.SUCCESS)
         {
             gameObject.SetActive(false);
-            if (GameObject.Find("ScriptsMgr").GetComponent<MyGame>().GetBossMode() == BossModeStatue.READY)
+            if (GameObject.Find("ScriptsMgr").GetComponent<MyGame>().GetBossMode() == BossModeStatus.READY)
             {
                 newStatus = GameStatus.BOSSREADY;
             }
-            else if (GameObject.Find("ScriptsMgr").GetComponent<MyGame>().GetBossMode() == BossModeStatue.BOSSGAMGING)
+            else if (GameObject.Find("ScriptsMgr").GetComponent<MyGame>().GetBossMode() == BossModeStatus.BOSSGAMGING)
             {
                 newStatus = GameStatus.BOSSING;
             }
@@ -35,7 +35,7 @@ public class OverPanel : MonoBehaviour
         else if (overType == OverType.PAUSE)
         {
             gameObject.SetActive(true);
-            if (GameObject.Find("ScriptsMgr").GetComponent<MyGame>().GetBossMode() == BossModeStatue.BOSSGAMGING)
+            if (GameObject.Find("ScriptsMgr").GetComponent<MyGame>().GetBossMode() == BossModeStatus.BOSSGAMGING)
             {
                 AudioCtrl.Instance.PauseBgm(AudioType.BGMBOSS);
             }
@@ -60,12 +60,12 @@ public class OverPanel : MonoBehaviour
             AudioCtrl.Instance.StopBgm();
             newStatus = GameStatus.GAMEOVER;
             
-            int showChest = UtilsCtrl.Instance.GetChest();
-            if (showChest >= 0 && SdkCtrl.Instance.IsRewardAdsReady(SdkCtrl.ad_chest))
+            int chestId = UtilsCtrl.Instance.GetChest();
+            if (chestId >= 0 && SdkCtrl.Instance.IsRewardAdsReady(SdkCtrl.ad_chest))
             {
                 pauseObj.SetActive(false);
                 overObj.SetActive(false);
-                chestObj.GetComponent<Chest>().Init(showChest);
+                chestObj.GetComponent<Chest>().Init(chestId);
             }
             else
             {

@@ -29,7 +29,7 @@ public class Pause : MonoBehaviour
     public void OnBtnPause()
     {
         AudioCtrl.Instance.PlaySfx(AudioType.UISELECT);
-        if (GameObject.Find("ScriptsMgr").GetComponent<MyGame>().GetBossMode() == BossModeStatue.BOSSGAMGING)
+        if (GameObject.Find("ScriptsMgr").GetComponent<MyGame>().GetBossMode() == BossModeStatus.BOSSGAMGING)
         {
             AudioCtrl.Instance.PauseBgm(AudioType.BGMBOSS);
         }
@@ -46,7 +46,7 @@ public class Pause : MonoBehaviour
         AudioCtrl.Instance.PlaySfx(AudioType.UISELECT);
         gameObject.SetActive(false);
         Time.timeScale = 1;
-        if (GameObject.Find("ScriptsMgr").GetComponent<MyGame>().GetBossMode() == BossModeStatue.BOSSGAMGING)
+        if (GameObject.Find("ScriptsMgr").GetComponent<MyGame>().GetBossMode() == BossModeStatus.BOSSGAMGING)
         {
             AudioCtrl.Instance.ResumeBgm(AudioType.BGMBOSS);
         }

@@ -57,11 +57,11 @@ public class Revive : MonoBehaviour
         }
         else
         {
-            if (SdkCtrl.isRewarAdClosed && SdkCtrl.isRewardAdGiven == 1)
+            if (SdkCtrl.isRewardAdClosed && SdkCtrl.isRewardAdGiven == 1)
             {
                 
                 SdkCtrl.Instance.ResetRewardState();
-                if (GameObject.Find("ScriptsMgr").GetComponent<MyGame>().GetBossMode() == BossModeStatue.BOSSGAMGING){
+                if (GameObject.Find("ScriptsMgr").GetComponent<MyGame>().GetBossMode() == BossModeStatus.BOSSGAMGING){
                     AudioCtrl.Instance.ResumeBgm(AudioType.BGMBOSS);
                 }
                 else
@@ -77,7 +77,7 @@ public class Revive : MonoBehaviour
                 if (DataCtrl.Instance.currentMode == (int)GameMode.NORMAL)
                 {
                     GameObject.Find("BossObject").GetComponent<BossCtrl>().ReleaseAllSkills();
-                    if (GameObject.Find("ScriptsMgr").GetComponent<MyGame>().GetBossMode() != BossModeStatue.BOSSGAMGING)
+                    if (GameObject.Find("ScriptsMgr").GetComponent<MyGame>().GetBossMode() != BossModeStatus.BOSSGAMGING)
                     {
                         GameObject.Find("Canvas").GetComponent<UICtrl>().AddEnemyKilledAmount(true);
                     }
@@ -91,7 +91,7 @@ public class Revive : MonoBehaviour
                 }
                 GameObject.Find("Canvas").GetComponent<UICtrl>().AddCoins(reviveCoins,true);
             }
-            else if(SdkCtrl.isRewarAdClosed && SdkCtrl.isRewardAdGiven != 1)
+            else if(SdkCtrl.isRewardAdClosed && SdkCtrl.isRewardAdGiven != 1)
             {              
                 SdkCtrl.Instance.ResetRewardState();
                 GameObject.Find("Canvas/StartObject/OverPanel").GetComponent<OverPanel>().Show(OverType.OVER);

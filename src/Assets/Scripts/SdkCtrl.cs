@@ -17,7 +17,7 @@ public class SdkCtrl : MonoBehaviour
     public static string ad_overCoinsDouble = "ad_overCoinsDouble";
     public static string ad_overScoreDouble = "ad_overScoreDouble";
 
-    public static bool isRewarAdClosed;
+    public static bool isRewardAdClosed;
     public static int isRewardAdGiven;
 
     public DataLoading dataLoading;
@@ -36,7 +36,7 @@ public class SdkCtrl : MonoBehaviour
     {
         //数据加载完成
         dataLoading.AddLoading();
-        GetTimeFormNet();
+        GetTimeFromNet();
     }
 
     void Update()
@@ -49,7 +49,7 @@ public class SdkCtrl : MonoBehaviour
     }
 
     //网络时间，每次运行取一次
-    public void GetTimeFormNet()
+    public void GetTimeFromNet()
     {
         if (!DataCtrl.Instance.isGotTime && !gettingTime)
         {
@@ -133,7 +133,7 @@ public class SdkCtrl : MonoBehaviour
         ResetRewardState();
         if (!IsRewardAdsReady(id))
         {
-            isRewarAdClosed = true;
+            isRewardAdClosed = true;
             return;
         }
         AdService.ShowRewarded(id, watched => OnRewardClosed(id, watched));
@@ -141,7 +141,7 @@ public class SdkCtrl : MonoBehaviour
 
     private void OnRewardClosed(string id, bool watched)
     {
-        isRewarAdClosed = true;
+        isRewardAdClosed = true;
         isRewardAdGiven = watched ? 1 : 0;
         if (!watched)
             return;
@@ -160,7 +160,7 @@ public class SdkCtrl : MonoBehaviour
 
     public void ResetRewardState()
     {
-        isRewarAdClosed = false;
+        isRewardAdClosed = false;
         isRewardAdGiven = 0;
     }
 }

@@ -38,7 +38,7 @@ public class Settings : MonoBehaviour
     //设置音乐开关
     private void SetSound()
     {
-        if (DataCtrl.Instance.sountOff == 0)
+        if (DataCtrl.Instance.soundOff == 0)
         {
             soundOn.SetActive(true);
             soundOff.SetActive(false);
@@ -64,16 +64,16 @@ public class Settings : MonoBehaviour
     {
 
         AudioCtrl.Instance.PlaySfx(AudioType.UISELECT);
-        if (DataCtrl.Instance.sountOff == 0)
+        if (DataCtrl.Instance.soundOff == 0)
         {
-            DataCtrl.Instance.sountOff = 1;
+            DataCtrl.Instance.soundOff = 1;
         }
         else
         {
-            DataCtrl.Instance.sountOff = 0;
+            DataCtrl.Instance.soundOff = 0;
         }
 
-        DataCtrl.Instance.WriteUserLocalIntData(DataObject.SOUNDOFF, DataCtrl.Instance.sountOff);
+        DataCtrl.Instance.WriteUserLocalIntData(DataObject.SOUNDOFF, DataCtrl.Instance.soundOff);
         SetSound();
     }
 

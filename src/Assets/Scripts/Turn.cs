@@ -26,13 +26,13 @@ public class Turn : MonoBehaviour
         for(int i = 0; i < items.childCount; i++)
         {
             Transform tr = items.GetChild(i);
-            int lenght = 1;
+            int count = 1;
             if (DataCtrl.Instance.turnTableLists[i].type == 1)
             {
-                lenght = Mathf.CeilToInt((1000.0f + DataCtrl.Instance.GetDps(false)) * DataCtrl.Instance.turnTableLists[i].param * DataCtrl.Instance.loginDays);
+                count = Mathf.CeilToInt((1000.0f + DataCtrl.Instance.GetDps(false)) * DataCtrl.Instance.turnTableLists[i].param * DataCtrl.Instance.loginDays);
             }
-            tr.GetChild(1).GetComponent<Text>().text = "X " + lenght;
-            counts.Add(lenght);
+            tr.GetChild(1).GetComponent<Text>().text = "X " + count;
+            counts.Add(count);
         }
     }
 
@@ -132,7 +132,7 @@ public class Turn : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-        if (SdkCtrl.isRewarAdClosed && SdkCtrl.isRewardAdGiven == 1 && turned)
+        if (SdkCtrl.isRewardAdClosed && SdkCtrl.isRewardAdGiven == 1 && turned)
         {
             SdkCtrl.Instance.ResetRewardState();
             TurnTable();

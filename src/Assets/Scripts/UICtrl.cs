@@ -371,7 +371,7 @@ public class UICtrl : MonoBehaviour
         else
         {
             AudioCtrl.Instance.PlayBgm(AudioType.BGMNORMAL);
-            GameObject.Find("ScriptsMgr").GetComponent<MyGame>().SetBossMode(BossModeStatue.UNREADY);
+            GameObject.Find("ScriptsMgr").GetComponent<MyGame>().SetBossMode(BossModeStatus.UNREADY);
             GameObject.Find("ScriptsMgr").GetComponent<MyGame>().setStatus(GameStatus.GAMING);
         }
         

@@ -26,7 +26,7 @@ public class UtilsCtrl : MonoBehaviour {
     void Awake()
     {
         utilsInstance = this;
-        SdkCtrl.Instance.GetTimeFormNet();
+        SdkCtrl.Instance.GetTimeFromNet();
         ScreenEdge();
     }
 
@@ -86,8 +86,8 @@ public class UtilsCtrl : MonoBehaviour {
             }
         }
     }
-    public int GetEnemySize(bool isPorpEnemy = false, bool isElecEnemy = false) {
-        if (isPorpEnemy || isElecEnemy)
+    public int GetEnemySize(bool isPropEnemy = false, bool isElecEnemy = false) {
+        if (isPropEnemy || isElecEnemy)
             return 1;
 
         int randNum = UnityEngine.Random.Range(1, totalSum + 1);
@@ -482,7 +482,7 @@ public class UtilsCtrl : MonoBehaviour {
             return -1;
     }
     public bool CanShowInstAds(int state) {
-        if (isChestOpend || DataCtrl.Instance.noAds == (int)Statea.yes) {
+        if (isChestOpend || DataCtrl.Instance.noAds == (int)State.yes) {
             return false;
         }
 
@@ -502,7 +502,7 @@ public class UtilsCtrl : MonoBehaviour {
             return false;
         }
 
-        if (DataCtrl.Instance.dailyReward == (int)Statea.no) {
+        if (DataCtrl.Instance.dailyReward == (int)State.no) {
             return true;
         }
 

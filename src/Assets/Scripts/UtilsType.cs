@@ -39,7 +39,7 @@ public enum WeaponStatusType
 	tryout = 1  //已解锁，可试用
 }
 
-public enum Statea
+public enum State
 {
 	no = 0,
 	yes = 1

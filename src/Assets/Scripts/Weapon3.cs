@@ -8,7 +8,7 @@ public class Weapon3 : MonoBehaviour
     public GameObject parentObj;
 
     private float nextLightHurt;
-    private float removeInterval;
+    private float removeTime;
     private Vector3 scale;
 
     void Awake()
@@ -31,7 +31,7 @@ public class Weapon3 : MonoBehaviour
     void OnEnable()
     {
         nextLightHurt = Time.time + float.Parse(DataCtrl.Instance.commonData.weapon3HurtInterval, CultureInfo.InvariantCulture);
-        removeInterval = Time.time + float.Parse(DataCtrl.Instance.commonData.weapon3HurtInterval, CultureInfo.InvariantCulture) * 2.05f;
+        removeTime = Time.time + float.Parse(DataCtrl.Instance.commonData.weapon3HurtInterval, CultureInfo.InvariantCulture) * 2.05f;
     }
 
     void OnTriggerEnter(Collider other)
@@ -55,7 +55,7 @@ public class Weapon3 : MonoBehaviour
 
     void Update()
     {
-        if (Time.time >= removeInterval)
+        if (Time.time >= removeTime)
         {
             parentObj.SetActive(false);
         }

@@ -16,7 +16,7 @@ public class AudioCtrl : MonoBehaviour {
 	}
 
 	public void PlayBgm(AudioType audioType) {
-		if (DataCtrl.Instance.sountOff == 1) {
+		if (DataCtrl.Instance.soundOff == 1) {
 			return;
 		}
 		this.StopBgm ();
@@ -24,7 +24,7 @@ public class AudioCtrl : MonoBehaviour {
 	}
 
 	public void StopBgm() {
-		if (DataCtrl.Instance.sountOff == 1) {
+		if (DataCtrl.Instance.soundOff == 1) {
 			return;
 		}
 		if (audioSources[0].isPlaying) {
@@ -36,7 +36,7 @@ public class AudioCtrl : MonoBehaviour {
 	}
 
 	public void PauseBgm(AudioType audioType) {
-		if (DataCtrl.Instance.sountOff == 1) {
+		if (DataCtrl.Instance.soundOff == 1) {
 			return;
 		}
 		if (audioSources[(int)audioType].isPlaying) {
@@ -45,14 +45,14 @@ public class AudioCtrl : MonoBehaviour {
 	}
 
 	public void ResumeBgm(AudioType audioType) {
-		if (DataCtrl.Instance.sountOff == 1) {
+		if (DataCtrl.Instance.soundOff == 1) {
 			return;
 		}
 		audioSources[(int)audioType].UnPause();
 	}
 
 	public void PlaySfx(AudioType audioType) {
-		if (DataCtrl.Instance.sountOff == 1) {
+		if (DataCtrl.Instance.soundOff == 1) {
 			return;
 		}
 		if (audioType == AudioType.COINPICK) {

@@ -59,14 +59,14 @@ public class Satellite : MonoBehaviour {
 			seq.Play();
 		}
 		// particles show
-		GameObject particles1 = ParticlePool.Instance.GetPooledObject (otherPos, 1, 2);
-		Vector3 rotation1 = particles1.transform.eulerAngles;
-		rotation1.z = UtilsCtrl.Instance.GetAngle (this.transform.position, otherPos);
-		particles1.transform.eulerAngles = rotation1;
-		particles1.SetActive (true);
+		GameObject particles = ParticlePool.Instance.GetPooledObject (otherPos, 1, 2);
+		Vector3 rotation = particles.transform.eulerAngles;
+		rotation.z = UtilsCtrl.Instance.GetAngle (this.transform.position, otherPos);
+		particles.transform.eulerAngles = rotation;
+		particles.SetActive (true);
 		if (life <= 0) {
-			GameObject particles11 = ParticlePool.Instance.GetPooledObject (transform.position, 0, 2);
-			particles11.SetActive (true);
+			GameObject boomParticles = ParticlePool.Instance.GetPooledObject (transform.position, 0, 2);
+			boomParticles.SetActive (true);
 			Destroy (this.gameObject);
 		}
 	}
@@ -81,8 +81,8 @@ public class Satellite : MonoBehaviour {
 		}
 		if (this.isMoving) {
 			if (Time.time - this.moveTime >= DataCtrl.Instance.bossConfigs [bossId].param2) {
-				GameObject particles11 = ParticlePool.Instance.GetPooledObject (transform.position, 0, 2);
-				particles11.SetActive (true);
+				GameObject boomParticles = ParticlePool.Instance.GetPooledObject (transform.position, 0, 2);
+				boomParticles.SetActive (true);
 				Destroy (this.gameObject);
 			}
 		}

@@ -382,7 +382,7 @@ public class CarList : MonoBehaviour
 
 		if (tryingCar) 
 		{
-			if(SdkCtrl.isRewarAdClosed && SdkCtrl.isRewardAdGiven == 1)
+			if(SdkCtrl.isRewardAdClosed && SdkCtrl.isRewardAdGiven == 1)
 			{
 				tryingCar = false;
 				SdkCtrl.Instance.ResetRewardState();
@@ -390,7 +390,7 @@ public class CarList : MonoBehaviour
 				
 				OnBtnCar(currCar);
 			}
-			else if(SdkCtrl.isRewarAdClosed && SdkCtrl.isRewardAdGiven != 1)
+			else if(SdkCtrl.isRewardAdClosed && SdkCtrl.isRewardAdGiven != 1)
 			{
 				// no ads 
 				SdkCtrl.Instance.ResetRewardState();
@@ -399,7 +399,7 @@ public class CarList : MonoBehaviour
 
 		if (tryingWeapon) 
 		{
-			if(SdkCtrl.isRewarAdClosed && SdkCtrl.isRewardAdGiven == 1)
+			if(SdkCtrl.isRewardAdClosed && SdkCtrl.isRewardAdGiven == 1)
 			{
 				tryingWeapon = false;
 				
@@ -407,7 +407,7 @@ public class CarList : MonoBehaviour
 				UtilsCtrl.Instance.isWeaponTryoutClear = true;
 				tryoutWeaponObj.SetActive(false);
 			}
-			else if(SdkCtrl.isRewarAdClosed && SdkCtrl.isRewardAdGiven != 1)
+			else if(SdkCtrl.isRewardAdClosed && SdkCtrl.isRewardAdGiven != 1)
 			{
 				// no ads 
 				SdkCtrl.Instance.ResetRewardState();
