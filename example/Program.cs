@@ -14,7 +14,7 @@ public static class Program
 	{
 		SdkCtrl.timeURL = TimeServer.Start();
 		GameScenes.Register();
-		SceneManager.LoadScene(0);
+		SceneManager.LoadScene((int)SceneType.loading);
 		Host.Wait(2f);
 		Console.WriteLine("commands: wait SECONDS | touch X Y | release | click PATH | show | quit");
 		string line;

@@ -28,7 +28,7 @@ public static class GameRun
 		TimeServer.Clock = () => time;
 		SdkCtrl.timeURL = TimeServer.Start();
 		GameScenes.Register();
-		SceneManager.LoadScene(0);
+		SceneManager.LoadScene((int)SceneType.loading);
 		if (prefs != null)
 		{
 			Host.Step(1f / 60f); // 场景0已建好, 数据已读, 场景1还没开始

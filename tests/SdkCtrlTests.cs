@@ -13,7 +13,7 @@ public class SdkCtrlTests
 		typeof(DataCtrl).GetField("dataInstance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
 		TimeServer.Clock = () => now;
 		SdkCtrl.timeURL = url ?? SdkCtrl.timeURL;
-		SceneManager.LoadScene(0);
+		SceneManager.LoadScene((int)SceneType.loading);
 		GameRun.WaitFor(() => GameRun.Shown("Canvas/StartObject"), 10f);
 		Host.Wait(0.5f);
 	}

@@ -920,7 +920,7 @@ public class DataCtrl
 		this.lastLoginTime = PlayerPrefs.GetString(DataObject.LASTLOGINTIME, "-");
 		this.brokenBalls = PlayerPrefs.GetInt(DataObject.BROKENBALLS, 0);
 		this.currentMode = PlayerPrefs.GetInt(DataObject.CURRENTMODE, 0);
-		this.ioMode = 0;
+		this.ioMode = (int)RankMode.stages;
 		this.bestScoreEndless = PlayerPrefs.GetInt(DataObject.BESTSCOREENDLESS, 0);
 		this.noAds = PlayerPrefs.GetInt(DataObject.NOADS, 0);
 		this.restored = PlayerPrefs.GetInt(DataObject.RESTORED, 0);
@@ -977,7 +977,7 @@ public class DataCtrl
 			weaponDps = this.weaponUpdates4[this.weapon4Lv].damage / float.Parse(this.commonData.weapon4DpsParm1, CultureInfo.InvariantCulture) * this.weaponUpdates4[this.weapon4Lv].interval * (float.Parse(this.commonData.weapon4DpsParm2, CultureInfo.InvariantCulture) - float.Parse(this.commonData.weapon4DpsParm3, CultureInfo.InvariantCulture) * (float)this.weapon4Lv);
 			break;
 		}
-		if (this.currentMode == 0 && this.selectedWeapon >= 0 && this.tryoutWeapon == this.selectedWeapon)
+		if (this.currentMode == (int)GameMode.level && this.selectedWeapon >= 0 && this.tryoutWeapon == this.selectedWeapon)
 		{
 			weaponDps *= float.Parse(this.commonData.weaponTryoutDps[this.selectedWeapon], CultureInfo.InvariantCulture);
 		}
@@ -987,13 +987,13 @@ public class DataCtrl
 	public float GetTotalEnemyNumLimit()
 	{
 		float result = 0f;
-		if (this.currentMode == 0)
+		if (this.currentMode == (int)GameMode.level)
 		{
 			result = this.GetDps(false) * float.Parse(this.commonData.dpsRate, CultureInfo.InvariantCulture) * (1f + (float)(this.stageLists[this.currentStage].degree - 1) * float.Parse(this.commonData.totalNumParm, CultureInfo.InvariantCulture));
 		}
-		else if (this.currentMode == 1)
+		else if (this.currentMode == (int)GameMode.endless)
 		{
-			if (this.endlessStages[this.currentEndlessStage].type == 1)
+			if (this.endlessStages[this.currentEndlessStage].type == (int)EndlessType.normal)
 			{
 				result = this.GetDps(false) * this.endlessStages[this.currentEndlessStage].dpsRate;
 			}
@@ -1008,13 +1008,13 @@ public class DataCtrl
 	public int GetMaxActiveLimit()
 	{
 		int result = 0;
-		if (this.currentMode == 0)
+		if (this.currentMode == (int)GameMode.level)
 		{
 			result = this.commonData.maxEnemyActive;
 		}
-		else if (this.currentMode == 1)
+		else if (this.currentMode == (int)GameMode.endless)
 		{
-			if (this.endlessStages[this.currentEndlessStage].type == 1)
+			if (this.endlessStages[this.currentEndlessStage].type == (int)EndlessType.normal)
 			{
 				result = this.endlessStages[this.currentEndlessStage].number;
 			}
@@ -1077,7 +1077,7 @@ public class DataCtrl
 	{
 		for (int i = 0; i < this.commonData.weaponUnlockStages.Length; i++)
 		{
-			if (this.GetWeaponStatus(i) == 1)
+			if (this.GetWeaponStatus(i) == (int)WeaponStatusType.tryout)
 			{
 				return true;
 			}
@@ -1089,7 +1089,7 @@ public class DataCtrl
 	{
 		for (int i = 0; i < this.commonData.weaponUnlockStages.Length; i++)
 		{
-			if (this.currentStage >= this.commonData.weaponUnlockStages[i] && this.GetWeaponStatus(i) == 0)
+			if (this.currentStage >= this.commonData.weaponUnlockStages[i] && this.GetWeaponStatus(i) == (int)WeaponStatusType.locked)
 			{
 				this.SetWeaponUnlocked(i);
 				return i;
@@ -1105,7 +1105,7 @@ public class DataCtrl
 
 	public void SetWeaponUnlocked(int weaponNum)
 	{
-		this.WriteUserLocalIntData(DataObject.WEAPONSTATE + weaponNum, 1);
+		this.WriteUserLocalIntData(DataObject.WEAPONSTATE + weaponNum, (int)WeaponStatusType.tryout);
 	}
 
 	public bool CheckWeaponUnlock(int currentStage)
@@ -1123,7 +1123,7 @@ public class DataCtrl
 
 	public void CheckTryingMaxWeapon()
 	{
-		if (this.currentMode == 0 && this.tryoutWeapon == this.selectedWeapon && UtilsCtrl.Instance.isWeaponTryoutClear)
+		if (this.currentMode == (int)GameMode.level && this.tryoutWeapon == this.selectedWeapon && UtilsCtrl.Instance.isWeaponTryoutClear)
 		{
 			switch (this.selectedWeapon)
 			{
@@ -1145,7 +1145,7 @@ public class DataCtrl
 
 	public void ResetWeaponLevel()
 	{
-		if (this.currentMode == 0)
+		if (this.currentMode == (int)GameMode.level)
 		{
 			if (this.tryoutWeapon == this.selectedWeapon)
 			{
@@ -1419,11 +1419,11 @@ public class DataCtrl
 	public float GetCoins(float num)
 	{
 		float result = 0f;
-		if (this.currentMode == 0)
+		if (this.currentMode == (int)GameMode.level)
 		{
 			result = num * float.Parse(this.commonData.coinsCountRate, CultureInfo.InvariantCulture) * this.coinsUpgrades[this.coinsUpgradeLv].bonus * (1f + ((float)this.carLists[this.selectedTank].gold_level - 3f) * 0.05f);
 		}
-		else if (this.currentMode == 1)
+		else if (this.currentMode == (int)GameMode.endless)
 		{
 			result = num * float.Parse(this.commonData.coinsCountRateEndless, CultureInfo.InvariantCulture) * this.coinsUpgrades[this.coinsUpgradeLv].bonus * (1f + ((float)this.carLists[this.selectedTank].gold_level - 3f) * 0.05f);
 		}
@@ -1438,13 +1438,13 @@ public class DataCtrl
 	public int GetStageTotalEnemy()
 	{
 		int result = 0;
-		if (this.currentMode == 0)
+		if (this.currentMode == (int)GameMode.level)
 		{
 			result = this.stageLists[this.currentStage].parm1;
 		}
-		else if (this.currentMode == 1)
+		else if (this.currentMode == (int)GameMode.endless)
 		{
-			if (this.endlessStages[this.currentEndlessStage].type == 1)
+			if (this.endlessStages[this.currentEndlessStage].type == (int)EndlessType.normal)
 			{
 				result = this.endlessStages[this.currentEndlessStage].enemyTotal - 2;
 			}

@@ -35,17 +35,17 @@ public class EmitterCollision : MonoBehaviour
                     UtilsCtrl.Instance.Vibrate();
                     AudioCtrl.Instance.PlaySfx(AudioType.IMPACKAIR);
                     int life = 0;
-                    if (DataCtrl.Instance.currentMode == 1)
+                    if (DataCtrl.Instance.currentMode == (int)GameMode.endless)
                     {
                         int hurt = other.gameObject.GetComponent<Enemy>().GetEnemyData().size + 1;
                         life = GameObject.Find("Canvas").GetComponent<UICtrl>().RefreshEndlessLife(-hurt);
                     }
 
-                    if (DataCtrl.Instance.currentMode == 1 && life > 0)
+                    if (DataCtrl.Instance.currentMode == (int)GameMode.endless && life > 0)
                     {
                         parentEmitter.GetComponent<Emitter>().SetSafeStatus(true);
                     }
-                    else if (DataCtrl.Instance.currentMode == 0 || (DataCtrl.Instance.currentMode == 1) && life <= 0)
+                    else if (DataCtrl.Instance.currentMode == (int)GameMode.level || (DataCtrl.Instance.currentMode == (int)GameMode.endless) && life <= 0)
                     {
                         Die();
                     }

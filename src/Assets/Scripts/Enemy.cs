@@ -77,14 +77,14 @@ public class Enemy : MonoBehaviour
 		}
 		if (eData.isBossEnemy && GameObject.Find("BossObject").GetComponent<BossCtrl>().IsMad())
 		{
-			hurt *= DataCtrl.Instance.bonusBalls[2].param1;
+			hurt *= DataCtrl.Instance.bonusBalls[(int)BallType.mad].param1;
 		}
-		else if (DataCtrl.Instance.currentMode == 1 
+		else if (DataCtrl.Instance.currentMode == (int)GameMode.endless 
 			&& GameObject.Find("PropPool").GetComponent<PropObject>().IsMad())
 		{
 			hurt *= DataCtrl.Instance.endlessProps[2].parm2;
 		}
-		else if (DataCtrl.Instance.currentMode == 0
+		else if (DataCtrl.Instance.currentMode == (int)GameMode.level
 			&& GameObject.Find("PropPool").GetComponent<PropObject>().IsMad())
 		{
 			hurt *= DataCtrl.Instance.stageProps[2].rate;
@@ -106,12 +106,12 @@ public class Enemy : MonoBehaviour
 		{
 			coins *= 2;
 		}
-		else if (DataCtrl.Instance.currentMode == 1
+		else if (DataCtrl.Instance.currentMode == (int)GameMode.endless
 			&& GameObject.Find("PropPool").GetComponent<PropObject>().IsDouble())
 		{
 			coins *= 2;
 		}
-		else if (DataCtrl.Instance.currentMode == 0
+		else if (DataCtrl.Instance.currentMode == (int)GameMode.level
 			&& GameObject.Find("PropPool").GetComponent<PropObject>().IsDouble())
 		{
 			coins *= DataCtrl.Instance.stageProps[3].rate;
@@ -168,21 +168,21 @@ public class Enemy : MonoBehaviour
 				{
 					switch (eData.enemyId)
 					{
-						case 0:
+						case (int)BallType.bomb:
 							ShakeCtrl.Instance.Shake(ShakeType.BG, new Vector3(-.2f, .2f, 0));
 							ParticlePool.Instance.Boom();
 							EnemysPool.Instance.boomClear();
 							break;
-						case 1:
+						case (int)BallType.ice:
 							GameObject.Find("BossObject").GetComponent<BossCtrl>().Ice();
 							ParticlePool.Instance.Ice();
 							EnemysPool.Instance.ice();
 							break;
-						case 2:
+						case (int)BallType.mad:
 							GameObject.Find("BossObject").GetComponent<BossCtrl>().Mad();
 							ParticlePool.Instance.Mad();
 							break;
-						case 3:
+						case (int)BallType.doubleCoins:
 							GameObject.Find("BossObject").GetComponent<BossCtrl>().Double();
 							ParticlePool.Instance.Double();
 							break;
@@ -192,17 +192,17 @@ public class Enemy : MonoBehaviour
 				}
 				float coinVal = eData.num;
 				if(eData.isBossEnemy && GameObject.Find("BossObject").GetComponent<BossCtrl>().IsDouble()
-					&& eData.num >= DataCtrl.Instance.bonusBalls[3].lowRate * DataCtrl.Instance.GetDps(false)
-					&& eData.num <= DataCtrl.Instance.bonusBalls[3].highRate * DataCtrl.Instance.GetDps(false))
+					&& eData.num >= DataCtrl.Instance.bonusBalls[(int)BallType.doubleCoins].lowRate * DataCtrl.Instance.GetDps(false)
+					&& eData.num <= DataCtrl.Instance.bonusBalls[(int)BallType.doubleCoins].highRate * DataCtrl.Instance.GetDps(false))
 				{
 					coinVal *= 2;
 				}
-				else if (DataCtrl.Instance.currentMode == 1
+				else if (DataCtrl.Instance.currentMode == (int)GameMode.endless
 					&& GameObject.Find("PropPool").GetComponent<PropObject>().IsDouble())
 				{
 					coinVal *= 2;
 				}
-				else if (DataCtrl.Instance.currentMode == 0
+				else if (DataCtrl.Instance.currentMode == (int)GameMode.level
 					&& GameObject.Find("PropPool").GetComponent<PropObject>().IsDouble())
 				{
 					coinVal *= DataCtrl.Instance.stageProps[3].rate;

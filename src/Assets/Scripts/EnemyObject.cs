@@ -75,7 +75,7 @@ public class EnemyObject : MonoBehaviour
 				{
 					obj = specialObj[enemyData.enemyId];
 					//尺寸只有等于0的
-					if (enemyData.enemyId < 4)
+					if (enemyData.enemyId < (int)BallType.boss)
 					{
 						enemyData.size = 0;
 					}

@@ -89,9 +89,9 @@ public static partial class GameScenes
 
 		var mo = Make("Mode", so);
 		var md = mo.AddComponent<Mode>();
-		md.btnLevel = Btn(mo, "Level", () => md.OnBtnMode(0));
+		md.btnLevel = Btn(mo, "Level", () => md.OnBtnMode((int)GameMode.level));
 		md.modeLevelText = Txt(md.btnLevel.Go(), "Text");
-		md.btnEndless = Btn(mo, "Endless", () => md.OnBtnMode(1));
+		md.btnEndless = Btn(mo, "Endless", () => md.OnBtnMode((int)GameMode.endless));
 		md.modeEndlessText = Txt(md.btnEndless.Go(), "Text");
 		md.btnNormal = new Sprite();
 		md.btnSelectd = new Sprite();

@@ -12,8 +12,8 @@ public static partial class GameScenes
 
 	public static void Register()
 	{
-		SceneManager.Register(0, () => Build(Scene0));
-		SceneManager.Register(1, () => Build(Scene1));
+		SceneManager.Register((int)SceneType.loading, () => Build(Scene0));
+		SceneManager.Register((int)SceneType.scene1, () => Build(Scene1));
 	}
 
 	// every root is built inactive and woken at the end in creation order, so Awake sees its fields set

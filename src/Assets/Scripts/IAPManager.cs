@@ -190,7 +190,7 @@ public class IAPManager : MonoBehaviour
         log("IAP====>onSuccess: " + product.name);
 
         int productId = GetProductId(product.name);
-        if (productId >= 7 || (productId == 1 && DataCtrl.Instance.noAds == 0))
+        if (productId >= 7 || (productId == 1 && DataCtrl.Instance.noAds == (int)State.no))
         {
             callbackPurchase(productId);
         }
@@ -285,7 +285,7 @@ public class IAPManager : MonoBehaviour
         log("IAP====>onRestoreComplete: " + message);
         if (restoredItems.Count > 0)
         {
-            DataCtrl.Instance.SetRestored(1);
+            DataCtrl.Instance.SetRestored((int)State.yes);
             callbackRestore(restoredItems);
         }
 

@@ -124,8 +124,8 @@ public class IOGame : MonoBehaviour {
 		if (readyTime <= 0)
 		{
 			matchStatus = 0;
-			DataCtrl.Instance.ioMode = 1;
-			DataCtrl.Instance.currentMode = 1;
+			DataCtrl.Instance.ioMode = (int)RankMode.rank;
+			DataCtrl.Instance.currentMode = (int)GameMode.endless;
 			if (GameObject.Find("ScriptsMgr").GetComponent<MyGame>().GetStatus() == GameStatus.READY)
 			{
 				//游戏开始播放动画

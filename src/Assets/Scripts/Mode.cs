@@ -20,7 +20,7 @@ public class Mode : MonoBehaviour
 
     public void OnBtnMode(int mode)
     {
-        if (mode == 1 && (DataCtrl.Instance.currentStage + 1) < DataCtrl.Instance.commonData.endlessModeOpenLV)
+        if (mode == (int)GameMode.endless && (DataCtrl.Instance.currentStage + 1) < DataCtrl.Instance.commonData.endlessModeOpenLV)
         {
             Msg.Instance.ShowMsg(UtilsCtrl.Instance.GetLocalizeData(DataCtrl.Instance.localizationData.endlessOpen, DataCtrl.Instance.commonData.endlessModeOpenLV));
             return;
@@ -30,7 +30,7 @@ public class Mode : MonoBehaviour
             AudioCtrl.Instance.PlaySfx(AudioType.UISELECT);
             DataCtrl.Instance.currentMode = mode;
             DataCtrl.Instance.WriteUserLocalIntData(DataObject.CURRENTMODE, DataCtrl.Instance.currentMode);
-            if (mode == 1 && DataCtrl.Instance.endlessOpend == 0)
+            if (mode == (int)GameMode.endless && DataCtrl.Instance.endlessOpend == 0)
             {
                 DataCtrl.Instance.endlessOpend = 1;
                 DataCtrl.Instance.WriteUserLocalIntData(DataObject.ENDLESSOPEND, DataCtrl.Instance.endlessOpend);
@@ -43,14 +43,14 @@ public class Mode : MonoBehaviour
 
     private void ShowMode()
     {
-        if (DataCtrl.Instance.currentMode == 0)
+        if (DataCtrl.Instance.currentMode == (int)GameMode.level)
         {
             btnLevel.GetComponent<Image>().sprite = btnSelectd;
             btnLevel.transform.GetChild(0).GetComponent<Text>().color = new Color(0 / 255f, 255 / 255f, 255 / 255f, 255 / 255f);
             btnEndless.GetComponent<Image>().sprite = btnNormal;
             btnEndless.transform.GetChild(0).GetComponent<Text>().color = new Color(255 / 255f, 255 / 255f, 255 / 255f, 255 / 255f);
         }
-        else if (DataCtrl.Instance.currentMode == 1)
+        else if (DataCtrl.Instance.currentMode == (int)GameMode.endless)
         {
             btnLevel.GetComponent<Image>().sprite = btnNormal;
             btnLevel.transform.GetChild(0).GetComponent<Text>().color = new Color(255 / 255f, 255 / 255f, 255 / 255f, 255 / 255f);

@@ -49,10 +49,10 @@ public class MyGame : MonoBehaviour {
 	}
 
 	public void SetEnemyInterval(){
-		if (DataCtrl.Instance.currentMode == 0) {
+		if (DataCtrl.Instance.currentMode == (int)GameMode.level) {
 			enemyInterval = float.Parse(DataCtrl.Instance.commonData.enemyInterval, CultureInfo.InvariantCulture);
-		}else if (DataCtrl.Instance.currentMode == 1) {
-			if (DataCtrl.Instance.endlessStages [DataCtrl.Instance.currentEndlessStage].type == 1) {
+		}else if (DataCtrl.Instance.currentMode == (int)GameMode.endless) {
+			if (DataCtrl.Instance.endlessStages [DataCtrl.Instance.currentEndlessStage].type == (int)EndlessType.normal) {
 				enemyInterval = DataCtrl.Instance.endlessStages [DataCtrl.Instance.currentEndlessStage].enemyInterval;
 			}
 		}
@@ -82,7 +82,7 @@ public class MyGame : MonoBehaviour {
 		if (gameStatus == GameStatus.GAMING) {
 			if (enemyNumAmount >= DataCtrl.Instance.GetTotalEnemyNumLimit () || enemyAmount >= DataCtrl.Instance.GetMaxActiveLimit () 
 				|| ((Time.time - enemyPeriod < float.Parse(DataCtrl.Instance.commonData.enemyPeriod, CultureInfo.InvariantCulture) && enemyNumAmount > 5)
-					|| (DataCtrl.Instance.currentMode == 0 && GameObject.Find("Canvas").GetComponent<UICtrl>().IsReachLvAmount()))) {
+					|| (DataCtrl.Instance.currentMode == (int)GameMode.level && GameObject.Find("Canvas").GetComponent<UICtrl>().IsReachLvAmount()))) {
 				return;
 			}
 
@@ -140,7 +140,7 @@ public class MyGame : MonoBehaviour {
 				enemyData.size = 1;//道具炸弹1只
 			} else {
 				bool isSwitch = false;
-				enemyData.enemyId = 4;
+				enemyData.enemyId = (int)BallType.boss;
 
 				int ratio = UnityEngine.Random.Range (1, 101);
 				if (ratio <= DataCtrl.Instance.bossSkills [skillId].param2) {
@@ -178,7 +178,7 @@ public class MyGame : MonoBehaviour {
 		enemyData.isBounce = isBounceBall;
 		enemyData.bounceTimes = 0;
 		enemyData.isBossEnemy = isBossEnemy;
-		enemyData.enemyId = 4;
+		enemyData.enemyId = (int)BallType.boss;
 		enemyData.initPos = pos;
 		enemyData.num = Mathf.Ceil(num / 2f);
 		enemyData.size = size - 1;
@@ -263,13 +263,13 @@ public class MyGame : MonoBehaviour {
 			}
 
 		} else {
-			if (DataCtrl.Instance.currentMode == 0) {
+			if (DataCtrl.Instance.currentMode == (int)GameMode.level) {
 				//随机道具
 				if (DataCtrl.Instance.stageLists[DataCtrl.Instance.currentStage].type == 1) {
 					stageId = UtilsCtrl.Instance.GetLevelProps();
 					propId = UtilsCtrl.Instance.GetLevelPropId(stageId);
 				}
-			} else if (DataCtrl.Instance.currentMode == 1) {
+			} else if (DataCtrl.Instance.currentMode == (int)GameMode.endless) {
 				stageId = UtilsCtrl.Instance.GetProps();
 				propId = stageId;
 			}
@@ -407,8 +407,8 @@ public class MyGame : MonoBehaviour {
 
 		if (gameStatus == GameStatus.GAMING) {
 			if (enemyAmount < DataCtrl.Instance.GetMaxActiveLimit() && Time.time > nextEnemy && enemyNumAmount < DataCtrl.Instance.GetTotalEnemyNumLimit()) {
-				if ((DataCtrl.Instance.currentMode == 0 && !GameObject.Find("Canvas").GetComponent<UICtrl>().IsReachLvAmount())
-					|| DataCtrl.Instance.currentMode == 1) {
+				if ((DataCtrl.Instance.currentMode == (int)GameMode.level && !GameObject.Find("Canvas").GetComponent<UICtrl>().IsReachLvAmount())
+					|| DataCtrl.Instance.currentMode == (int)GameMode.endless) {
 					nextEnemy = Time.time + enemyInterval;
 					createEnemy(0);
 				}

@@ -16,7 +16,7 @@ public class NoAds : MonoBehaviour {
 	public void OnBtnNoAds () {
         AudioCtrl.Instance.PlaySfx(AudioType.UISELECT);
         this.gameObject.SetActive(true);
-        if (DataCtrl.Instance.noAds == 0)
+        if (DataCtrl.Instance.noAds == (int)State.no)
         {
             buyObj.SetActive(true);
         }
@@ -24,7 +24,7 @@ public class NoAds : MonoBehaviour {
         {
             buyObj.SetActive(false);
         }
-        if (DataCtrl.Instance.restored == 0)
+        if (DataCtrl.Instance.restored == (int)State.no)
         {
             restoredObj.SetActive(true);
         }
@@ -41,7 +41,7 @@ public class NoAds : MonoBehaviour {
     }
     private void IapCallBack(int pId)
     {
-        DataCtrl.Instance.SetNoAds(1);
+        DataCtrl.Instance.SetNoAds((int)State.yes);
 
         List<DropData> rewards = new List<DropData>();
         DropData noAdsCoin;
@@ -90,7 +90,7 @@ public class NoAds : MonoBehaviour {
             }
             else if (id == 1)
             {
-                if (DataCtrl.Instance.noAds == 0)
+                if (DataCtrl.Instance.noAds == (int)State.no)
                 {
                     DropData noAdsCoin;
                     noAdsCoin.dropType = DropType.NOADSCOIN;
@@ -101,7 +101,7 @@ public class NoAds : MonoBehaviour {
                         noAdsCoin.num = 5000;
                     }
                     rewards.Add(noAdsCoin);
-                    DataCtrl.Instance.SetNoAds(1);
+                    DataCtrl.Instance.SetNoAds((int)State.yes);
                     buyObj.SetActive(false);
                 }
                 if (DataCtrl.Instance.GetCarState(7) == 0)

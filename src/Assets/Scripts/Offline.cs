@@ -47,7 +47,7 @@ public class Offline : MonoBehaviour
         {
             isGotTime = true;
             DataCtrl.Instance.timeNow = dateTime;
-            timeCount = UtilsCtrl.Instance.GetOfflineTimeCount()[3];
+            timeCount = UtilsCtrl.Instance.GetOfflineTimeCount()[(int)OfflineTime.secFromStr];
         }
         else
         {

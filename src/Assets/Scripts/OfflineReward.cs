@@ -28,7 +28,7 @@ public class OfflineReward : MonoBehaviour
         if (time > 0 && coins > 0 && DataCtrl.Instance.isGotOfflineCoins == false)
         {
             offlineCoin.text = "X " + coins;
-            offlineTimeText.text = offlineTime[0] + ":" + offlineTime[1];
+            offlineTimeText.text = offlineTime[(int)OfflineTime.hour] + ":" + offlineTime[(int)OfflineTime.min];
             gameObject.SetActive(true);
             DataCtrl.Instance.isGotOfflineCoins = true;
         }

@@ -22,7 +22,7 @@ public class Over : MonoBehaviour
         restartText.text = DataCtrl.Instance.localizationData.tapContinue;
         doubleText.text = DataCtrl.Instance.localizationData.doubleCoins;
         scoreText.text = DataCtrl.Instance.localizationData.score;
-        best.text = DataCtrl.Instance.localizationData.highestScore + (DataCtrl.Instance.currentMode == 0 ? DataCtrl.Instance.bestScore : DataCtrl.Instance.bestScoreEndless);
+        best.text = DataCtrl.Instance.localizationData.highestScore + (DataCtrl.Instance.currentMode == (int)GameMode.level ? DataCtrl.Instance.bestScore : DataCtrl.Instance.bestScoreEndless);
         score.text = GameObject.Find("Canvas").GetComponent<UICtrl>().GetScoreCount() + "";
         AudioCtrl.Instance.PlaySfx(AudioType.UICOUNT);
 
@@ -30,14 +30,14 @@ public class Over : MonoBehaviour
         {
             SdkCtrl.Instance.ShowAds(SdkCtrl.ad_int);
         }
-        if (DataCtrl.Instance.currentMode == 0)
+        if (DataCtrl.Instance.currentMode == (int)GameMode.level)
         {
             DynamicCtrl.Instance.AddContinuousFailTimes();
         }
         GameObject.Find("Canvas").GetComponent<UICtrl>().PostLeaderboard(); 
         GameObject.Find("Canvas").GetComponent<UICtrl>().SaveData();
 
-        if (DataCtrl.Instance.currentMode == 1&&GameObject.Find("Canvas").GetComponent<UICtrl>().IsCanDoubleScore())
+        if (DataCtrl.Instance.currentMode == (int)GameMode.endless&&GameObject.Find("Canvas").GetComponent<UICtrl>().IsCanDoubleScore())
         {
             doubleScores.SetActive(true);
             highestText.text = DataCtrl.Instance.localizationData.score + " X2";
@@ -71,7 +71,7 @@ public class Over : MonoBehaviour
             DataCtrl.Instance.selectedTank = PlayerPrefs.GetInt(DataObject.SELECTEDTANK, 0);
         }
 
-        if (DataCtrl.Instance.currentMode == 0)
+        if (DataCtrl.Instance.currentMode == (int)GameMode.level)
         {
             DataCtrl.Instance.ResetWeaponLevel();
         }

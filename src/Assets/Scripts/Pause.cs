@@ -17,7 +17,7 @@ public class Pause : MonoBehaviour
         scoreText.text = DataCtrl.Instance.localizationData.score;
         resumeText.text = DataCtrl.Instance.localizationData.continues;
         homeText.text = DataCtrl.Instance.localizationData.home;
-        best.text = (DataCtrl.Instance.currentMode==0?DataCtrl.Instance.bestScore:DataCtrl.Instance.bestScoreEndless) + "";
+        best.text = (DataCtrl.Instance.currentMode==(int)GameMode.level?DataCtrl.Instance.bestScore:DataCtrl.Instance.bestScoreEndless) + "";
         score.text = GameObject.Find("Canvas").GetComponent<UICtrl>().GetScoreCount()+ "";
     }
 

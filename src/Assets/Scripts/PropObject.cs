@@ -36,7 +36,7 @@ public class PropObject : MonoBehaviour {
 		}
 
 		if (isMad) {
-			if (DataCtrl.Instance.currentMode == 0) {
+			if (DataCtrl.Instance.currentMode == (int)GameMode.level) {
 				GameObject.Find ("Canvas/StartObject/BuffObject").GetComponent<BuffObject> ().UpdateBuff (BuffType.MAD, (Time.time - madTimeCount) / DataCtrl.Instance.stageProps [2].time);
 				if (Time.time - madTimeCount > DataCtrl.Instance.stageProps [2].time) {
 					isMad = false;
@@ -45,7 +45,7 @@ public class PropObject : MonoBehaviour {
 					}
 					GameObject.Find ("Canvas/StartObject/BuffObject").GetComponent<BuffObject> ().UpdateBuff (BuffType.MAD, 1f);
 				}
-			}else if (DataCtrl.Instance.currentMode == 1) {
+			}else if (DataCtrl.Instance.currentMode == (int)GameMode.endless) {
 				GameObject.Find ("Canvas/StartObject/BuffObject").GetComponent<BuffObject> ().UpdateBuff (BuffType.MAD, (Time.time - madTimeCount) / DataCtrl.Instance.endlessProps [2].parm1);
 				if (Time.time - madTimeCount > DataCtrl.Instance.endlessProps [2].parm1) {
 					isMad = false;
@@ -58,14 +58,14 @@ public class PropObject : MonoBehaviour {
 		}
 
 		if (isDouble) {
-			if (DataCtrl.Instance.currentMode == 0) {
+			if (DataCtrl.Instance.currentMode == (int)GameMode.level) {
 				GameObject.Find ("Canvas/StartObject/BuffObject").GetComponent<BuffObject> ().UpdateBuff (BuffType.DOUBLE, (Time.time - doubleTimeCount) / DataCtrl.Instance.stageProps [3].time);
 				if (Time.time - doubleTimeCount > DataCtrl.Instance.stageProps [3].time) {
 					isDouble = false;
 					ParticlePool.Instance.ReleaseDouble();
 					GameObject.Find ("Canvas/StartObject/BuffObject").GetComponent<BuffObject> ().UpdateBuff (BuffType.DOUBLE, 1f);
 				}
-			}else if (DataCtrl.Instance.currentMode == 1) {
+			}else if (DataCtrl.Instance.currentMode == (int)GameMode.endless) {
 				GameObject.Find ("Canvas/StartObject/BuffObject").GetComponent<BuffObject> ().UpdateBuff (BuffType.DOUBLE, (Time.time - doubleTimeCount) / DataCtrl.Instance.endlessProps [4].parm1);
 				if (Time.time - doubleTimeCount > DataCtrl.Instance.endlessProps [4].parm1) {
 					isDouble = false;
@@ -76,14 +76,14 @@ public class PropObject : MonoBehaviour {
 		}
 
 		if (isShield) {
-			if (DataCtrl.Instance.currentMode == 0) {
+			if (DataCtrl.Instance.currentMode == (int)GameMode.level) {
 				GameObject.Find ("Canvas/StartObject/BuffObject").GetComponent<BuffObject> ().UpdateBuff (BuffType.PLAYERSHIELD, (Time.time - shieldTimeCount) / DataCtrl.Instance.stageProps [1].time);
 				if (Time.time - shieldTimeCount > DataCtrl.Instance.stageProps [1].time) {
 					isShield = false;
 					ParticlePool.Instance.ReleaseShield();
 					GameObject.Find ("Canvas/StartObject/BuffObject").GetComponent<BuffObject> ().UpdateBuff (BuffType.PLAYERSHIELD, 1f);
 				}
-			}else if (DataCtrl.Instance.currentMode == 1) {
+			}else if (DataCtrl.Instance.currentMode == (int)GameMode.endless) {
 				GameObject.Find ("Canvas/StartObject/BuffObject").GetComponent<BuffObject> ().UpdateBuff (BuffType.PLAYERSHIELD, (Time.time - shieldTimeCount) / DataCtrl.Instance.endlessProps [5].parm1);
 				if (Time.time - shieldTimeCount > DataCtrl.Instance.endlessProps [5].parm1) {
 					isShield = false;
@@ -94,7 +94,7 @@ public class PropObject : MonoBehaviour {
 		}
 
 		if (isSpeed) {
-			if (DataCtrl.Instance.currentMode == 0) {
+			if (DataCtrl.Instance.currentMode == (int)GameMode.level) {
 				GameObject.Find ("Canvas/StartObject/BuffObject").GetComponent<BuffObject> ().UpdateBuff (BuffType.SPEED, (Time.time - speedTimeCount) / DataCtrl.Instance.stageProps [0].time);
 				if (Time.time - speedTimeCount > DataCtrl.Instance.stageProps [0].time) {
 					isSpeed = false;

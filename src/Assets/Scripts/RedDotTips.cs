@@ -71,7 +71,7 @@ public class RedDotTips : MonoBehaviour
 
     public void RefreshAdsTips()
     {
-        adsTips.SetActive(DataCtrl.Instance.noAds == 0);
+        adsTips.SetActive(DataCtrl.Instance.noAds == (int)State.no);
     }
 
     public void RefreshOnlineTips(bool isShow)

@@ -19,7 +19,7 @@ public class StartAnimEvent : MonoBehaviour
                 }
                 else if (DataCtrl.Instance.currentMode == (int)GameMode.ENDLESS)
                 {
-                    if(DataCtrl.Instance.ioMode != 1)
+                    if(DataCtrl.Instance.ioMode != (int)RankMode.rank)
                     {
                         DynamicCtrl.Instance.EndlessRandSpecialLevel();
                         DataCtrl.Instance.endlessStartTime = Time.time;

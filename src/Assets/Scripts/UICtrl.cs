@@ -86,7 +86,7 @@ public class UICtrl : MonoBehaviour
         // 离线奖励初始化
         offline.GetComponent<OfflineReward>().ShowOfflineCoins(UtilsCtrl.Instance.GetOfflineTimeCount());
 
-        DataCtrl.Instance.ioMode = 0;
+        DataCtrl.Instance.ioMode = (int)RankMode.stages;
         loading.SetActive(false);
         IAPManager.Instance.SetLoadingCallback(ShowLoading);
     }
@@ -101,7 +101,7 @@ public class UICtrl : MonoBehaviour
     {
         if (GameObject.Find("ScriptsMgr").GetComponent<MyGame>().GetStatus() == GameStatus.GAMEOVER) return;
         
-        if (DataCtrl.Instance.currentMode == 1 && DataCtrl.Instance.ioMode == 0)
+        if (DataCtrl.Instance.currentMode == (int)GameMode.endless && DataCtrl.Instance.ioMode == (int)RankMode.stages)
         {
             endlessLiving.gameObject.SetActive(true);
             DataCtrl.Instance.endlessAliveTimeCount = Time.time - DataCtrl.Instance.endlessStartTime;
@@ -125,13 +125,13 @@ public class UICtrl : MonoBehaviour
 
     public void ChangeMode()
     {
-        if (DataCtrl.Instance.currentMode == 0) // 闯关模式
+        if (DataCtrl.Instance.currentMode == (int)GameMode.level) // 闯关模式
         {
             skinObj.GetComponent<SkinAnimEvent>().ShowSkin(DataCtrl.Instance.currentScene);
             gameBestScore.text = DataCtrl.Instance.localizationData.highestScore + DataCtrl.Instance.bestScore;
             btnSkin.interactable = true;
         }
-        else if (DataCtrl.Instance.currentMode == 1) // 无尽模式
+        else if (DataCtrl.Instance.currentMode == (int)GameMode.endless) // 无尽模式
         {
             skinObj.GetComponent<SkinAnimEvent>().ShowSkin(-1);
             gameBestScore.text = DataCtrl.Instance.localizationData.highestScore + DataCtrl.Instance.bestScoreEndless;
@@ -143,17 +143,17 @@ public class UICtrl : MonoBehaviour
     {
         if (initGame)
         {
-            if (DataCtrl.Instance.currentMode == 0)
+            if (DataCtrl.Instance.currentMode == (int)GameMode.level)
             {
                 stageObj.SetActive(true); // 闯关模式
             }
-            else if (DataCtrl.Instance.currentMode == 1)
+            else if (DataCtrl.Instance.currentMode == (int)GameMode.endless)
             {
                 endlessLifeObj.SetActive(true); // 无尽模式
             }
         }
         
-        if (DataCtrl.Instance.currentMode == 0) // 闯关模式
+        if (DataCtrl.Instance.currentMode == (int)GameMode.level) // 闯关模式
         {
             stageNow.text = (DataCtrl.Instance.currentStage + 1).ToString();
             stageNext.text = (DataCtrl.Instance.GetNextStage() + 1).ToString();
@@ -189,7 +189,7 @@ public class UICtrl : MonoBehaviour
                 ChangeProgressMode(true);
             }
         } 
-        else if  (DataCtrl.Instance.currentMode == 1) // 无尽模式
+        else if  (DataCtrl.Instance.currentMode == (int)GameMode.endless) // 无尽模式
         {
             if (isFirstGame)
             {
@@ -215,7 +215,7 @@ public class UICtrl : MonoBehaviour
         var seq = DOTween.Sequence();
         seq.Append(gameScore.transform.DOScale(1.1f, 0.02f)).Append(gameScore.transform.DOScale(1, 0.02f)).Play();
         
-        if (DataCtrl.Instance.currentMode == 0) // 首页分数，数据初始化
+        if (DataCtrl.Instance.currentMode == (int)GameMode.level) // 首页分数，数据初始化
         {
             if (DataCtrl.Instance.bestScore < tmpScoreCount)
             {
@@ -223,7 +223,7 @@ public class UICtrl : MonoBehaviour
                 gameBestScore.text = DataCtrl.Instance.localizationData.highestScore + DataCtrl.Instance.bestScore;
             }
         }
-        else if (DataCtrl.Instance.currentMode == 1) // 首页分数，数据初始化
+        else if (DataCtrl.Instance.currentMode == (int)GameMode.endless) // 首页分数，数据初始化
         {
             if (DataCtrl.Instance.bestScoreEndless < tmpScoreCount)
             {
@@ -246,7 +246,7 @@ public class UICtrl : MonoBehaviour
         var seq = DOTween.Sequence();
         seq.Append(gameScore.transform.DOScale(1.1f, 0.02f)).Append(gameScore.transform.DOScale(1, 0.02f)).Play();
 
-        if (DataCtrl.Instance.currentMode == 0) // 首页分数，数据初始化
+        if (DataCtrl.Instance.currentMode == (int)GameMode.level) // 首页分数，数据初始化
         {
             if (DataCtrl.Instance.bestScore < tmpScoreCount)
             {
@@ -254,7 +254,7 @@ public class UICtrl : MonoBehaviour
                 gameBestScore.text = DataCtrl.Instance.localizationData.highestScore + DataCtrl.Instance.bestScore;
             }
         }
-        else if (DataCtrl.Instance.currentMode == 1) // 首页分数，数据初始化
+        else if (DataCtrl.Instance.currentMode == (int)GameMode.endless) // 首页分数，数据初始化
         {
             if (DataCtrl.Instance.bestScoreEndless < tmpScoreCount)
             {
@@ -307,16 +307,16 @@ public class UICtrl : MonoBehaviour
 
     public void PostLeaderboard()
     {
-        if (DataCtrl.Instance.currentMode == 0) // 闯关模式
+        if (DataCtrl.Instance.currentMode == (int)GameMode.level) // 闯关模式
         {
             ELVOFENGameManager.Instance.PostScoreToLeaderboard(Mathf.CeilToInt(scoreCount));
         }
-        else if (DataCtrl.Instance.currentMode == 1) // 无尽模式
+        else if (DataCtrl.Instance.currentMode == (int)GameMode.endless) // 无尽模式
         {
             ELVOFENGameManager.Instance.PostEndlessToLeaderboard(Mathf.CeilToInt(scoreCount));
             
             // 上传离线数据
-            if (DataCtrl.Instance.ioMode == 1)
+            if (DataCtrl.Instance.ioMode == (int)RankMode.rank)
             {
                 ELVOFENGameManager.Instance.PostStarToLeaderboard(DataCtrl.Instance.starsAmount);
             }
@@ -329,11 +329,11 @@ public class UICtrl : MonoBehaviour
 
     public bool IsCanDoubleScore()
     {
-        if (DataCtrl.Instance.currentMode == 0) // 闯关模式
+        if (DataCtrl.Instance.currentMode == (int)GameMode.level) // 闯关模式
         {
             return GetScoreCount() * 2 > DataCtrl.Instance.bestScore;
         }
-        else if (DataCtrl.Instance.currentMode == 1) // 无尽模式
+        else if (DataCtrl.Instance.currentMode == (int)GameMode.endless) // 无尽模式
         {
             return GetScoreCount() * 2 > DataCtrl.Instance.bestScoreEndless;
         }
@@ -344,11 +344,11 @@ public class UICtrl : MonoBehaviour
     {
         DataCtrl.Instance.coinsAmount = coinsCount;
         
-        if (DataCtrl.Instance.currentMode == 0) // 闯关模式
+        if (DataCtrl.Instance.currentMode == (int)GameMode.level) // 闯关模式
         {
             DataCtrl.Instance.WriteUserLocalIntData(DataObject.BESTSCORE, DataCtrl.Instance.bestScore);
         } 
-        else if (DataCtrl.Instance.currentMode == 1) // 无尽模式
+        else if (DataCtrl.Instance.currentMode == (int)GameMode.endless) // 无尽模式
         {
             DataCtrl.Instance.WriteUserLocalIntData(DataObject.BESTSCOREENDLESS, DataCtrl.Instance.bestScoreEndless);
         }
@@ -379,7 +379,7 @@ public class UICtrl : MonoBehaviour
 
     public void RefreshStage()
     {
-        if (DataCtrl.Instance.currentMode == 0) // 闯关模式
+        if (DataCtrl.Instance.currentMode == (int)GameMode.level) // 闯关模式
         {
             int tmpEnemyKilledAmount = enemyKilledAmount;
             if (tmpEnemyKilledAmount > DataCtrl.Instance.stageLists[DataCtrl.Instance.currentStage].parm1)
@@ -449,7 +449,7 @@ public class UICtrl : MonoBehaviour
         RefreshStage();
         if (IsReachLvAmount() && enemyKilledAmount >= enemySmallAmount)
         {
-            if (DataCtrl.Instance.currentMode == 0) // 闯关模式
+            if (DataCtrl.Instance.currentMode == (int)GameMode.level) // 闯关模式
             {
                 if (isFirstGame)
                 {
@@ -481,7 +481,7 @@ public class UICtrl : MonoBehaviour
         Physics.gravity = DataCtrl.Instance.baseGravity;
         UtilsCtrl.Instance.islevelUp = true;
         
-        if (DataCtrl.Instance.currentMode == 0)
+        if (DataCtrl.Instance.currentMode == (int)GameMode.level)
         {
             DataCtrl.Instance.stageSceneId = DataCtrl.Instance.currLevelSceneId;
             ELVOFENGameManager.Instance.PostLevelToLeaderboard(DataCtrl.Instance.currentStage);
@@ -489,13 +489,13 @@ public class UICtrl : MonoBehaviour
             DataCtrl.Instance.WriteUserLocalIntData(DataObject.CURRENTSTAGE, DataCtrl.Instance.currentStage);
             DynamicCtrl.Instance.ResetContinuousFailTimes();
         }
-        else if (DataCtrl.Instance.currentMode == 1)
+        else if (DataCtrl.Instance.currentMode == (int)GameMode.endless)
         {
             DataCtrl.Instance.currentEndlessStage = DataCtrl.Instance.GetNextEndlessStage();
             DynamicCtrl.Instance.CheckEndlessLevelClear();
         }
         
-        if (DataCtrl.Instance.currentMode == 0)
+        if (DataCtrl.Instance.currentMode == (int)GameMode.level)
         {
             // 进入下一个关卡时，检查全武器升级达成，重置武器等级
             DataCtrl.Instance.ResetWeaponLevel();
@@ -525,11 +525,11 @@ public class UICtrl : MonoBehaviour
     {
         bool isReachLevelAmount = enemySmallAmount >= DataCtrl.Instance.GetStageTotalEnemy();
 
-        if (DataCtrl.Instance.currentMode == 0) // 闯关模式
+        if (DataCtrl.Instance.currentMode == (int)GameMode.level) // 闯关模式
         {
             return isReachLevelAmount;
         }
-        else if (DataCtrl.Instance.currentMode == 1 && isReachLevelAmount) // 无尽模式
+        else if (DataCtrl.Instance.currentMode == (int)GameMode.endless && isReachLevelAmount) // 无尽模式
         {
             enemySmallAmount = 0;
             GotoNextStage();

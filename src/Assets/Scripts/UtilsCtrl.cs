@@ -101,7 +101,7 @@ public class UtilsCtrl : MonoBehaviour {
     #endregion
 
     #region enemy number
-    public float GetEnemyNum(int enemyTotal, bool isBounce, int bounceIdx, int skillId = -1, int enemyId = 4, bool isPropEnemy = false, bool isElecEnemy = false) {
+    public float GetEnemyNum(int enemyTotal, bool isBounce, int bounceIdx, int skillId = -1, int enemyId = (int)BallType.boss, bool isPropEnemy = false, bool isElecEnemy = false) {
         float number = 0;
         if (isPropEnemy || isElecEnemy) {
             number = UnityEngine.Random.Range(DataCtrl.Instance.GetDps(false) * DataCtrl.Instance.carLists[DataCtrl.Instance.selectedTank].parm3,

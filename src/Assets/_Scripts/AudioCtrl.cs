@@ -27,11 +27,11 @@ public class AudioCtrl : MonoBehaviour {
 		if (DataCtrl.Instance.soundOff == 1) {
 			return;
 		}
-		if (audioSources[0].isPlaying) {
-			audioSources[0].Stop();
+		if (audioSources[(int)AudioType.BGMNORMAL].isPlaying) {
+			audioSources[(int)AudioType.BGMNORMAL].Stop();
 		}
-		if (audioSources[1].isPlaying) {
-			audioSources [1].Stop ();
+		if (audioSources[(int)AudioType.BGMBOSS].isPlaying) {
+			audioSources [(int)AudioType.BGMBOSS].Stop ();
 		}
 	}
 

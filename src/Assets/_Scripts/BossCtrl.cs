@@ -68,7 +68,7 @@ public class BossCtrl : MonoBehaviour {
 			return;
 		}
 		if (isMad) {
-			hurt *= DataCtrl.Instance.bonusBalls [2].param1;
+			hurt *= DataCtrl.Instance.bonusBalls [(int)BallType.mad].param1;
 		}
 		float showMark = hurt;
 		if (isDouble) {
@@ -120,8 +120,8 @@ public class BossCtrl : MonoBehaviour {
 
 		// buff object
 		if (isIce) {
-			GameObject.Find ("Canvas/StartObject/BuffObject").GetComponent<BuffObject> ().UpdateBuff(BuffType.ICE, (Time.time - iceTimeCount) / DataCtrl.Instance.bonusBalls [1].time);
-			if (Time.time - iceTimeCount > DataCtrl.Instance.bonusBalls[1].time) {
+			GameObject.Find ("Canvas/StartObject/BuffObject").GetComponent<BuffObject> ().UpdateBuff(BuffType.ICE, (Time.time - iceTimeCount) / DataCtrl.Instance.bonusBalls [(int)BallType.ice].time);
+			if (Time.time - iceTimeCount > DataCtrl.Instance.bonusBalls[(int)BallType.ice].time) {
 				isIce = false;
 				EnemysPool.Instance.releaseIce();
 				ParticlePool.Instance.ReleaseIce();
@@ -129,16 +129,16 @@ public class BossCtrl : MonoBehaviour {
 			}
 		}
 		if (isMad) {
-			GameObject.Find ("Canvas/StartObject/BuffObject").GetComponent<BuffObject> ().UpdateBuff(BuffType.MAD, (Time.time - madTimeCount) / DataCtrl.Instance.bonusBalls [2].time);
-			if (Time.time - madTimeCount > DataCtrl.Instance.bonusBalls[2].time) {
+			GameObject.Find ("Canvas/StartObject/BuffObject").GetComponent<BuffObject> ().UpdateBuff(BuffType.MAD, (Time.time - madTimeCount) / DataCtrl.Instance.bonusBalls [(int)BallType.mad].time);
+			if (Time.time - madTimeCount > DataCtrl.Instance.bonusBalls[(int)BallType.mad].time) {
 				isMad = false;
 				ParticlePool.Instance.ReleaseMad();
 				GameObject.Find ("Canvas/StartObject/BuffObject").GetComponent<BuffObject> ().UpdateBuff(BuffType.MAD, 1.0f);
 			}
 		}
 		if (isDouble) {
-			GameObject.Find ("Canvas/StartObject/BuffObject").GetComponent<BuffObject> ().UpdateBuff(BuffType.DOUBLE, (Time.time - doubleTimeCount) / DataCtrl.Instance.bonusBalls [3].time);
-			if (Time.time - doubleTimeCount > DataCtrl.Instance.bonusBalls[3].time) {
+			GameObject.Find ("Canvas/StartObject/BuffObject").GetComponent<BuffObject> ().UpdateBuff(BuffType.DOUBLE, (Time.time - doubleTimeCount) / DataCtrl.Instance.bonusBalls [(int)BallType.doubleCoins].time);
+			if (Time.time - doubleTimeCount > DataCtrl.Instance.bonusBalls[(int)BallType.doubleCoins].time) {
 				isDouble = false;
 				ParticlePool.Instance.ReleaseDouble();
 				GameObject.Find ("Canvas/StartObject/BuffObject").GetComponent<BuffObject> ().UpdateBuff(BuffType.DOUBLE, 1.0f);

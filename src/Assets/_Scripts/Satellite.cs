@@ -35,7 +35,7 @@ public class Satellite : MonoBehaviour {
 	public void EnemyBossHurt (float hurt, Vector3 otherPos) {
 		AudioCtrl.Instance.PlaySfx (AudioType.IMPACKSTONE);
 		if (GameObject.Find ("BossObject").GetComponent<BossCtrl>().IsMad()) {
-			hurt *= DataCtrl.Instance.bonusBalls [2].param1;
+			hurt *= DataCtrl.Instance.bonusBalls [(int)BallType.mad].param1;
 		}
 		float showMark = hurt;
 		if (GameObject.Find ("BossObject").GetComponent<BossCtrl> ().IsDouble()) {

@@ -173,7 +173,7 @@ public class CarList : MonoBehaviour
 
 		for (int i = 0; i < DataCtrl.Instance.commonData.weaponUnlockStages.Length; i ++)
 		{
-			weapons[i].transform.GetChild(0).gameObject.SetActive(DataCtrl.Instance.GetWeaponStatus(i) == 0);
+			weapons[i].transform.GetChild(0).gameObject.SetActive(DataCtrl.Instance.GetWeaponStatus(i) == (int)WeaponStatusType.locked);
 		}
 	}
 	
@@ -241,12 +241,12 @@ public class CarList : MonoBehaviour
 				buy3.SetActive(true);
 			}
 		}
-		else if (DataCtrl.Instance.carLists[currSelect].skillType == 10 && DataCtrl.Instance.GetCarState(currSelect) == 0)
+		else if (DataCtrl.Instance.carLists[currSelect].skillType == QuotaType.SENDPROP && DataCtrl.Instance.GetCarState(currSelect) == 0)
 		{
 			unlockDesc.text = UtilsCtrl.Instance.GetLocalizeData(DataCtrl.Instance.GetCarUnlockedTypeString(DataCtrl.Instance.carLists[currSelect].type),DataCtrl.Instance.carLists[currSelect].parm1)
 				+ "[" + DataCtrl.Instance.localizationData.carDesc8 +"]";
 		} 
-		else if (DataCtrl.Instance.carLists[currSelect].skillType == 20 && DataCtrl.Instance.GetCarState(currSelect) == 0)
+		else if (DataCtrl.Instance.carLists[currSelect].skillType == QuotaType.SENDELEC && DataCtrl.Instance.GetCarState(currSelect) == 0)
 		{
 			unlockDesc.text = UtilsCtrl.Instance.GetLocalizeData(DataCtrl.Instance.GetCarUnlockedTypeString(DataCtrl.Instance.carLists[currSelect].type),DataCtrl.Instance.carLists[currSelect].parm1)
 				+ "[" + DataCtrl.Instance.localizationData.carDesc9 + "]";
@@ -344,7 +344,7 @@ public class CarList : MonoBehaviour
 
 	public void OnBtnWeapon(int weaponNum)
 	{
-		if (DataCtrl.Instance.GetWeaponStatus (weaponNum) == 0)
+		if (DataCtrl.Instance.GetWeaponStatus (weaponNum) == (int)WeaponStatusType.locked)
 		{
 			Msg.Instance.ShowMsg(UtilsCtrl.Instance.GetLocalizeData(DataCtrl.Instance.localizationData.endlessOpen, DataCtrl.Instance.commonData.weaponUnlockStages[weaponNum]));
 			return;
