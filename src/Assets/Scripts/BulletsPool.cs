@@ -53,14 +53,14 @@ public class BulletsPool : MonoBehaviour
         //实例化在列表和层次视图中
         for (int i = 0; i < pooledAmount; i++)
         {
-            GameObject obj = (GameObject)Instantiate(bulletObj[DataCtrl.Instance.selectedTank]);
+            GameObject obj = Instantiate(bulletObj[DataCtrl.Instance.selectedTank]);
             obj.transform.SetParent(this.transform);
             obj.SetActive(false);
             pooledObjects.Add(obj);//将其中一个加到pooledObjects列表中
             if (DataCtrl.Instance.carLists[DataCtrl.Instance.selectedTank].skillType == 50)
             {
                 //bomb
-                GameObject obj2 = (GameObject)Instantiate(bulletObj[bulletObj.Length - 1]);
+                GameObject obj2 = Instantiate(bulletObj[bulletObj.Length - 1]);
                 obj2.transform.SetParent(this.transform);
                 obj2.SetActive(false);
                 pooledObjectsBomb.Add(obj2);
@@ -70,14 +70,14 @@ public class BulletsPool : MonoBehaviour
                 if (i < 10)
                 {
                     //武器1
-                    GameObject obj2 = (GameObject)Instantiate(weaponBulletObj[0]);
+                    GameObject obj2 = Instantiate(weaponBulletObj[0]);
                     obj2.transform.SetParent(this.transform);
                     obj2.SetActive(false);
                     pooledObjectsWeapon1.Add(obj2);
                 }
 
                 //武器2
-                GameObject obj3 = (GameObject)Instantiate(weaponBulletObj[1]);
+                GameObject obj3 = Instantiate(weaponBulletObj[1]);
                 obj3.transform.SetParent(this.transform);
                 obj3.SetActive(false);
                 pooledObjectsWeapon2.Add(obj3);
@@ -102,7 +102,7 @@ public class BulletsPool : MonoBehaviour
             //如果所有子弹均是active,则初始化一个新的子弹(lockPoolSize为false情况要发生)
             if (!lockPoolSize)
             {
-                GameObject obj = (GameObject)Instantiate(bulletObj[DataCtrl.Instance.selectedTank]);
+                GameObject obj = Instantiate(bulletObj[DataCtrl.Instance.selectedTank]);
                 obj.transform.SetParent(this.transform);
                 pooledObjects.Add(obj);
                 return obj;
@@ -122,7 +122,7 @@ public class BulletsPool : MonoBehaviour
             //如果所有子弹均是active,则初始化一个新的子弹(lockPoolSize为false情况要发生)
             if (!lockPoolSize)
             {
-                GameObject obj = (GameObject)Instantiate(bulletObj[bulletObj.Length - 1]);
+                GameObject obj = Instantiate(bulletObj[bulletObj.Length - 1]);
                 obj.transform.SetParent(this.transform);
                 pooledObjectsBomb.Add(obj);
                 return obj;
@@ -143,7 +143,7 @@ public class BulletsPool : MonoBehaviour
                 }
                 if (!lockPoolSize)
                 {
-                    GameObject obj = (GameObject)Instantiate(weaponBulletObj[0]);
+                    GameObject obj = Instantiate(weaponBulletObj[0]);
                     obj.transform.SetParent(this.transform);
                     pooledObjectsWeapon1.Add(obj);
                     return obj;
@@ -162,7 +162,7 @@ public class BulletsPool : MonoBehaviour
                 }
                 if (!lockPoolSize)
                 {
-                    GameObject obj = (GameObject)Instantiate(weaponBulletObj[1]);
+                    GameObject obj = Instantiate(weaponBulletObj[1]);
                     obj.transform.SetParent(this.transform);
                     pooledObjectsWeapon2.Add(obj);
                     return obj;

@@ -37,17 +37,17 @@ public class CoinsPool : MonoBehaviour
         //实例化在列表和层次视图中
         for (int i = 0; i < pooledAmount; i++)
         {
-            GameObject obj1 = (GameObject)Instantiate(coinSPrefab);
+            GameObject obj1 = Instantiate(coinSPrefab);
             obj1.transform.SetParent(this.transform);
             obj1.SetActive(false);
             pooledcoin[0].Add(obj1);
-            GameObject obj2 = (GameObject)Instantiate(coinMPrefab);
+            GameObject obj2 = Instantiate(coinMPrefab);
             obj2.transform.SetParent(this.transform);
             obj2.SetActive(false);
             pooledcoin[1].Add(obj2);
             if (i < 10)
             {
-                GameObject obj3 = (GameObject)Instantiate(coinLPrefab);
+                GameObject obj3 = Instantiate(coinLPrefab);
                 obj3.transform.SetParent(this.transform);
                 obj3.SetActive(false);
                 pooledcoin[2].Add(obj3);
@@ -69,7 +69,7 @@ public class CoinsPool : MonoBehaviour
         //如果所有金币均是active,则初始化一个新的金币(lockPoolSize为false情况要发生)
         if (!lockPoolSize)
         {
-            GameObject obj = (GameObject)Instantiate(coinObjects[coinSize]);
+            GameObject obj = Instantiate(coinObjects[coinSize]);
             obj.transform.SetParent(this.transform);
             pooledcoin[coinSize].Add(obj);
             return obj;

@@ -956,7 +956,7 @@ public class DataCtrl
 
 	public float GetDps(bool isBase = false)
 	{
-		float baseDps = (float)(this.fireSpeeds[this.fireSpeedLv].speed + this.commonData.initFireSpeed) * this.firePowers[this.firePowerLv].power;
+		float baseDps = (this.fireSpeeds[this.fireSpeedLv].speed + this.commonData.initFireSpeed) * this.firePowers[this.firePowerLv].power;
 		if (isBase)
 		{
 			return baseDps;
@@ -965,16 +965,16 @@ public class DataCtrl
 		switch (this.selectedWeapon)
 		{
 		case 0:
-			weaponDps = this.weaponUpdates1[this.weapon1Lv].damage / float.Parse(this.commonData.weapon1DpsParm1, CultureInfo.InvariantCulture) * this.weaponUpdates1[this.weapon1Lv].range * (1f - float.Parse(this.commonData.weapon1DpsParm2, CultureInfo.InvariantCulture) * (float)this.weapon1Lv);
+			weaponDps = this.weaponUpdates1[this.weapon1Lv].damage / float.Parse(this.commonData.weapon1DpsParm1, CultureInfo.InvariantCulture) * this.weaponUpdates1[this.weapon1Lv].range * (1f - float.Parse(this.commonData.weapon1DpsParm2, CultureInfo.InvariantCulture) * this.weapon1Lv);
 			break;
 		case 1:
-			weaponDps = this.weaponUpdates2[this.weapon2Lv].speed * this.weaponUpdates2[this.weapon2Lv].damage * (1f - float.Parse(this.commonData.weapon2DpsParm1, CultureInfo.InvariantCulture)) * (float)this.weapon2Lv * float.Parse(this.commonData.weapon2DpsParm2, CultureInfo.InvariantCulture);
+			weaponDps = this.weaponUpdates2[this.weapon2Lv].speed * this.weaponUpdates2[this.weapon2Lv].damage * (1f - float.Parse(this.commonData.weapon2DpsParm1, CultureInfo.InvariantCulture)) * this.weapon2Lv * float.Parse(this.commonData.weapon2DpsParm2, CultureInfo.InvariantCulture);
 			break;
 		case 2:
-			weaponDps = 1f / this.weaponUpdates3[this.weapon3Lv].interval * float.Parse(this.commonData.weapon3DpsParm1, CultureInfo.InvariantCulture) * this.weaponUpdates3[this.weapon3Lv].width * (float.Parse(this.commonData.weapon3DpsParm2, CultureInfo.InvariantCulture) - float.Parse(this.commonData.weapon3DpsParm3, CultureInfo.InvariantCulture) * (float)this.weapon3Lv);
+			weaponDps = 1f / this.weaponUpdates3[this.weapon3Lv].interval * float.Parse(this.commonData.weapon3DpsParm1, CultureInfo.InvariantCulture) * this.weaponUpdates3[this.weapon3Lv].width * (float.Parse(this.commonData.weapon3DpsParm2, CultureInfo.InvariantCulture) - float.Parse(this.commonData.weapon3DpsParm3, CultureInfo.InvariantCulture) * this.weapon3Lv);
 			break;
 		case 3:
-			weaponDps = this.weaponUpdates4[this.weapon4Lv].damage / float.Parse(this.commonData.weapon4DpsParm1, CultureInfo.InvariantCulture) * this.weaponUpdates4[this.weapon4Lv].interval * (float.Parse(this.commonData.weapon4DpsParm2, CultureInfo.InvariantCulture) - float.Parse(this.commonData.weapon4DpsParm3, CultureInfo.InvariantCulture) * (float)this.weapon4Lv);
+			weaponDps = this.weaponUpdates4[this.weapon4Lv].damage / float.Parse(this.commonData.weapon4DpsParm1, CultureInfo.InvariantCulture) * this.weaponUpdates4[this.weapon4Lv].interval * (float.Parse(this.commonData.weapon4DpsParm2, CultureInfo.InvariantCulture) - float.Parse(this.commonData.weapon4DpsParm3, CultureInfo.InvariantCulture) * this.weapon4Lv);
 			break;
 		}
 		if (this.currentMode == (int)GameMode.level && this.selectedWeapon >= 0 && this.tryoutWeapon == this.selectedWeapon)
@@ -989,7 +989,7 @@ public class DataCtrl
 		float result = 0f;
 		if (this.currentMode == (int)GameMode.level)
 		{
-			result = this.GetDps(false) * float.Parse(this.commonData.dpsRate, CultureInfo.InvariantCulture) * (1f + (float)(this.stageLists[this.currentStage].degree - 1) * float.Parse(this.commonData.totalNumParm, CultureInfo.InvariantCulture));
+			result = this.GetDps(false) * float.Parse(this.commonData.dpsRate, CultureInfo.InvariantCulture) * (1f + (this.stageLists[this.currentStage].degree - 1) * float.Parse(this.commonData.totalNumParm, CultureInfo.InvariantCulture));
 		}
 		else if (this.currentMode == (int)GameMode.endless)
 		{
@@ -999,7 +999,7 @@ public class DataCtrl
 			}
 			else if (this.endlessStages[this.currentEndlessStage].type == 2)
 			{
-				result = 1E+08f;
+				result = 100000000f;
 			}
 		}
 		return result;
@@ -1028,7 +1028,7 @@ public class DataCtrl
 
 	public float GetBossEnemyParm()
 	{
-		return 1f + (float)(GameObject.Find("BossObject").GetComponent<BossCtrl>().GetBossEnemyStage() - 1) * float.Parse(this.commonData.bossEnemyParm, CultureInfo.InvariantCulture);
+		return 1f + (GameObject.Find("BossObject").GetComponent<BossCtrl>().GetBossEnemyStage() - 1) * float.Parse(this.commonData.bossEnemyParm, CultureInfo.InvariantCulture);
 	}
 
 	public int GetCarTryout(int carId)
@@ -1258,25 +1258,25 @@ public class DataCtrl
 		ProgressData result;
 		if (this.carLists[carId].type == 1)
 		{
-			result.progress = 1f - (float)this.dailyReward * 1f / (float)this.carLists[carId].parm1;
+			result.progress = 1f - this.dailyReward * 1f / this.carLists[carId].parm1;
 			result.current = this.dailyReward;
 			result.total = this.carLists[carId].parm1;
 		}
 		else if (this.carLists[carId].type == 2)
 		{
-			result.progress = 1f - (float)this.continuousLoginDays * 1f / (float)this.carLists[carId].parm1;
+			result.progress = 1f - this.continuousLoginDays * 1f / this.carLists[carId].parm1;
 			result.current = this.continuousLoginDays;
 			result.total = this.carLists[carId].parm1;
 		}
 		else if (this.carLists[carId].type == 3)
 		{
-			result.progress = 1f - (float)this.videoAdsAmount * 1f / (float)this.carLists[carId].parm1;
+			result.progress = 1f - this.videoAdsAmount * 1f / this.carLists[carId].parm1;
 			result.current = this.videoAdsAmount;
 			result.total = this.carLists[carId].parm1;
 		}
 		else if (this.carLists[carId].type == 4)
 		{
-			result.progress = 1f - (float)this.doubleAdsAmount * 1f / (float)this.carLists[carId].parm1;
+			result.progress = 1f - this.doubleAdsAmount * 1f / this.carLists[carId].parm1;
 			result.current = this.doubleAdsAmount;
 			result.total = this.carLists[carId].parm1;
 		}
@@ -1294,7 +1294,7 @@ public class DataCtrl
 		ProgressData result;
 		if (this.sceneLists[sceneId].type == 1)
 		{
-			result.progress = 1f - (float)this.dailyReward * 1f / (float)this.sceneLists[sceneId].parm1;
+			result.progress = 1f - this.dailyReward * 1f / this.sceneLists[sceneId].parm1;
 			result.current = this.dailyReward;
 			result.total = this.sceneLists[sceneId].parm1;
 		}
@@ -1306,7 +1306,7 @@ public class DataCtrl
 		}
 		else if (this.sceneLists[sceneId].type == 3)
 		{
-			result.progress = 1f - (float)this.brokenBalls * 1f / (float)this.sceneLists[sceneId].parm1;
+			result.progress = 1f - this.brokenBalls * 1f / this.sceneLists[sceneId].parm1;
 			result.current = this.brokenBalls;
 			result.total = this.sceneLists[sceneId].parm1;
 		}
@@ -1421,18 +1421,18 @@ public class DataCtrl
 		float result = 0f;
 		if (this.currentMode == (int)GameMode.level)
 		{
-			result = num * float.Parse(this.commonData.coinsCountRate, CultureInfo.InvariantCulture) * this.coinsUpgrades[this.coinsUpgradeLv].bonus * (1f + ((float)this.carLists[this.selectedTank].gold_level - 3f) * 0.05f);
+			result = num * float.Parse(this.commonData.coinsCountRate, CultureInfo.InvariantCulture) * this.coinsUpgrades[this.coinsUpgradeLv].bonus * (1f + (this.carLists[this.selectedTank].gold_level - 3f) * 0.05f);
 		}
 		else if (this.currentMode == (int)GameMode.endless)
 		{
-			result = num * float.Parse(this.commonData.coinsCountRateEndless, CultureInfo.InvariantCulture) * this.coinsUpgrades[this.coinsUpgradeLv].bonus * (1f + ((float)this.carLists[this.selectedTank].gold_level - 3f) * 0.05f);
+			result = num * float.Parse(this.commonData.coinsCountRateEndless, CultureInfo.InvariantCulture) * this.coinsUpgrades[this.coinsUpgradeLv].bonus * (1f + (this.carLists[this.selectedTank].gold_level - 3f) * 0.05f);
 		}
 		return result;
 	}
 
 	public int GetSignInCoins()
 	{
-		return Mathf.CeilToInt(this.GetDps(false) * 10f * (1f + (float)(this.dailyReward - 6) * 0.1f));
+		return Mathf.CeilToInt(this.GetDps(false) * 10f * (1f + (this.dailyReward - 6) * 0.1f));
 	}
 
 	public int GetStageTotalEnemy()

@@ -220,10 +220,6 @@ public class Emitter : MonoBehaviour
             }
             targetPosX = tPosX;
         }
-        else
-        {
-
-        }
     }
 
     public void SetSpeedScale(float scale)

@@ -45,7 +45,7 @@ public class EmitterCollision : MonoBehaviour
                     {
                         parentEmitter.GetComponent<Emitter>().SetSafeStatus(true);
                     }
-                    else if (DataCtrl.Instance.currentMode == (int)GameMode.level || (DataCtrl.Instance.currentMode == (int)GameMode.endless) && life <= 0)
+                    else if (DataCtrl.Instance.currentMode == (int)GameMode.level || (DataCtrl.Instance.currentMode == (int)GameMode.endless && life <= 0))
                     {
                         Die();
                     }

@@ -31,8 +31,7 @@ public class Enemy : MonoBehaviour
 	{
 		currNum = num;
 		int currNumInt = Mathf.CeilToInt(currNum);
-		string strNum = UtilsCtrl.Instance.FormatNum(currNumInt);
-		numObj.GetComponent<TextMesh>().text = strNum;
+		numObj.GetComponent<TextMesh>().text = UtilsCtrl.Instance.FormatNum(currNumInt);
 		if (!eData.isBossEnemy && !eData.isPropEnemy && !eData.isElecEnemy)
 		{
 			float rate = DataCtrl.Instance.GetDps(false) 
@@ -293,8 +292,7 @@ public class Enemy : MonoBehaviour
 			{
 				height = -transform.position.y + .7f;
 			}
-			Vector3 hs = new(eData.hSpeed.x, height, 0);
-			GetComponent<Rigidbody>().velocity = hs;
+			GetComponent<Rigidbody>().velocity = new Vector3(eData.hSpeed.x, height, 0);
 		}
 	}
 }

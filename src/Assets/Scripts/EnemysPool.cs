@@ -38,20 +38,20 @@ public class EnemysPool : MonoBehaviour {
         //实例化在列表和层次视图中
         for (int i = 0; i < pooledAmount; i++)
         {
-            GameObject obj1 = (GameObject)Instantiate(enemySPrefab);
+            GameObject obj1 = Instantiate(enemySPrefab);
             obj1.transform.SetParent(this.transform);
             obj1.SetActive(false);
             pooledEnemy[0].Add(obj1);
             if (i < 5)
             {
-                GameObject obj2 = (GameObject)Instantiate(enemyMPrefab);
+                GameObject obj2 = Instantiate(enemyMPrefab);
                 obj2.transform.SetParent(this.transform);
                 obj2.SetActive(false);
                 pooledEnemy[1].Add(obj2);
             }
             if (i < 3)
             {
-                GameObject obj3 = (GameObject)Instantiate(enemyLPrefab);
+                GameObject obj3 = Instantiate(enemyLPrefab);
                 obj3.transform.SetParent(this.transform);
                 obj3.SetActive(false);
                 pooledEnemy[2].Add(obj3);
@@ -74,7 +74,7 @@ public class EnemysPool : MonoBehaviour {
         //如果所有敌人均是active,则初始化一个新的敌人(lockPoolSize为false情况要发生)
         if (!lockPoolSize)
         {
-            GameObject obj = (GameObject)Instantiate(enemyObjects[enemySize]);
+            GameObject obj = Instantiate(enemyObjects[enemySize]);
             obj.transform.SetParent(this.transform);
             pooledEnemy[enemySize].Add(obj);
             return obj;

@@ -14,7 +14,7 @@ public class LocalAds : MonoBehaviour
         else
         {
             this.gameObject.SetActive(true);
-            adsId = Mathf.CeilToInt(Random.Range(0, adList.Length));
+            adsId = Random.Range(0, adList.Length);
             ShowLocalAds();
         }
     }

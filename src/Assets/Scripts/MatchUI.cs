@@ -113,7 +113,6 @@ public class MatchUI : MonoBehaviour {
 			}
 		}
 		List<PlayerData> pDataTemp = new List<PlayerData>();
-		pDataTemp.Clear();
 		for (int i = 0; i < pData.Count; i++)
 		{
 			PlayerData data;

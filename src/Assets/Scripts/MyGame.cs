@@ -373,8 +373,8 @@ public class MyGame : MonoBehaviour {
 				Time.timeScale = 0f;
 			} else {
 				Color tColor = pauseMask.color;
-				if (tColor.a <= 0.5882353f) {
-					tColor.a += 0.019607844f;
+				if (tColor.a <= 150f / 255f) {
+					tColor.a += 5f / 255f;
 					pauseMask.color = tColor;
 				}
 			}

@@ -66,7 +66,7 @@ public class Offline : MonoBehaviour
 
     public void OnBtnGet()
     {
-        if (coins > 0 && isGotTime == true)
+        if (coins > 0 && isGotTime)
         {
             AudioCtrl.Instance.PlaySfx(AudioType.UISELECT);
             List<DropData> rewards = new List<DropData>();
@@ -84,7 +84,7 @@ public class Offline : MonoBehaviour
 
     void Update()
     {
-        if (isGotTime == true)
+        if (isGotTime)
         {
             ShowStatus();
             timeCount += Time.deltaTime;

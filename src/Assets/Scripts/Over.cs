@@ -75,9 +75,6 @@ public class Over : MonoBehaviour
         {
             DataCtrl.Instance.ResetWeaponLevel();
         }
-        if (GameObject.Find("Canvas").GetComponent<UICtrl>().IsWeapon0Cleard())
-        {
-        } 
     }
 
     public void Restart()

@@ -591,7 +591,6 @@ public class UtilsCtrl : MonoBehaviour {
         ShowTextMessage(msg.ToString());
     }
     public void ShowTextMessage(bool msg) {
-        string tmp = msg ? "1" : "0";
-        ShowTextMessage(tmp);
+        ShowTextMessage(msg ? "1" : "0");
     }
 }

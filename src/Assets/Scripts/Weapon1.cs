@@ -26,8 +26,7 @@ public class Weapon1 : MonoBehaviour
         scale = this.transform.localScale;
         if (DataCtrl.Instance.selectedWeapon == 0)
         {
-            Vector3 vec = scale * DataCtrl.Instance.weaponUpdates1[DataCtrl.Instance.weapon1Lv].range;
-            this.transform.localScale = vec;
+            this.transform.localScale = scale * DataCtrl.Instance.weaponUpdates1[DataCtrl.Instance.weapon1Lv].range;
         }
         this.transform.position = pos;
         direction = d;

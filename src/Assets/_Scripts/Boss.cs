@@ -73,7 +73,7 @@ public class Boss : MonoBehaviour {
 		case 3:  //分身
 			for (int i = 0; i < 2; i++) {
 				Vector3 pos = transform.position + new Vector3 ((i * 2 - 1) * 0.25f * UtilsCtrl.Instance.screenEdge.width, 0f, 0f);
-				satellites [i] = (GameObject)Instantiate (satellite);
+				satellites [i] = Instantiate (satellite);
 				satellites [i].transform.position = pos;
 				satellites [i].GetComponent<Satellite> ().Init (bossId, conf.param2 * DataCtrl.Instance.GetDps ());
 				satellites [i].SetActive (true);

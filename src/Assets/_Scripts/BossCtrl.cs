@@ -32,14 +32,14 @@ public class BossCtrl : MonoBehaviour {
 	}
 
 	public void Init(){
-		bossId = ((DataCtrl.Instance.stageLists[DataCtrl.Instance.currentStage].parm1 - 1));
+		bossId = DataCtrl.Instance.stageLists[DataCtrl.Instance.currentStage].parm1 - 1;
 		bossLife = DataCtrl.Instance.stageLists[DataCtrl.Instance.currentStage].parm2 * DataCtrl.Instance.GetDps();
 		bossLifeTotal = bossLife;
 		GameObject.Find ("Canvas").GetComponent<UICtrl> ().RefreshLife (bossLife, bossLifeTotal);
 
 		boss = bossList [bossId];
 		boss.transform.position = new Vector3(0f, 0.5f, UtilsCtrl.Instance.screenEdge.gamePosZ);
-		boss.GetComponent<Boss> ().Init(bossId, (boss.transform.position.x));
+		boss.GetComponent<Boss> ().Init(bossId, boss.transform.position.x);
 		boss.SetActive (true);
 
 		bossEnemyStage = 1;
@@ -107,7 +107,7 @@ public class BossCtrl : MonoBehaviour {
 			timeCount += enemyInterval;
 			if (timeCount >= totalTime) {
 				timeCount = 0;
-				nextEnemy = Time.time + (float.Parse(DataCtrl.Instance.commonData.bossCommSkillTime, CultureInfo.InvariantCulture));
+				nextEnemy = Time.time + float.Parse(DataCtrl.Instance.commonData.bossCommSkillTime, CultureInfo.InvariantCulture);
 				RandBossSkill();
 				bossEnemyStage++;
 			} else {

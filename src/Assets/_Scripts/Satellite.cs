@@ -27,9 +27,7 @@ public class Satellite : MonoBehaviour {
 	}
 
 	void SetNum() {
-		int _num = Mathf.CeilToInt(this.life);
-		string _numStr = UtilsCtrl.Instance.FormatNum(_num);
-		numObj.GetComponent<TextMesh> ().text = _numStr;
+		numObj.GetComponent<TextMesh> ().text = UtilsCtrl.Instance.FormatNum(Mathf.CeilToInt(this.life));
 	}
 
 	public void EnemyBossHurt (float hurt, Vector3 otherPos) {

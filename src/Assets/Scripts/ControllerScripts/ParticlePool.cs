@@ -45,27 +45,27 @@ public class ParticlePool : MonoBehaviour
 
 		for (int i = 0; i < pooledAmount; i++)
 		{
-			GameObject obj = (GameObject)Instantiate(particleBoomObj);
+			GameObject obj = Instantiate(particleBoomObj);
 			obj.transform.SetParent(transform);
 			obj.SetActive(false);
 			pooledObjects[0].Add(obj);
 
-			GameObject obj2 = (GameObject)Instantiate(particleHitObj);
+			GameObject obj2 = Instantiate(particleHitObj);
 			obj2.transform.SetParent(transform);
 			obj2.SetActive(false);
 			pooledObjects[1].Add(obj2);
 
-			GameObject obj3 = (GameObject)Instantiate(particleCoins);
+			GameObject obj3 = Instantiate(particleCoins);
 			obj3.transform.SetParent(transform);
 			obj3.SetActive(false);
 			pooledObjects[2].Add(obj3);
 
-			GameObject obj4 = (GameObject)Instantiate(particleSmoke);
+			GameObject obj4 = Instantiate(particleSmoke);
 			obj4.transform.SetParent(transform);
 			obj4.SetActive(false);
 			pooledObjects[3].Add(obj4);
 
-            GameObject obj5 = (GameObject)Instantiate(particleFire);
+            GameObject obj5 = Instantiate(particleFire);
             obj5.transform.SetParent(transform);
             obj5.SetActive(false);
             pooledObjects[4].Add(obj5);
@@ -88,7 +88,7 @@ public class ParticlePool : MonoBehaviour
 
 		if (!lockPoolSize)
 		{
-			GameObject obj = (GameObject)Instantiate(particleObjects[particleType]);
+			GameObject obj = Instantiate(particleObjects[particleType]);
 			obj.transform.SetParent(transform);
 			obj.transform.position = pos;
 			obj.transform.localScale = GetScale(particleType, enemySize);

@@ -40,37 +40,37 @@ public class PropPool : MonoBehaviour
 
 		for (int i = 0; i < pooledAmount; i++)
 		{
-			GameObject obj = (GameObject)Instantiate(propIcePrefab);
+			GameObject obj = Instantiate(propIcePrefab);
 			obj.transform.SetParent(transform);
 			obj.SetActive(false);
 			pooledProp[0].Add(obj);
 			
-			GameObject obj2 = (GameObject)Instantiate(propBombPrefab);
+			GameObject obj2 = Instantiate(propBombPrefab);
 			obj2.transform.SetParent(transform);
 			obj2.SetActive(false);
 			pooledProp[1].Add(obj2);
 			
-			GameObject obj3 = (GameObject)Instantiate(propMadPrefab);
+			GameObject obj3 = Instantiate(propMadPrefab);
 			obj3.transform.SetParent(transform);
 			obj3.SetActive(false);
 			pooledProp[2].Add(obj3);
 			
-			GameObject obj4 = (GameObject)Instantiate(propLifePrefab);
+			GameObject obj4 = Instantiate(propLifePrefab);
 			obj4.transform.SetParent(transform);
 			obj4.SetActive(false);
 			pooledProp[3].Add(obj4);
 			
-			GameObject obj5 = (GameObject)Instantiate(propDoublePrefab);
+			GameObject obj5 = Instantiate(propDoublePrefab);
 			obj5.transform.SetParent(transform);
 			obj5.SetActive(false);
 			pooledProp[4].Add(obj5);
 			
-			GameObject obj6 = (GameObject)Instantiate(propShieldPrefab);
+			GameObject obj6 = Instantiate(propShieldPrefab);
 			obj6.transform.SetParent(transform);
 			obj6.SetActive(false);
 			pooledProp[5].Add(obj6);
 
-            GameObject obj7 = (GameObject)Instantiate(propSpeedPrefab);
+            GameObject obj7 = Instantiate(propSpeedPrefab);
             obj7.transform.SetParent(transform);
             obj7.SetActive(false);
             pooledProp[6].Add(obj7);
@@ -91,7 +91,7 @@ public class PropPool : MonoBehaviour
 
 		if (!lockPoolSize)
 		{
-			GameObject obj = (GameObject)Instantiate(propObjects[propIdx]);
+			GameObject obj = Instantiate(propObjects[propIdx]);
 			obj.transform.SetParent(transform);
 			pooledProp[propIdx].Add(obj);
 			return obj;

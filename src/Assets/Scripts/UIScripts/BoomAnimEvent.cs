@@ -2,11 +2,6 @@ using UnityEngine;
 
 public class BoomAnimEvent : MonoBehaviour {
 
-	public BoomAnimEvent()
-    {
-
-    }
-
 	public void OnBoomOver()
 	{
 		transform.parent.gameObject.SetActive(false);

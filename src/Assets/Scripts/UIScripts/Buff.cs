@@ -3,11 +3,6 @@ using UnityEngine.UI;
 
 public class Buff : MonoBehaviour {
     private float fillAmount = 1f;
-	public Buff()
-    {
-
-    }
-
 	public void Init()
 	{
 		fillAmount = 0.0f;

@@ -21,11 +21,6 @@ public class BuffObject : MonoBehaviour {
     public GameObject buff_separate;
     public GameObject buff_slow;
 	
-	public BuffObject()
-    {
-
-    }
-
 	public void CreateBuff(BuffType buffType)
 	{
 		GameObject obj = null;

@@ -50,11 +50,6 @@ public class CarList : MonoBehaviour
 	private bool tryingCar = false;
 	private bool tryingWeapon = false;
 
-	public CarList()
-	{
-
-	}
-	
 	void Start()
 	{
 		carText.text = DataCtrl.Instance.localizationData.carSelect;
