@@ -3,7 +3,6 @@ using Xunit;
 
 public class DailyTests
 {
-
 	[Fact]
 	public void SignInGivesTheDaysCoinsAndIsRefusedTheSameDay()
 	{

@@ -85,9 +85,9 @@ public class DataRuleTests
 			}
 			d.tryoutWeapon = w;
 			Assert.Equal(last * float.Parse(d.commonData.weaponTryoutDps[w]), d.GetDps() - b, 3);
-			d.currentMode = 1;
+			d.currentMode = (int)GameMode.endless;
 			Assert.Equal(last, d.GetDps() - b, 3);
-			d.currentMode = 0; d.tryoutWeapon = -1;
+			d.currentMode = (int)GameMode.level; d.tryoutWeapon = -1;
 		}
 	}
 
@@ -103,9 +103,9 @@ public class DataRuleTests
 		d.coinsUpgradeLv = 2; d.selectedTank = 1;
 		float k = 100 * C("CoinsUpgrade", 2, 1) * (1 + (C("CarList", 1, 5) - 3) * 0.05f);
 		Assert.Equal(k * float.Parse(d.commonData.coinsCountRate), d.GetCoins(100), 3);
-		d.currentMode = 1;
+		d.currentMode = (int)GameMode.endless;
 		Assert.Equal(k * float.Parse(d.commonData.coinsCountRateEndless), d.GetCoins(100), 3);
-		d.currentMode = 0;
+		d.currentMode = (int)GameMode.level;
 		float dps = d.GetDps();
 		d.dailyReward = 7; // 第8天起签到给金币, 每天多10%
 		Assert.Equal((int)Math.Ceiling(dps * 11 - 1e-3), d.GetSignInCoins());
@@ -153,9 +153,9 @@ public class DataRuleTests
 		Assert.Equal(new[] { 1, 2, 3, 3723 }, u.GetOfflineTimeCount());
 		int max = D.commonData.offlineTimeCountMax;
 		D.loginTime = GameRun.Today.AddSeconds(-max - 60).ToString("yyyy-MM-dd HH:mm:ss");
-		Assert.Equal(max, u.GetOfflineTimeCount()[3]);
+		Assert.Equal(max, u.GetOfflineTimeCount()[(int)OfflineTime.secFromStr]);
 		D.loginTime = GameRun.Today.AddDays(-1).AddMinutes(-1).ToString("yyyy-MM-dd HH:mm:ss");
-		Assert.Equal(max, u.GetOfflineTimeCount()[3]);
+		Assert.Equal(max, u.GetOfflineTimeCount()[(int)OfflineTime.secFromStr]);
 		D.isGotTime = false;
 		Assert.Equal(new[] { 0, 0, 0, 0 }, u.GetOfflineTimeCount());
 	}

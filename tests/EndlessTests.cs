@@ -31,11 +31,11 @@ public class EndlessTests
 		GameRun.Click("Canvas/StartObject/Mode/Endless");
 		Assert.Equal("Opens at level 3", GameRun.Text("Canvas/Msg/Text"));
 		Assert.Equal(Vector3.one, GameObject.Find("Canvas/Msg").transform.localScale);
-		Assert.Equal(0, DataCtrl.Instance.currentMode);
+		Assert.Equal((int)GameMode.level, DataCtrl.Instance.currentMode);
 		DataCtrl.Instance.currentStage = 2; // 通过了第2关
 		GameRun.Click("Canvas/StartObject/Mode/Endless");
-		Assert.Equal(1, DataCtrl.Instance.currentMode);
-		Assert.Equal(1, PlayerPrefs.GetInt(DataObject.CURRENTMODE, 0));
+		Assert.Equal((int)GameMode.endless, DataCtrl.Instance.currentMode);
+		Assert.Equal((int)GameMode.endless, PlayerPrefs.GetInt(DataObject.CURRENTMODE, 0));
 		Assert.Equal(1, DataCtrl.Instance.endlessOpend);
 		Assert.False(GameRun.Get<UnityEngine.UI.Button>("Canvas/StartObject/SkinBtn").interactable);
 		Assert.Equal(0, Host.Errors);
@@ -47,7 +47,7 @@ public class EndlessTests
 		GameRun.Start(null, Level3);
 		GameRun.Click("Canvas/StartObject/Mode/Endless");
 		GameRun.StartRound();
-		Assert.True(GameRun.Shown("Canvas/EndlessLife") && GameObject.Find("Canvas/EndlessLife").activeInHierarchy);
+		Assert.True(GameRun.Shown("Canvas/EndlessLife"));
 		Assert.Equal(0.5f, Ui.endlessLifeBar.fillAmount);
 		float lowest = 1;
 		GameRun.WaitFor(() => { Play(); lowest = Mathf.Min(lowest, Ui.endlessLifeBar.fillAmount); return Status != GameStatus.GAMING; }, 120);

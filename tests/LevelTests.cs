@@ -43,7 +43,7 @@ public class LevelTests
 	[Fact]
 	public void ATouchPlaysTheFirstStageUpToTheSecond()
 	{
-		GameRun.Start(prefs: d => d.WriteUserLocalIntData(DataObject.WEAPONSTATE + 0, 1)); // its weapon already won
+		GameRun.Start(prefs: d => d.WriteUserLocalIntData(DataObject.WEAPONSTATE + 0, (int)WeaponStatusType.tryout)); // its weapon already won
 		Assert.Equal("Touch to start", GameRun.Text("Canvas/StartObject/StartShoot"));
 		GameRun.Click("Canvas/Daily/Close");
 		bool fired = false, split = false, levelUp = false;
@@ -96,7 +96,7 @@ public class LevelTests
 		var ui = GameRun.Get<UICtrl>("Canvas");
 		ui.GotoNextStage(); // stage 1 cleared: weapon 0 won
 		Assert.Equal("Missile", GameRun.Text("Canvas/WeaponCleared/Name"));
-		Assert.Equal(1, DataCtrl.Instance.GetWeaponStatus(0));
+		Assert.Equal((int)WeaponStatusType.tryout, DataCtrl.Instance.GetWeaponStatus(0));
 		GameRun.Click("Canvas/WeaponCleared/cancel");
 		Assert.False(GameRun.Shown("Canvas/WeaponCleared"));
 		Assert.Equal(-1, DataCtrl.Instance.selectedWeapon);

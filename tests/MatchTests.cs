@@ -19,7 +19,7 @@ public class MatchTests
 		Assert.Contains(DataCtrl.Instance.robotNames, r => r.name == robot);
 		GameRun.WaitFor(() => GameObject.Find("Canvas/MatchUI").activeInHierarchy, 5);
 		Assert.Equal("Alive 6/6", GameRun.Text("Canvas/MatchUI/Live"));
-		Assert.Equal(1, DataCtrl.Instance.ioMode);
+		Assert.Equal((int)RankMode.rank, DataCtrl.Instance.ioMode);
 		GameRun.WaitFor(() => GameRun.Get<MyGame>("ScriptsMgr").GetStatus() == GameStatus.GAMING, 5);
 		GameRun.WaitFor(() => { EndlessTests.Play(); return GameRun.Text("Canvas/MatchUI/Time") == "00:50"; }, 15);
 		var nothanks = GameObject.Find("Canvas/StartObject/OverPanel/Revive/NoThanks");

@@ -3,7 +3,6 @@ using Xunit;
 
 public class OfflineTests
 {
-
 	// 上次登录在 hours 小时前
 	static void StartAway(int hours) => GameRun.Start(prefs: d =>
 	{

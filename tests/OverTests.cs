@@ -49,7 +49,7 @@ public class OverTests
 		GameRun.Start(prefs: d =>
 		{
 			d.WriteUserLocalIntData(DataObject.CURRENTSTAGE, d.currentStage = 2);
-			d.WriteUserLocalIntData(DataObject.CURRENTMODE, d.currentMode = 1);
+			d.WriteUserLocalIntData(DataObject.CURRENTMODE, d.currentMode = (int)GameMode.endless);
 		});
 		PlayUntilHit();
 		GameRun.Click(P + "Revive/Revive");

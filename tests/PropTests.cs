@@ -78,16 +78,16 @@ public class PropTests
 		Assert.True(Po.IsMad() && Po.IsDouble() && Buff("Mad") && Buff("Double") && Fx.particleMad.activeSelf && Fx.particleDouble.activeSelf);
 		Take(0); // 冰冻: 球停住
 		var at = Balls().Select(b => b.transform.position).ToArray();
-		Host.Wait(1, 1f / 60f);
+		Host.Wait(1);
 		Assert.Equal(at, Balls().Select(b => b.transform.position));
 		Assert.True(Po.IsIce() && Buff("Ice") && Fx.particleIce.activeSelf);
 		float life = Ui.endlessLifeBar.fillAmount;
 		Take(3); // 生命
 		Assert.Equal(life + 0.25f, Ui.endlessLifeBar.fillAmount);
-		Host.Wait(2.1f, 1f / 60f); // 冰冻3秒结束, 球又动了
+		Host.Wait(2.1f); // 冰冻3秒结束, 球又动了
 		Assert.False(Po.IsIce() || Buff("Ice") || Fx.particleIce.activeSelf);
 		Assert.NotEqual(at, Balls().Select(b => b.transform.position));
-		Host.Wait(2.1f, 1f / 60f); // 其他5秒结束
+		Host.Wait(2.1f); // 其他5秒结束
 		Assert.False(Po.IsMad() || Po.IsDouble() || Po.IsShield() || Buff("Mad") || Buff("Double") || Buff("PlayerProtect"));
 		Assert.False(Fx.particleMad.activeSelf || Fx.particleDouble.activeSelf);
 		Take(1); // 炸弹: 清掉所有球, 然后又有新球
@@ -101,7 +101,7 @@ public class PropTests
 		Take(6);
 		Assert.True(Po.IsSpeed() && Buff("Speed"));
 		Assert.Equal(DataCtrl.Instance.GetPropFireSpeed(), FireSpeed);
-		Host.Wait(5.1f, 1f / 60f);
+		Host.Wait(5.1f);
 		Assert.False(Po.IsSpeed() || Buff("Speed"));
 		Assert.Equal(DataCtrl.Instance.GetCurrFireSpeed(), FireSpeed);
 		Assert.Equal(0, Host.Errors);

@@ -3,7 +3,6 @@ using Xunit;
 
 public class ShopTests
 {
-
 	[Fact]
 	public void NoAdsGiftBuyAndRestoreUnpaidGrantNothing()
 	{
@@ -16,7 +15,7 @@ public class ShopTests
 		Assert.False(GameRun.Shown("Canvas/Drop"));
 		Assert.True(GameRun.Shown("Canvas/NoAds/Buy"));
 		Assert.True(GameRun.Shown("Canvas/NoAds/Restore"));
-		Assert.Equal(0, DataCtrl.Instance.noAds);
+		Assert.Equal((int)State.no, DataCtrl.Instance.noAds);
 		Assert.Equal(0, DataCtrl.Instance.GetCarState(7));
 		Assert.Equal("0", GameRun.Text("Canvas/Coins"));
 		GameRun.Click("Canvas/NoAds/Close");
@@ -40,7 +39,7 @@ public class ShopTests
 		Sdkbox.IAP.SetPaid("gift_package");
 		GameRun.Click("Canvas/StartObject/NoAdsBtn");
 		GameRun.Click("Canvas/NoAds/Buy");
-		Assert.Equal(1, PlayerPrefs.GetInt(DataObject.NOADS));
+		Assert.Equal((int)State.yes, PlayerPrefs.GetInt(DataObject.NOADS));
 		Assert.False(GameRun.Shown("Canvas/NoAds/Buy"));
 		CollectDrops();
 		Assert.Equal("5000", GameRun.Text("Canvas/Coins"));
@@ -58,8 +57,8 @@ public class ShopTests
 		Sdkbox.IAP.SetPaid("gift_package");
 		GameRun.Click("Canvas/StartObject/NoAdsBtn");
 		GameRun.Click("Canvas/NoAds/Restore");
-		Assert.Equal(1, DataCtrl.Instance.noAds);
-		Assert.Equal(1, PlayerPrefs.GetInt(DataObject.RESTORED));
+		Assert.Equal((int)State.yes, DataCtrl.Instance.noAds);
+		Assert.Equal((int)State.yes, PlayerPrefs.GetInt(DataObject.RESTORED));
 		Assert.False(GameRun.Shown("Canvas/NoAds/Restore"));
 		CollectDrops();
 		Assert.Equal("5000", GameRun.Text("Canvas/Coins"));

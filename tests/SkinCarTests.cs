@@ -4,7 +4,6 @@ using Xunit;
 
 public class SkinCarTests
 {
-
 	[Fact]
 	public void SkinsSelectAnUnlockedOneAndShowProgressOfALockedOne()
 	{

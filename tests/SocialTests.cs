@@ -6,7 +6,6 @@ using Xunit;
 
 public class SocialTests
 {
-
 	// 控制台上打印出的内容 (排行榜, 打开的网址)
 	static string Printed(Action act)
 	{

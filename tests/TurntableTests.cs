@@ -3,7 +3,6 @@ using Xunit;
 
 public class TurntableTests
 {
-
 	[Fact]
 	public void SpinWithAnAdGivesThePrizeAndTheDropDoublesIt()
 	{

@@ -3,11 +3,11 @@ namespace UnityEngine
 {
 	public class AudioSource : Behaviour
 	{
-		bool p;
+		bool paused;
 		public bool isPlaying { get; private set; }
-		public void Play() { isPlaying = true; p = false; }
-		public void Stop() => isPlaying = p = false;
-		public void Pause() { p = isPlaying; isPlaying = false; }
-		public void UnPause() { isPlaying |= p; p = false; }
+		public void Play() { isPlaying = true; paused = false; }
+		public void Stop() => isPlaying = paused = false;
+		public void Pause() { paused = isPlaying; isPlaying = false; }
+		public void UnPause() { isPlaying |= paused; paused = false; }
 	}
 }

@@ -23,7 +23,7 @@ namespace UnityEngine
 			public Vector3 p, h;
 			public Quaternion q;
 			public float b;
-			public bool s, t, d, u;
+			public bool sphere, trigger, dynamic, untagged;
 		}
 
 		// pairs: a trigger with a solid, or two triggers when one is tagged (as the project's layers keep bullets, beams and the car's trigger apart);
@@ -56,20 +56,20 @@ namespace UnityEngine
 				var t = c.transform;
 				var s = Abs(t.lossyScale);
 				var r = c.GetComponent<Rigidbody>();
-				var x = new S { c = c, r = r, p = t.TransformPoint(c.center), q = t.rotation, s = c is SphereCollider, t = c.isTrigger, d = r && !r.isKinematic, u = c.tag == "Untagged" };
-				x.h = c is SphereCollider q ? Vector3.one * (q.radius * Mathf.Max(s.x, Mathf.Max(s.y, s.z))) : Vector3.Scale(((BoxCollider)c).size, s) * .5f;
-				x.b = x.s ? x.h.x : x.h.magnitude;
+				var x = new S { c = c, r = r, p = t.TransformPoint(c.center), q = t.rotation, sphere = c is SphereCollider, trigger = c.isTrigger, dynamic = r && !r.isKinematic, untagged = c.tag == "Untagged" };
+				x.h = c is SphereCollider sc ? Vector3.one * (sc.radius * Mathf.Max(s.x, Mathf.Max(s.y, s.z))) : Vector3.Scale(((BoxCollider)c).size, s) * .5f;
+				x.b = x.sphere ? x.h.x : x.h.magnitude;
 				return x;
 			}).ToList();
 			for (int i = 0; i < cs.Count; i++)
 				for (int j = i + 1; j < cs.Count; j++)
 				{
 					S a = cs[i], b = cs[j];
-					bool t = a.t || b.t;
-					if (a.c.gameObject == b.c.gameObject || (t ? a.t && b.t && a.u && b.u : a.d == b.d) || (a.p - b.p).magnitude > a.b + b.b + .01f) continue;
-					if (b.d) (a, b) = (b, a);
+					bool trigger = a.trigger || b.trigger;
+					if (a.c.gameObject == b.c.gameObject || (trigger ? a.trigger && b.trigger && a.untagged && b.untagged : a.dynamic == b.dynamic) || (a.p - b.p).magnitude > a.b + b.b + .01f) continue;
+					if (b.dynamic) (a, b) = (b, a);
 					if (!Hit(a, b, out var n, out float d)) continue;
-					if (!t)
+					if (!trigger)
 					{
 						if (d > 0) { a.c.transform.position += n * d; a.p += n * d; }
 						float vn = Vector3.Dot(a.r.velocity, n);
@@ -77,8 +77,8 @@ namespace UnityEngine
 					}
 					if (now.Contains((a.c, b.c)) || now.Contains((b.c, a.c))) continue;
 					now.Add((a.c, b.c));
-					if (!on.Contains((a.c, b.c)) && !on.Contains((b.c, a.c))) ev.Add((a.c, b.c, t ? "OnTriggerEnter" : "OnCollisionEnter"));
-					else if (t) ev.Add((a.c, b.c, "OnTriggerStay"));
+					if (!on.Contains((a.c, b.c)) && !on.Contains((b.c, a.c))) ev.Add((a.c, b.c, trigger ? "OnTriggerEnter" : "OnCollisionEnter"));
+					else if (trigger) ev.Add((a.c, b.c, "OnTriggerStay"));
 				}
 		}
 
@@ -103,22 +103,22 @@ namespace UnityEngine
 		// true when a and b touch; n points from b to a, d is how far a must move along n to part
 		static bool Hit(S a, S b, out Vector3 n, out float d)
 		{
-			if (a.s && b.s)
+			if (a.sphere && b.sphere)
 			{
 				var v = a.p - b.p;
 				n = v.magnitude > 0 ? v.normalized : Vector3.up;
 				d = a.b + b.b - v.magnitude;
 			}
-			else if (a.s || b.s)
+			else if (a.sphere || b.sphere)
 			{
-				var (o, x) = a.s ? (a, b) : (b, a);
+				var (o, x) = a.sphere ? (a, b) : (b, a);
 				var p = Quaternion.Inverse(x.q) * (o.p - x.p);
 				var h = x.h;
 				var v = p - new Vector3(Mathf.Clamp(p.x, -h.x, h.x), Mathf.Clamp(p.y, -h.y, h.y), Mathf.Clamp(p.z, -h.z, h.z));
 				float m = v.magnitude;
 				if (m > 0) { n = v / m; d = o.b - m; }
 				else d = o.b + Min(h - Abs(p), p, out n);
-				n = x.q * n * (a.s ? 1 : -1);
+				n = x.q * n * (a.sphere ? 1 : -1);
 			}
 			else d = Min(Ext(a) + Ext(b) - Abs(a.p - b.p), a.p - b.p, out n);
 			return d > -1e-3f;
@@ -153,16 +153,16 @@ namespace UnityEngine
 	public class Rigidbody : Component
 	{
 		Vector3 v;
-		bool z;
+		bool asleep;
 		public bool useGravity = true, isKinematic;
 		public Vector3 angularVelocity;
-		public Vector3 velocity { get => v; set { v = value; z = false; } }
-		public void Sleep() { z = true; v = angularVelocity = Vector3.zero; }
-		public void WakeUp() => z = false;
+		public Vector3 velocity { get => v; set { v = value; asleep = false; } }
+		public void Sleep() { asleep = true; v = angularVelocity = Vector3.zero; }
+		public void WakeUp() => asleep = false;
 
 		internal void Step(float dt)
 		{
-			if (z || isKinematic) return;
+			if (asleep || isKinematic) return;
 			if (useGravity) v += Physics.gravity * dt;
 			transform.position += v * dt;
 			if (angularVelocity != Vector3.zero) transform.eulerAngles += angularVelocity * (Mathf.Rad2Deg * dt);

@@ -47,8 +47,8 @@ namespace UnityEngine
 		{
 			foreach (var e in new[] { ".csv", ".json", ".txt" })
 			{
-				var f = System.IO.Path.Combine(AppContext.BaseDirectory, "Resources", n + e);
-				if (File.Exists(f)) return new TextAsset { name = System.IO.Path.GetFileName(n), text = File.ReadAllText(f) } as T;
+				var f = Path.Combine(AppContext.BaseDirectory, "Resources", n + e);
+				if (File.Exists(f)) return new TextAsset { name = Path.GetFileName(n), text = File.ReadAllText(f) } as T;
 			}
 			return null;
 		}
