@@ -12,6 +12,8 @@ public static class Program
 
 	public static void Main()
 	{
+		DateTime wallStart = DateTime.Now;
+		TimeServer.Clock = () => wallStart.AddSeconds(Time.unscaledTime); // 设备的钟随着帧走
 		SdkCtrl.timeURL = TimeServer.Start();
 		GameScenes.Register();
 		SceneManager.LoadScene((int)SceneType.loading);
